@@ -17,11 +17,6 @@ using System.Web;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Management;
 using GenericHid;
-using MA.WOW;
-using MA.WOW.Entities;
-using ForecastIOPortable;
-using VIS.MobileApp;
-using VIS.PWS;
 namespace GenericHid
 {
     public partial class FrmMain : Form
@@ -42,7 +37,6 @@ namespace GenericHid
         private DateTime readerstart;
         private int usbmode;
         private string codelocation;
-        public static Obs curobs;
 
         /// <summary>
         /// Builds the reply for one mini web request. The result is "HTM:" followed by page markup,

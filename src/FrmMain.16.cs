@@ -20,7 +20,6 @@ namespace GenericHid
         static byte[] ReadRfData3 = new byte[25];
         static byte[] HistData = new byte[73728];
         static byte[] HistRaw = new byte[73728];
-        public static Obs curobs = null;
         public static List<NWSalertItem> NWSalertItems = new List<NWSalertItem>();
         public static List<NewsItem> NewsItems = new List<NewsItem>();
         public static List<NWSalertItem> MarqueeItems = new List<NWSalertItem>();

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO;
 using System.Data.Odbc;
-using belvono.DAO;
-using belvono;
 using Microsoft.Win32.SafeHandles;
 using Microsoft.Win32;
 using System.Diagnostics;

@@ -20,14 +20,9 @@ namespace GenericHid
     using System.ServiceModel.Syndication;
     using System.Data;
 
-    using WUnderground.Poster;
-    using WUnderground.Upload;
-    using ADatabase.ADataSetTableAdapters;
-    using WindGuruBase.Poster;
     using System.Linq.Expressions;
 
     using System.Windows;
-    using WUnderground.HeartBeat;
     using System.Media;
 
     using System.Web;
@@ -35,7 +30,6 @@ namespace GenericHid
     using System.Windows.Forms.DataVisualization.Charting;
 
     using System.ServiceModel;
-    using VISDataService;
     using System.Data.SqlClient;
 
     using System.Management;

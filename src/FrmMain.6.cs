@@ -1,8 +1,4 @@
-using GenericHid.Plugins;
-using Ionic.Zip;
-using belvono;
 using Microsoft.Win32;
-using MySql.Data.MySqlClient;
 using System;
 using System.Net.NetworkInformation;
 using System.Data;
@@ -12,14 +8,9 @@ using System.IO.Ports;
 using System.Web;
 using System.Security.Cryptography;
 using System.ServiceModel;
-using weatherdatatransfer;
 using System.Management;
-using net.openstack.Core.Domain;
-using net.openstack.Core.Exceptions;
-using net.openstack.Providers.Rackspace;
 using System.Runtime.Serialization.Json;
 using Microsoft.VisualBasic.FileIO;
-using Microsoft.AspNet.SignalR.Client;
 
 namespace GenericHid
 {

@@ -9,7 +9,6 @@ namespace GenericHid
 {
     public partial class FrmMain : Form
     {
-        public static Obs curobs = new Obs();
         /// <summary>
         /// Returns the canvas element and its drawing script as one HTML string, or a short error
         /// text when the scale or any colour is rejected.

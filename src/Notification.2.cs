@@ -5,7 +5,7 @@ using Microsoft.Win32;
 
 namespace GenericHid
 {
-    public static class Notification
+    public static partial class Notification
     {
         public static void NotifyOnWeather(Obs curobs)
         {

@@ -25,6 +25,13 @@ namespace GenericHid
 		private float b;
 
 		/// <summary>
+		/// An empty observation, so that curobs can be read before the first reading arrives
+		/// </summary>
+		public Obs()
+		{
+		}
+
+		/// <summary>
 		/// Create a weather observation from the supplied raw XML-RPC data or manually computed data (e.g. if we are running in blind mode)
 		/// All gets and display calls which need it are in metric or imperial according to the global settings
 		/// </summary>

@@ -18,7 +18,7 @@ namespace GenericHid
         /// Read by DualMeter without a null check, so it must be assigned before any meter is
         /// generated.
         /// </summary>
-        public static pelrimex_Data.Obs curobs;
+        public static Obs curobs = new Obs();
 
         /// <summary>
         /// Builds a canvas and inline script for a static dual gauge, temperature on the upper arc
