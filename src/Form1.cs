@@ -913,7 +913,7 @@ namespace GenericHid
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             saveSettings();
-            FrmMy.ReportFeatures();
+            GenericHid.FrmMy.ReportFeatures();
             String _strWindowGeometry = GeometryToString(this);
             RegistryKey regkey11 = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\WinPos");
             regkey11.SetValue("VISoptionsLocation", _strWindowGeometry, RegistryValueKind.String);

@@ -1093,12 +1093,12 @@ namespace GenericHid
                 min1st = false;
                 if (startvisible)
                 {
-                    FrmMy.Show();
-                    FrmMy.WindowState = FormWindowState.Normal;
+                    GenericHid.FrmMy.Show();
+                    GenericHid.FrmMy.WindowState = FormWindowState.Normal;
                 }
                 else
                 {
-                    FrmMy.Hide();
+                    GenericHid.FrmMy.Hide();
                     notifyIcon1.ShowBalloonTip(5000);
                 }
             }

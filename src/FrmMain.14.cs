@@ -692,7 +692,7 @@ namespace GenericHid
             UpdateThreads();
             try
             {
-                using (generator.chart chart = new generator.chart())                    // load the chart generator
+                using (chart chart = new chart())                    // load the chart generator
                 {
                     chart.savecharts();
                 }

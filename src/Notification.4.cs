@@ -982,7 +982,7 @@ namespace GenericHid
             // Forecast rules are collected and stamped inside this context and sent only after it
             // is disposed. The slow forecast fetch therefore runs with no open change set. If the
             // send later fails, the rule is still marked as sent for the day.
-            List<GenericHid.NotifyEmail> configQueryFC = new List<NotifyEmail>();
+            List<global::GenericHid.NotifyEmail> configQueryFC = new List<NotifyEmail>();
             using (VISReader vr = new VISReader(options.SQLConnectString))
             {
                 Table<NotifyEmail> tEmail = vr.NotifyEmail;

@@ -144,7 +144,7 @@ namespace GenericHid
 								}
 								if (options.logLevel > 1)
 								{
-									FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " sent\r\n");
+									GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " sent\r\n");
 								}
 							}
 							catch (SmtpFailedRecipientException E1)
@@ -196,7 +196,7 @@ namespace GenericHid
 					{
 						// The note gives the start hour as the earliest send time; the timer in
 						// SQLqueue does the actual sending.
-						FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " queued for later delivery after " + email.NotifyStartHour.TimeOfDay.ToString() + "\r\n");
+						GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " queued for later delivery after " + email.NotifyStartHour.TimeOfDay.ToString() + "\r\n");
 					}
 				}
 			}
@@ -269,7 +269,7 @@ namespace GenericHid
 								}
 								if (options.logLevel > 1)
 								{
-									FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Queued Enhanced Notification " + theMsg.Subject.Replace("Weather: ", "") + " to " + theMsg.EmailAddress.EmailFriendlyName + " via " + theMsg.EmailAddress.EmailServer.ServerFriendlyName + " sent\r\n");
+									GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Queued Enhanced Notification " + theMsg.Subject.Replace("Weather: ", "") + " to " + theMsg.EmailAddress.EmailFriendlyName + " via " + theMsg.EmailAddress.EmailServer.ServerFriendlyName + " sent\r\n");
 								}
 
 								// A row is deleted only after a send succeeds, so a failed message

@@ -352,13 +352,13 @@ namespace GenericHid
                         try
                         {
                             System.Diagnostics.Process.Start(trigger.TriggerCommand, trigger.TriggerArguments);
-                            FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Trigger Execute " + trigger.TriggerCommand + "\r\n");
+                            GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Trigger Execute " + trigger.TriggerCommand + "\r\n");
                             if (options.debug) Logging.logIt(DateTime.Now.ToString() + " DEBUG SQLARBT: " + eventID.ToString() + " " +
                                 trigger.TriggerCommand + " " + trigger.TriggerArguments);
                         }
                         catch (Exception eze)
                         {
-                            FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.TriggerCommand + "\r\n");
+                            GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.TriggerCommand + "\r\n");
                             Logging.exceptionLog("SQLARBT " + eventID.ToString(), eze);
                         }
                     }
@@ -404,19 +404,19 @@ namespace GenericHid
                             try
                             {
                                 System.Diagnostics.Process.Start(trigger.UntriggerCommand, trigger.UntriggerArguments);
-                                FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Untrigger Execute " + trigger.UntriggerCommand + "\r\n");
+                                GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Untrigger Execute " + trigger.UntriggerCommand + "\r\n");
                                 if (options.debug) Logging.logIt(DateTime.Now.ToString() + " DEBUG SQLARBU: " + eventID.ToString() + " " +
                                 trigger.UntriggerCommand + " " + trigger.UntriggerArguments);
                             }
                             catch (Exception eze)
                             {
-                                FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.UntriggerCommand + "\r\n");
+                                GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.UntriggerCommand + "\r\n");
                                 Logging.exceptionLog("SQLARBU " + eventID.ToString(), eze);
                             }
                         }
                         else
                         {
-                            FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Reset on event " + trigger.Event.EventFriendlyName + "\r\n");
+                            GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Reset on event " + trigger.Event.EventFriendlyName + "\r\n");
                             if (options.debug) Logging.logIt(DateTime.Now.ToString() + " DEBUG SQLARB: RESET " + eventID.ToString());
                         }
                     }
