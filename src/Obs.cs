@@ -5,6 +5,7 @@ namespace GenericHid
 	/// <summary>
 	/// A single observation of the weather, effectively one historicl event
 	/// </summary>
+	[Serializable]
 	public class Obs
 	{
 		/// <summary>

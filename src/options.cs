@@ -418,6 +418,7 @@ namespace GenericHid
     /// The constructor stores id, title and link exactly as given, without checking for null, so
     /// any of them may be null.
     /// </summary>
+    [Serializable]
     public class NWSalertItem
     {
         private string _alertID;
