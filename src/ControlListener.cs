@@ -61,6 +61,7 @@ namespace GenericHid
 			ServiceHost h = new ServiceHost(typeof(ControlService));
 			try
 			{
+				// Exact host matching makes Mono listen on 127.0.0.1 only (otherwise it listens on every address).
 				h.AddServiceEndpoint(typeof(IControl), new BasicHttpBinding() { HostNameComparisonMode = HostNameComparisonMode.Exact }, new Uri(Address));
 				h.Open();
 				host = h;
