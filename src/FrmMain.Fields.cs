@@ -32,7 +32,7 @@ namespace GenericHid
 
 		private SplashScreen splashScreen;
 		private SQL SQL = new SQL();
-		private float SQLVersion;
+		private float SQLVersion = 2.0f;
 		private Color SQLctrl;
 
 		public int RainStartToday = -1;
