@@ -82,7 +82,10 @@ namespace System.Data.SqlServerCe
 			foreach (SqlCeParameter p in parameters)
 			{
 				string name = p.ParameterName.StartsWith("@") ? p.ParameterName : "@" + p.ParameterName;
-				c.Parameters.Add(new SqliteParameter(name, SqlCeDialect.ToStored(p.Value)));
+				// A NUMERIC(p,s) value is kept to s decimals, as SQL Server keeps it, so the stored
+				// value and a later parameter for the same reading compare equal.
+				object v = p.Value is decimal && p.Precision > 0 ? Math.Round((decimal)p.Value, p.Scale) : p.Value;
+				c.Parameters.Add(new SqliteParameter(name, SqlCeDialect.ToStored(v)));
 			}
 			return c;
 		}
@@ -149,6 +152,10 @@ namespace System.Data.SqlServerCe
 		public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
 
 		public override object Value { get; set; }
+
+		public override byte Precision { get; set; }
+
+		public override byte Scale { get; set; }
 
 		public override void ResetDbType()
 		{
@@ -283,7 +290,11 @@ namespace System.Data.SqlServerCe
 				return ((DateTime)v).ToString(DateFormat, CultureInfo.InvariantCulture);
 			if (v is bool)
 				return (bool)v ? 1L : 0L;
-			if (v is decimal || v is float)
+			// A REAL value compared with a NUMERIC column is compared as REAL in SQL Server; here the
+			// float becomes the double of its shortest decimal form, which equals the stored NUMERIC.
+			if (v is float)
+				return double.Parse(((float)v).ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+			if (v is decimal)
 				return Convert.ToDouble(v, CultureInfo.InvariantCulture);
 			if (v is char)
 				return v.ToString();

@@ -14,8 +14,9 @@ namespace GenericHid.Tests
 	/// </summary>
 	public sealed class ServicesFixture : IDisposable
 	{
-		public readonly int HttpPort = FreePort();
-		public readonly int SmtpPort = FreePort();
+		public readonly int HttpPort = FreePort(0);
+		// Below 32768: the EmailServers port column is SMALLINT.
+		public readonly int SmtpPort = FreePort(20000);
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
 		private readonly Process process;
 		private readonly IWebProxy proxy = WebRequest.DefaultWebProxy;
@@ -55,13 +56,24 @@ namespace GenericHid.Tests
 				Directory.Delete(MailDir, true);
 		}
 
-		private static int FreePort()
+		// A free loopback port: any (from 0), or one from `from` up to 32767.
+		private static int FreePort(int from)
 		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return port;
+			Random r = new Random();
+			while (true)
+			{
+				TcpListener l = new TcpListener(IPAddress.Loopback, from == 0 ? 0 : r.Next(from, 32768));
+				try
+				{
+					l.Start();
+					int port = ((IPEndPoint)l.LocalEndpoint).Port;
+					l.Stop();
+					return port;
+				}
+				catch (SocketException)
+				{
+				}
+			}
 		}
 
 		public void Dispose()

@@ -66,6 +66,37 @@ namespace GenericHid.Tests
 			return (T)typeof(FrmMain).GetField(name, Any).GetValue(frm);
 		}
 
+		private void Call(string method, params object[] args)
+		{
+			typeof(FrmMain).GetMethod(method, Any).Invoke(frm, args);
+		}
+
+		private static void Insert<T>(params T[] rows) where T : class
+		{
+			using (VISReader db = new VISReader(options.SQLConnectString))
+			{
+				db.GetTable<T>().InsertAllOnSubmit(rows);
+				db.SubmitChanges();
+			}
+		}
+
+		// A subscriber whose quiet hours are outside start..stop, sending through the SMTP sink; its EmailID.
+		private int Subscriber(string start = "00:00:00", string stop = "23:59:59", string nwscode = "")
+		{
+			EmailServers server = new EmailServers { ServerFriendlyName = "sink", ServerAddress = "127.0.0.1", ServerPort = services.SmtpPort, AuthUserName = "", AuthUserPassword = "" };
+			Insert(server);
+			EmailAddresses a = new EmailAddresses { EmailFriendlyName = "Ann", EmailAddress = "ann@home.test", ServerID = server.ServerID, NotifyStartHour = DateTime.Parse("2000-01-01 " + start), NotifyStopHour = DateTime.Parse("2000-01-01 " + stop), NWScode = nwscode };
+			Insert(a);
+			return a.EmailID;
+		}
+
+		private static NotifyEmail Rule(int emailID, int eventID, float limit, DateTime lastNotified)
+		{
+			NotifyEmail n = new NotifyEmail { EmailID = emailID, EventID = eventID, Enabled = true, Limit = limit, LastNotified = lastNotified };
+			Insert(n);
+			return n;
+		}
+
 		[Fact]
 		public void ObservationIsSavedAndTodaysRowKept()
 		{
@@ -82,6 +113,172 @@ namespace GenericHid.Tests
 			}
 			Assert.Equal(System.Drawing.Color.Green, Field<Label>("SQLsave").ForeColor);
 			Assert.Equal(2.0f, options.SQLschemaVersion);
+		}
+		[Fact]
+		public void MidnightTrimsOldAlertsAndRefreshesRecords()
+		{
+			options.sql18sEnabled = options.sqlemEnabled = options.MWElementsEnabled = true;
+			Insert(new NWSalert { AlertID = "old", AlertTime = DateTime.Now.AddDays(-8) }, new NWSalert { AlertID = "new", AlertTime = DateTime.Now.AddDays(-1) });
+			new SQL().add18s(Observation(DateTime.Now, 61f, 50, 20, 0, 1012f));
+			Call("MidnightProc");
+			while (Field<BackgroundWorker>("UpdateRecords").IsBusy)
+				Application.DoEvents();
+			using (VISReader db = new VISReader(options.SQLConnectString))
+				Assert.Equal("new", db.NWSalert.Single().AlertID);
+			Assert.Equal(61f, RecordData.DayHighTemp, 1);
+		}
+
+		[Fact]
+		public void RecordsComeFromDailyRowsAndGrowWithEachObservation()
+		{
+			options.sql18sEnabled = options.MWElementsEnabled = true;
+			DateTime now = DateTime.Now;
+			new SQL().add18s(Observation(now.AddYears(-1), 90f, 50, 40, 0, 1030f));
+			new SQL().add18s(Observation(now, 60f, 50, 20, 0, 1012f));
+			RunWorker("UpdateRecords");
+			Assert.Equal(60f, RecordData.DayHighTemp, 1);
+			Assert.Equal(90f, RecordData.AllHighTemp, 1);
+			FrmMain.curobs = Observation(now, 95f, 50, 20, 0, 1012f);
+			RunWorker("UpdateRecordsCurobs");
+			Assert.Equal(95f, RecordData.DayHighTemp, 1);
+			Assert.Equal(95f, RecordData.AllHighTemp, 1);
+		}
+
+		[Fact]
+		public void ThresholdAlertIsMailedThroughTheSubscribersServer()
+		{
+			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			Obsdata.observations.Add(Observation(DateTime.Now, 91f, 50, 20, 0, 1012f));
+			int id = Subscriber();
+			Rule(id, 7, 85f, DateTime.Now.AddDays(-1));
+			RunWorker("SQLnotifier");
+			string mail = services.Mail().Single();
+			Assert.Contains("ann@home.test", mail);
+			Assert.Contains("High temperature threshold exceeded", mail);
+			using (VISReader db = new VISReader(options.SQLConnectString))
+				Assert.Equal(91f, db.NotifyEmail.Single().LastNotifiedValue, 1);
+		}
+
+		[Fact]
+		public void DailySummaryIsMailedAtItsTime()
+		{
+			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			new SQL().add18s(Observation(DateTime.Now.AddDays(-1), 77f, 50, 20, 0, 1012f));
+			Obsdata.observations.Add(Observation(DateTime.Now, 70f, 50, 20, 0, 1012f));
+			int id = Subscriber();
+			while (DateTime.Now.Second > 50)
+				System.Threading.Thread.Sleep(500);
+			Rule(id, 31, 0, DateTime.Now.AddDays(-1));
+			RunWorker("SQLnotifier");
+			string mail = services.Mail().Single();
+			Assert.Contains("Daily Weather Summary", mail);
+			Assert.Contains("77.0", mail);
+		}
+
+		[Fact]
+		public void ForecastForTheChosenZoneIsMailed()
+		{
+			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			Obsdata.observations.Add(Observation(DateTime.Now, 70f, 50, 20, 0, 1012f));
+			NWSzones zone = new NWSzones { ZoneID = "192", ZoneFIPS = "48453", ZoneTZ = "C", ZoneArea = "cc", ZoneState = "TX", ZoneCounty = "Travis (Travis)", ZoneLat = 30.3347f, ZoneLon = -97.782f };
+			Insert(zone);
+			int id = Subscriber();
+			while (DateTime.Now.Second > 50)
+				System.Threading.Thread.Sleep(500);
+			Rule(id, 36, zone.ZID, DateTime.Now.AddDays(-1));
+			RunWorker("SQLnotifier");
+			string mail = services.Mail().Single();
+			Assert.Contains("Weather Forecast for Travis (Travis), TX", mail);
+			Assert.Contains("high near 99", mail);
+		}
+
+		[Fact]
+		public void MailInQuietHoursIsQueuedThenSent()
+		{
+			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			Obsdata.observations.Add(Observation(DateTime.Now, 91f, 50, 20, 0, 1012f));
+			DateTime now = DateTime.Now;
+			int id = Subscriber(now.AddHours(2).ToString("HH:00:00"), now.AddHours(3).ToString("HH:00:00"));
+			Rule(id, 7, 85f, DateTime.Now.AddDays(-1));
+			RunWorker("SQLnotifier");
+			Assert.Empty(services.Mail());
+			using (VISReader db = new VISReader(options.SQLConnectString))
+			{
+				Assert.Contains("threshold exceeded", db.MailQueue.Single().Body);
+				EmailAddresses a = db.EmailAddresses.Single();
+				a.NotifyStartHour = new DateTime(2000, 1, 1, 0, 0, 0);
+				a.NotifyStopHour = new DateTime(2000, 1, 1, 23, 59, 59);
+				db.SubmitChanges();
+			}
+			RunWorker("SQLnotifier");
+			Assert.Contains("High temperature threshold exceeded", services.Mail().Single());
+			using (VISReader db = new VISReader(options.SQLConnectString))
+				Assert.Empty(db.MailQueue);
+		}
+
+		[Fact]
+		public void NewNwsAlertIsMailedOnce()
+		{
+			options.licenseSQL18S = options.sql18sEnabled = options.sqlemEnabled = true;
+			Obsdata.observations.Add(Observation(DateTime.Now, 70f, 50, 20, 0, 1012f));
+			alertdata.alertCode = "TXC453";
+			Insert(new NWScode { Code = "TXC453", County = "Travis" });
+			Rule(Subscriber(nwscode: "TXC453"), (int)eventIDs.NWSalert, 0, DateTime.Now.AddDays(-1));
+			RunWorker("NWSget");
+			RunWorker("NWSget");
+			string mail = services.Mail().Single();
+			Assert.Contains("NWS Alert Issued for TXC453 (Travis)", mail);
+			Assert.Contains("Heat Advisory", mail);
+			using (VISReader db = new VISReader(options.SQLConnectString))
+				Assert.Single(db.NWSalert);
+		}
+
+		[Fact]
+		public void EventSoundPlaysAtMostHourly()
+		{
+			options.sql18sEnabled = true;
+			options.soundshours = false;
+			string wav = Path.Combine(Path.GetDirectoryName(options.SQLConnectString), "event.wav");
+			File.WriteAllBytes(wav, Wav());
+			Insert(new Sounds { EventID = 7, Enabled = true, SoundFile = wav, LastPlayed = DateTime.Now.AddDays(-1) });
+			Sound.Play(7);
+			DateTime played;
+			using (VISReader db = new VISReader(options.SQLConnectString))
+				played = db.Sounds.Single().LastPlayed;
+			Assert.True(DateTime.Now - played < TimeSpan.FromMinutes(1));
+			Sound.Play(7);
+			using (VISReader db = new VISReader(options.SQLConnectString))
+				Assert.Equal(played, db.Sounds.Single().LastPlayed);
+		}
+
+		// A short silent WAV file.
+		private static byte[] Wav()
+		{
+			MemoryStream m = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(m);
+			w.Write(System.Text.Encoding.ASCII.GetBytes("RIFF"));
+			w.Write(36 + 800);
+			w.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt "));
+			w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
+			w.Write(System.Text.Encoding.ASCII.GetBytes("data"));
+			w.Write(800);
+			w.Write(new byte[800]);
+			return m.ToArray();
+		}
+
+		[Fact]
+		public void LimitEventRunsItsProgramAndIsListed()
+		{
+			options.licenseSQLARB = options.sql18sEnabled = options.sqlapEnabled = true;
+			string fired = Path.Combine(Path.GetDirectoryName(options.SQLConnectString), "fired");
+			Obsdata.observations.Add(Observation(DateTime.Now, 91f, 50, 20, 0, 1012f));
+			Insert(new EventTriggers { EventID = 7, Enabled = true, TriggerValue = 85f, UntriggerValue = 80f, TriggerCommand = "touch", TriggerArguments = fired, UntriggerCommand = "", UntriggerArguments = "", LastTriggered = DateTime.Now.AddDays(-1), LastUntriggered = DateTime.Now.AddDays(-1) });
+			RunWorker("APExecute");
+			using (VISReader db = new VISReader(options.SQLConnectString))
+				Assert.True(db.EventTriggers.Single().IsTriggered);
+			for (int i = 0; i < 100 && !File.Exists(fired); i++)
+				System.Threading.Thread.Sleep(50);
+			Assert.True(File.Exists(fired));
 		}
 	}
 }
