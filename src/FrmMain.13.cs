@@ -718,7 +718,7 @@ namespace GenericHid
 				if (options.debug) {Logging.logIt(System.DateTime.Now.ToString() + " RE15 WB CONFIG");}
 				WBconfigError=true;
 				WB.ForeColor = Color.DarkGoldenrod;
-				options.pwsEnabled=false;
+				options.wbEnabled=false;
 				break;
 			}
 			WB.Refresh();

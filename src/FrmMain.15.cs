@@ -126,7 +126,9 @@ namespace GenericHid
 			try
 			{
 				IPHostEntry ipHostInfo;
-				if (options.CWOPV == "-1")
+				if (options.CWOPhost != "")
+					ipHostInfo = Dns.GetHostEntry(options.CWOPhost);
+				else if (options.CWOPV == "-1")
 					ipHostInfo = Dns.GetHostEntry("cwop.aprs.net");
 				else
 					ipHostInfo = Dns.GetHostEntry("rotate.aprs.net");
@@ -432,7 +434,7 @@ namespace GenericHid
 					if (alertText != "")
 					{
 						string[] outputarray = alertText.Split('$');
-						for (int i = 0; i < outputarray.Length; i++)
+						for (int i = 0; i < outputarray.Length - 1; i++)
 						{
 							if (outputarray[i].Split('|')[1].ToLower().Contains(" no active "))
 							{

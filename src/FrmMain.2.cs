@@ -272,6 +272,7 @@ namespace GenericHid
 			    options.CWOPID = (string)regTmpKeyL.GetValue("CWOPID", "");
 			    options.CWOPV = (string)regTmpKeyL.GetValue("CWOPV", "");
 			    options.CWOPlatlon = (string)regTmpKeyL.GetValue("CWOPLatLon", "");
+			    options.CWOPhost = (string)regTmpKeyL.GetValue("CWOPHost", "");
 			}
 			finally { if (regTmpKeyL != null) regTmpKeyL.Dispose(); }
 			splashScreen.updateProgress(53);

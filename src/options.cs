@@ -215,6 +215,7 @@ namespace GenericHid
         public static string CWOPID = "";
         public static string CWOPV = "";
         public static string CWOPlatlon = "";
+        public static string CWOPhost = "";
         public static bool cwopEnabled = false;
         public static bool licenseMiniWeb = false;
         public static System.DateTime licenseMiniWebExpires = new System.DateTime(2014, 1, 1, 23, 59, 59);

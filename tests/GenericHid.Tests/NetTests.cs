@@ -1,0 +1,361 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace GenericHid.Tests
+{
+	/// <summary>
+	/// Starts stubs/services.py (HTTP through the proxy setting, SMTP sink, APRS-IS on 14580) for the network jobs.
+	/// </summary>
+	public sealed class OutsideServices : IDisposable
+	{
+		public readonly string Dir = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
+		public readonly int HttpPort = FreePort();
+		public readonly int SmtpPort = FreePort();
+		readonly Process process;
+		readonly IWebProxy saved = WebRequest.DefaultWebProxy;
+
+		public OutsideServices()
+		{
+			ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Repo("stubs/services.py") + "\" --http " + HttpPort + " --smtp " + SmtpPort + " --aprs 14580 --dir \"" + Dir + "\"");
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			process = Process.Start(psi);
+			process.StandardOutput.ReadLine();
+			// Under MONO_IOMAP a stream opened on "C:\\VIS\\name" lands in the folder "C:/VIS" below the working folder.
+			Directory.CreateDirectory("C:/VIS");
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + HttpPort, true);
+			Environment.SetEnvironmentVariable("SERVICES_DIR", Dir);
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + HttpPort);
+			Environment.SetEnvironmentVariable("PATH", Repo("stubs/bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
+		}
+
+		public static string Repo(string path)
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(dir, "GenericHid.csproj")))
+			{
+				dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+			}
+			return Path.Combine(dir, path);
+		}
+
+		static int FreePort()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
+		/// <summary>Lines of a log in the state folder that contain every one of the words, waiting up to 10 s for the first.</summary>
+		public string[] Log(string name, params string[] words)
+		{
+			string path = Path.Combine(Dir, name);
+			for (int i = 0; i < 100; i++)
+			{
+				string[] lines = File.Exists(path) ? File.ReadAllLines(path).Where(l => words.All(l.Contains)).ToArray() : new string[0];
+				if (lines.Length > 0)
+				{
+					return lines;
+				}
+				Thread.Sleep(100);
+			}
+			return new string[0];
+		}
+
+		/// <summary>The messages the SMTP sink stored, oldest first.</summary>
+		public string[] Mail()
+		{
+			string dir = Path.Combine(Dir, "mail");
+			return Directory.Exists(dir) ? Directory.GetFiles(dir).OrderBy(f => f).Select(File.ReadAllText).ToArray() : new string[0];
+		}
+
+		public void Dispose()
+		{
+			WebRequest.DefaultWebProxy = saved;
+			process.Kill();
+			process.WaitForExit();
+		}
+	}
+
+	[Collection("FrmMain")]
+	public class NetTests : IClassFixture<OutsideServices>
+	{
+		readonly OutsideServices services;
+		readonly FrmMain form;
+
+		public NetTests(OutsideServices services)
+		{
+			this.services = services;
+			options.encrsalt = "VISR0011223344AA";
+			options.VisID = "stationowner";
+			options.VisPW = "secret";
+			options.readerVersion = "3.5.0";
+			options.idvalid = true;
+			options.unitsImperial = true;
+			options.license18S = options.licenseCWOP = options.licenseSQL18S = options.licenseMiniWeb = false;
+			form = new FrmMain();
+			GenericHid.FrmMy = form;
+		}
+
+		static object Call(object target, string name, params object[] args)
+		{
+			Type t = target as Type ?? target.GetType();
+			return t.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target is Type ? null : target, args);
+		}
+
+		static object Get(object target, string name)
+		{
+			return target.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+		}
+
+		static void Set(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		}
+
+		/// <summary>Runs a worker's DoWork handler on this thread and hands its result to the completion handler.</summary>
+		object RunWorker(string worker, object argument = null)
+		{
+			DoWorkEventArgs e = new DoWorkEventArgs(argument);
+			Call(form, worker + "_DoWork", form, e);
+			Call(form, worker + "_RunWorkerCompleted", form, new RunWorkerCompletedEventArgs(e.Result, null, false));
+			return e.Result;
+		}
+
+		/// <summary>A full data set: the current reading 68.5F 55%, and one reading a minute for the last 15 minutes.</summary>
+		void Readings()
+		{
+			Set(form, "fulldataset", true);
+			Set(form, "windcounter", 5);
+			FrmMain.curobs = new Obs(DateTime.UtcNow.ToBinary(), 68.5f, 55, 70.2f, 40, 3, 16.1, 0, 1013.2f);
+			Obsdata.observations.Clear();
+			for (int i = 15; i > 0; i--)
+			{
+				Obsdata.observations.Add(new Obs(DateTime.UtcNow.AddMinutes(-i).ToBinary(), 68.5f, 55, 70.2f, 40, 3, 16.1, i == 3 ? 2 : 0, 1013.2f));
+			}
+			Obsdata.observations.Add(FrmMain.curobs);
+			intdata.rainlast = 120;
+			form.RainStartToday = 100;
+		}
+
+		/// <summary>The reader's own e-mail settings pointed at the SMTP sink.</summary>
+		void MailToSink()
+		{
+			options.emailEnabled = true;
+			options.emailAddress = "owner@station.example";
+			options.emailServer = "127.0.0.1";
+			options.SMTPport = services.SmtpPort;
+			options.emailSSL = false;
+			options.emailAuthentication = false;
+			options.notifyhrstart = 0;
+			options.notifyhrstop = 24;
+			options.msgqlen = 0;
+		}
+
+		[Fact]
+		public void NewsItemsComeFromTheNewsServiceWithThePitchForUnlicensedUsers()
+		{
+			Set(form, "lastnews", DateTime.MinValue);
+			Call(form, "PopulateNews");
+			Assert.Contains(FrmMain.NewsItems, n => n.NewsTitle == "Check the console clock after a power cut");
+			Assert.StartsWith("SUBSCRIBERS GET WEATHER ALERTS", FrmMain.NewsItems.Last().NewsTitle);
+			Assert.NotEmpty(services.Log("requests.log", "news.example", "/NEW"));
+		}
+
+		[Fact]
+		public void AlertInTheFeedShowsInTheMarquee()
+		{
+			options.licenseCWOP = true;
+			alertdata.alertCode = "TXC453";
+			RunWorker("NWSget");
+			Assert.Contains(FrmMain.MarqueeItems, m => m.AlertTitle.StartsWith("Heat Advisory issued June 03"));
+			Assert.Equal(System.Drawing.Color.Blue, ((Label)Get(form, "NWS")).ForeColor);
+		}
+
+		[Fact]
+		public void WeatherUndergroundReceivesTheReadings()
+		{
+			Readings();
+			options.wuStationID = "KTXAUSTI99";
+			options.wuPassword = "wu pass";
+			Assert.Equal(0, RunWorker("WUupdate"));
+			Assert.Equal(System.Drawing.Color.Green, ((Label)Get(form, "WURF")).ForeColor);
+			Assert.NotEmpty(services.Log("requests.log", "rtupdate.wunderground.com", "ID=KTXAUSTI99", "PASSWORD=wu+pass", "tempf=68.5", "humidity=55", "dailyrainin=0.20", "\t200\tsuccess"));
+		}
+
+		[Fact]
+		public void PwsWeatherReceivesTheReadings()
+		{
+			Readings();
+			options.pwsStationID = "AUSTIN99";
+			options.pwsPassword = "pws";
+			Assert.Equal(0, RunWorker("PWSupdate"));
+			Assert.Equal(System.Drawing.Color.Green, ((Label)Get(form, "PWS")).ForeColor);
+			Assert.NotEmpty(services.Log("requests.log", "www.pwsweather.com", "ID=AUSTIN99", "tempf=68.5", "action=updateraw", "Data Logged"));
+		}
+
+		[Fact]
+		public void WeatherBugReceivesTheReadingsAndAnEmptyIdStopsOnlyWeatherBug()
+		{
+			Readings();
+			options.wbPubID = "p123";
+			options.wbStationNum = "9876";
+			options.wbPassword = "wb";
+			Assert.Equal(0, RunWorker("WBupdate"));
+			Assert.NotEmpty(services.Log("requests.log", "data.backyard2.weatherbug.com", "ID=p123", "num=9876", "tempf=68.5", "Successfully"));
+
+			options.wbPubID = "";
+			options.wbEnabled = options.pwsEnabled = true;
+			Assert.Equal(2, RunWorker("WBupdate"));
+			Assert.False(options.wbEnabled);
+			Assert.True(options.pwsEnabled);
+		}
+
+		[Fact]
+		public void AcuLinkReceivesTheSensorMessage()
+		{
+			Set(form, "AcuLink31", "id=0011223344AA&sensor=01234&mt=5N1x31&windspeed=4&winddir=6&rainfall=0&battery=normal&rssi=3");
+			RunWorker("AcuLinkSend", Get(form, "AcuLink31"));
+			Assert.Equal(System.Drawing.Color.Green, ((Label)Get(form, "MBW")).ForeColor);
+			Assert.NotEmpty(services.Log("requests.log", "POST\twww.acu-link.com\t/messages/", "mt=5N1x31", "success\": 1"));
+		}
+
+		[Fact]
+		public void CwopReceivesTheWeatherPacketOverAprsIs()
+		{
+			Readings();
+			options.licenseCWOP = options.cwopEnabled = true;
+			options.CWOPID = "EW9876";
+			options.CWOPV = "-1";
+			options.CWOPlatlon = "3020.08N/09746.92W";
+			options.CWOPhost = "127.0.0.1";
+			RunWorker("CWOPsend");
+			Assert.True((bool)Get(form, "CWOPsent"));
+			Assert.NotEmpty(services.Log("aprs.log", "EW9876\tunverified\tok\tEW9876>APRS,TCPIP*:@", "z3020.08N/09746.92W_", "t069", "h55b10132 VISR350"));
+		}
+
+		[Fact]
+		public void ThresholdCrossingSendsAnEmailToTheSink()
+		{
+			Readings();
+			MailToSink();
+			options.notifyTempGT = true;
+			options.notifyTempValueH = 60f;
+			options.notifiedTempGT = false;
+			options.notifyTempGTlast = DateTime.MinValue;
+			RunWorker("Notifier");
+			Assert.Contains(services.Mail(), m => m.Contains("Subject: Temperature") && m.Contains("High temperature threshold exceeded") && m.Contains("X-Envelope-To: <owner@station.example>"));
+			Assert.Equal(0, options.msgqlen);
+		}
+
+		[Fact]
+		public void OutsideTheNotifyHoursMailWaitsInTheQueue()
+		{
+			MailToSink();
+			options.notifyhrstart = options.notifyhrstop = DateTime.Now.Hour;
+			Call(form, "notify", "Quiet", "queued");
+			Assert.Equal(1, options.msgqlen);
+			Assert.DoesNotContain(services.Mail(), m => m.Contains("Subject: Quiet"));
+			options.msgqlen = 0;
+		}
+
+		[Fact]
+		public void UpdateCheckFindsNoNewerVersion()
+		{
+			Readings();
+			Set(form, "lastnews", DateTime.Now);
+			Call(form, "checkUpdate");
+			Assert.Equal("VIS Reader V3.5.0", form.Text);
+			Assert.False((bool)Get(form, "updateavailable"));
+			Assert.NotEmpty(services.Log("requests.log", "vls.example", "/VER&VISR0011223344AA&"));
+		}
+
+		[Fact]
+		public void UpdateAvailableIsAnnouncedByEmail()
+		{
+			MailToSink();
+			Set(form, "lastnews", DateTime.Now);
+			Set(form, "rfver", 3.4f);
+			Call(form, "checkUpdate");
+			Assert.Equal("UPDATE", ((Button)Get(form, "ForumButton")).Text);
+			Assert.Contains(services.Mail(), m => m.Contains("Subject: VIS Reader update available") && m.Contains("Version 3.5.0.0 is available"));
+		}
+
+		[Fact]
+		public void UsageReportCarriesTheFeatureBits()
+		{
+			options.wuEnabled = true;
+			options.pwsEnabled = options.wbEnabled = options.AcuLinkEnabled = options.runhttp = options.sql18sEnabled = options.csv18sEnabled = options.cwopEnabled = false;
+			options.useCalculatedIndoorTemp = options.slowMarquee = options.weatherNotify = options.clockNotify = false;
+			options.httpport = "8080";
+			options.miniWebTitle = "My Weather";
+			alertdata.alertCode = "";
+			Call(form, "ReportFeatures");
+			Assert.NotEmpty(services.Log("requests.log", "vls.example\t/FEA&VISR0011223344AA&stationowner&257&8080&My%20Weather"));
+		}
+
+		[Fact]
+		public void LicenceRefusedLeavesLicensedFeaturesOff()
+		{
+			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Licenses", "VISLicense", "");
+			options.cwopEnabled = options.csv18sEnabled = true;
+			Set(form, "checkLicenseAt", DateTime.MinValue);
+			options.midnightprocday = DateTime.Now.Day;
+			Call(form, "TickTasks");
+			Assert.NotEmpty(services.Log("requests.log", "licenses.example\t/VISR0011223344AA"));
+			Assert.False(options.license18S || options.licenseCWOP || options.licenseSQL18S || options.licenseMiniWeb || options.licenseSQLNOT || options.licenseSQLARB);
+			Assert.False(options.cwopEnabled || options.csv18sEnabled);
+			Assert.Equal("Unchecked", Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Licenses", "CWOPEnabled", ""));
+		}
+
+		[Fact]
+		public void ForumIdIsValidatedAtStartAndTurnsTheSavedUploadsOn()
+		{
+			options.idvalid = false;
+			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\WeatherUnderground", "WUEnabled", "Checked");
+			Call(form, "validateUser");
+			Assert.True(options.idvalid);
+			Assert.True(options.wuEnabled);
+			Assert.Equal(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("stationownersecret")), Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Options", "ForumReg", ""));
+		}
+
+		[Fact]
+		public void UpdateDownloadIsRefusedAndTheReaderCarriesOn()
+		{
+			Readings();
+			Set(form, "gotwindfirsttime", true);
+			Set(form, "windcounter", 15);
+			Set(form, "doupdate", true);
+			Set(form, "checkLicenseAt", DateTime.MaxValue);
+			Set(form, "checkforupdateat", DateTime.MaxValue);
+			options.midnightprocday = DateTime.Now.Day;
+			Call(form, "timer1_Tick", form, EventArgs.Empty);
+			Assert.NotEmpty(services.Log("requests.log", "updates.example\t/DLU&VISR0011223344AA&", "\t403\t"));
+			Assert.False((bool)Get(form, "doupdate"));
+			Assert.Contains("Unable to update, continuing", ((TextBox)Get(form, "LogMessageBox")).Text);
+		}
+
+		[Fact]
+		public void AnalyzeInstallStopsAtTheRefusedDownload()
+		{
+			Set(form, "SQLVersion", 0f);
+			options.SQLschemaVersion = 0f;
+			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Licenses\SQL", "VAversion", "1.0.0.0");
+			Call(form, "SQLsave_Click", form, EventArgs.Empty);
+			Assert.NotEmpty(services.Log("requests.log", "licensing.example\t/LDB&VISR0011223344AA&", "&VISAnalyze.exe", "\t403\t"));
+			Assert.Contains("Unable to start VIS Analyze", ((TextBox)Get(form, "LogMessageBox")).Text);
+		}
+	}
+}
