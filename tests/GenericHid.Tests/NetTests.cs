@@ -20,7 +20,8 @@ namespace GenericHid.Tests
 	{
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
 		public readonly int HttpPort = FreePort();
-		public readonly int SmtpPort = FreePort();
+		// Below 32768: the SQL e-mail server's port column (EmailServers.ServerPort) is SMALLINT.
+		public readonly int SmtpPort = FreePort(20000);
 		readonly Process process;
 		readonly IWebProxy saved = WebRequest.DefaultWebProxy;
 
@@ -49,13 +50,23 @@ namespace GenericHid.Tests
 			return Path.Combine(dir, path);
 		}
 
-		static int FreePort()
+		static int FreePort(int from = 0)
 		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return port;
+			Random r = new Random();
+			while (true)
+			{
+				TcpListener l = new TcpListener(IPAddress.Loopback, from == 0 ? 0 : r.Next(from, 32768));
+				try
+				{
+					l.Start();
+					int port = ((IPEndPoint)l.LocalEndpoint).Port;
+					l.Stop();
+					return port;
+				}
+				catch (SocketException)
+				{
+				}
+			}
 		}
 
 		/// <summary>Lines of a log in the state folder that contain every one of the words, waiting up to 10 s for the first.</summary>

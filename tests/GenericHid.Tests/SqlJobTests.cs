@@ -12,19 +12,19 @@ namespace GenericHid.Tests
 	/// The SQL jobs, each run through the reader's own code on a database made from the shipped schema.
 	/// </summary>
 	[Collection("FrmMain")]
-	public class SqlJobTests : IClassFixture<ServicesFixture>
+	public class SqlJobTests : IClassFixture<OutsideServices>
 	{
 		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
-		private readonly ServicesFixture services;
+		private readonly OutsideServices services;
+		private readonly int mailBefore;
 		private readonly FrmMain frm;
 
-		public SqlJobTests(ServicesFixture services)
+		public SqlJobTests(OutsideServices services)
 		{
 			this.services = services;
-			services.ClearMail();
+			mailBefore = services.Mail().Length;
 			string dir = Path.Combine(Path.GetTempPath(), "sqlj-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			Directory.CreateDirectory("C:\\VIS");
 			options.SQLConnectString = Path.Combine(dir, "visreader.sdf");
 			options.licenseSQL18S = options.licenseSQLNOT = options.licenseSQLARB = options.licenseMiniWeb = false;
 			options.sql18sEnabled = options.sqlemEnabled = options.sqlapEnabled = options.MWElementsEnabled = false;
@@ -64,6 +64,12 @@ namespace GenericHid.Tests
 		private T Field<T>(string name)
 		{
 			return (T)typeof(FrmMain).GetField(name, Any).GetValue(frm);
+		}
+
+		// The messages the SMTP sink received during this test.
+		private string[] Mail()
+		{
+			return services.Mail().Skip(mailBefore).ToArray();
 		}
 
 		private void Call(string method, params object[] args)
@@ -152,7 +158,7 @@ namespace GenericHid.Tests
 			int id = Subscriber();
 			Rule(id, 7, 85f, DateTime.Now.AddDays(-1));
 			RunWorker("SQLnotifier");
-			string mail = services.Mail().Single();
+			string mail = Mail().Single();
 			Assert.Contains("ann@home.test", mail);
 			Assert.Contains("High temperature threshold exceeded", mail);
 			using (VISReader db = new VISReader(options.SQLConnectString))
@@ -170,7 +176,7 @@ namespace GenericHid.Tests
 				System.Threading.Thread.Sleep(500);
 			Rule(id, 31, 0, DateTime.Now.AddDays(-1));
 			RunWorker("SQLnotifier");
-			string mail = services.Mail().Single();
+			string mail = Mail().Single();
 			Assert.Contains("Daily Weather Summary", mail);
 			Assert.Contains("77.0", mail);
 		}
@@ -187,7 +193,7 @@ namespace GenericHid.Tests
 				System.Threading.Thread.Sleep(500);
 			Rule(id, 36, zone.ZID, DateTime.Now.AddDays(-1));
 			RunWorker("SQLnotifier");
-			string mail = services.Mail().Single();
+			string mail = Mail().Single();
 			Assert.Contains("Weather Forecast for Travis (Travis), TX", mail);
 			Assert.Contains("high near 99", mail);
 		}
@@ -201,7 +207,7 @@ namespace GenericHid.Tests
 			int id = Subscriber(now.AddHours(2).ToString("HH:00:00"), now.AddHours(3).ToString("HH:00:00"));
 			Rule(id, 7, 85f, DateTime.Now.AddDays(-1));
 			RunWorker("SQLnotifier");
-			Assert.Empty(services.Mail());
+			Assert.Empty(Mail());
 			using (VISReader db = new VISReader(options.SQLConnectString))
 			{
 				Assert.Contains("threshold exceeded", db.MailQueue.Single().Body);
@@ -211,7 +217,7 @@ namespace GenericHid.Tests
 				db.SubmitChanges();
 			}
 			RunWorker("SQLnotifier");
-			Assert.Contains("High temperature threshold exceeded", services.Mail().Single());
+			Assert.Contains("High temperature threshold exceeded", Mail().Single());
 			using (VISReader db = new VISReader(options.SQLConnectString))
 				Assert.Empty(db.MailQueue);
 		}
@@ -226,7 +232,7 @@ namespace GenericHid.Tests
 			Rule(Subscriber(nwscode: "TXC453"), (int)eventIDs.NWSalert, 0, DateTime.Now.AddDays(-1));
 			RunWorker("NWSget");
 			RunWorker("NWSget");
-			string mail = services.Mail().Single();
+			string mail = Mail().Single();
 			Assert.Contains("NWS Alert Issued for TXC453 (Travis)", mail);
 			Assert.Contains("Heat Advisory", mail);
 			using (VISReader db = new VISReader(options.SQLConnectString))
