@@ -170,6 +170,8 @@ namespace GenericHid
                             DNSName.Focus();
                         }
                     }
+                    else
+                        DNSName.ForeColor = Color.DarkGreen;
                 }
                 catch (ArgumentException ex)
                 {

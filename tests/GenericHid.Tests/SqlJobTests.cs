@@ -38,6 +38,48 @@ namespace GenericHid.Tests
 			Obsdata.observations.Clear();
 		}
 
+		private Exception dialogError;
+
+		// Once the modal loop is idle, runs act on the first visible open form that matches, then closes it.
+		private void OnDialog(Func<Form, bool> match, Action<Form> act)
+		{
+			EventHandler h = null;
+			h = (s, e) =>
+			{
+				Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x));
+				if (f == null)
+					return;
+				Application.Idle -= h;
+				try
+				{
+					act(f);
+				}
+				catch (Exception x)
+				{
+					dialogError = dialogError ?? x;
+				}
+				if (!f.IsDisposed && f.Visible)
+					f.Close();
+			};
+			Application.Idle += h;
+		}
+
+		private void OnDialog<T>(Action<T> act) where T : Form
+		{
+			OnDialog(f => f is T, f => act((T)f));
+		}
+
+		private static C Ctl<C>(object form, string name)
+		{
+			return (C)form.GetType().GetField(name, Any).GetValue(form);
+		}
+
+		// Raises one of a form's own handlers, as its control would.
+		private static void Raise(object form, string handler)
+		{
+			form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty });
+		}
+
 		private static Obs Observation(DateTime local, float tempF, uint hum, double windKph, int rain, float baro)
 		{
 			return new Obs(local.ToUniversalTime().ToBinary(), tempF, hum, 70f, 40, 3, windKph, rain, baro);
@@ -285,6 +327,142 @@ namespace GenericHid.Tests
 			for (int i = 0; i < 100 && !File.Exists(fired); i++)
 				System.Threading.Thread.Sleep(50);
 			Assert.True(File.Exists(fired));
+		}
+		[Fact]
+		public void TriggeredLimitEventsAreListed()
+		{
+			Insert(new EventTriggers { EventID = 7, Enabled = true, IsTriggered = true, TriggerCommand = "", TriggerArguments = "", UntriggerCommand = "", UntriggerArguments = "", LastTriggered = new DateTime(2026, 7, 1, 15, 30, 0), LastUntriggered = DateTime.Now });
+			string shown = null;
+			OnDialog(f => f.GetType().Name == "MessageBoxForm", f =>
+			{
+				shown = Ctl<string>(f, "msgbox_text");
+				f.Close();
+			});
+			Call("SQLAP_Click", null, EventArgs.Empty);
+			Assert.Null(dialogError);
+			Assert.Equal("Temperature High at " + new DateTime(2026, 7, 1, 15, 30, 0) + "\r\n", shown);
+		}
+
+		// The SQL e-mail server dialog as a user fills it in: a new definition, tested against the sink, saved.
+		private void NewServer(SQLEMserver d)
+		{
+			Ctl<ComboBox>(d, "FriendlyName").SelectedIndex = 1;
+			Ctl<ComboBox>(d, "FriendlyName").Text = "sink";
+			Raise(d, "FriendlyName_Leave");
+			Ctl<TextBox>(d, "DNSName").Text = "127.0.0.1";
+			Raise(d, "DNSName_Leave");
+			Ctl<TextBox>(d, "Port").Text = services.SmtpPort.ToString();
+			Raise(d, "Port_Leave");
+			Ctl<TextBox>(d, "Email").Text = "reader@station.test";
+			Raise(d, "Email_Leave");
+			Ctl<Button>(d, "Test").PerformClick();
+			Ctl<Button>(d, "Save").PerformClick();
+		}
+
+		[Fact]
+		public void AddressWithNewServerAndItsEventsAreConfigured()
+		{
+			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			OnDialog<SQLEventCfg>(cfg =>
+			{
+				OnDialog<SQLEmailAddress>(a =>
+				{
+					OnDialog<SQLEMserver>(NewServer);
+					Ctl<ComboBox>(a, "FriendlyName").Text = "ann";
+					Raise(a, "FriendlyName_Leave");
+					Ctl<TextBox>(a, "Email").Text = "Ann@Home.test";
+					Raise(a, "Email_Leave");
+					Ctl<ComboBox>(a, "Server").SelectedIndex = 1;
+					Ctl<Button>(a, "Save").PerformClick();
+				});
+				Ctl<ComboBox>(cfg, "Email").SelectedIndex = 1;
+				Ctl<ComboBox>(cfg, "EventList").SelectedItem = "Temperature High";
+				Ctl<Button>(cfg, "Add").PerformClick();
+				Ctl<TextBox>(cfg, "Limit").Text = "85";
+				Ctl<Button>(cfg, "Save").PerformClick();
+				Assert.Contains("Temperature High", Ctl<ListBox>(cfg, "SelectedEvents").Items.Cast<string>());
+				cfg.Close();
+			});
+			Call("SQLEN_Click", null, EventArgs.Empty);
+			Assert.Null(dialogError);
+			Assert.Contains("Test notification", Mail().Single());
+			using (VISReader db = new VISReader(options.SQLConnectString))
+			{
+				NotifyEmail n = db.NotifyEmail.Single();
+				Assert.Equal(7, n.EventID);
+				Assert.Equal(85f, n.Limit);
+				Assert.Equal("ANN", n.EmailAddress.EmailFriendlyName);
+				Assert.Equal("ann@home.test", n.EmailAddress.EmailAddress);
+				Assert.Equal("SINK", n.EmailAddress.EmailServer.ServerFriendlyName);
+				Assert.Equal(services.SmtpPort, n.EmailAddress.EmailServer.ServerPort);
+			}
+		}
+
+		[Fact]
+		public void ForecastZoneIsChosenFromTheCatalogue()
+		{
+			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			int id = Subscriber();
+			OnDialog<SQLEventCfg>(cfg =>
+			{
+				OnDialog<NWSzoneSelect>(z =>
+				{
+					Ctl<ComboBox>(z, "State").SelectedItem = "TX";
+					ComboBox county = Ctl<ComboBox>(z, "County");
+					county.SelectedItem = county.Items.Cast<string>().First(c => c.StartsWith("Travis"));
+					Ctl<Button>(z, "Save").PerformClick();
+				});
+				Ctl<ComboBox>(cfg, "Email").SelectedItem = "Ann";
+				Ctl<ComboBox>(cfg, "EventList").SelectedItem = "Forecast";
+				Ctl<Button>(cfg, "Add").PerformClick();
+				Ctl<Button>(cfg, "ChooseZone").PerformClick();
+				Assert.Equal("TX-Travis (Travis)", Ctl<Label>(cfg, "NWSLocation").Text);
+				Ctl<MaskedTextBox>(cfg, "NotifyTime").Text = "06:30";
+				Ctl<Button>(cfg, "Save").PerformClick();
+				cfg.Close();
+			});
+			Call("SQLEN_Click", null, EventArgs.Empty);
+			Assert.Null(dialogError);
+			using (VISReader db = new VISReader(options.SQLConnectString))
+			{
+				NotifyEmail n = db.NotifyEmail.Single();
+				Assert.Equal(36, n.EventID);
+				Assert.Equal(db.NWSzones.Single(z => z.ZoneID == "TX192").ZID, (int)n.Limit);
+				Assert.Equal(new TimeSpan(6, 30, 0), n.LastNotified.TimeOfDay);
+			}
+		}
+
+		[Fact]
+		public void EventSoundIsChosenAndSwitchedOn()
+		{
+			options.sql18sEnabled = true;
+			string wav = Path.Combine(Path.GetDirectoryName(options.SQLConnectString), "event.wav");
+			File.WriteAllBytes(wav, Wav());
+			using (NotifyWeatherEvents events = new NotifyWeatherEvents())
+			{
+				events.Show();
+				OnDialog<ConfigSounds>(c =>
+				{
+					Ctl<ListBox>(c, "SoundEvents").SelectedItem = "Temperature High";
+					OpenFileDialog file = Ctl<OpenFileDialog>(c, "SoundFile");
+					file.FileName = wav;
+					c.GetType().GetMethod("SoundFile_FileOk", Any).Invoke(c, new object[] { file, new CancelEventArgs() });
+					Ctl<Button>(c, "EnableSound").PerformClick();
+					Ctl<Button>(c, "Preview").PerformClick();
+					c.Close();
+				});
+				Assert.True(Ctl<Button>(events, "ConfigSound").Enabled);
+				Raise(events, "ConfigSound_Click");
+				events.Close();
+			}
+			Assert.Null(dialogError);
+			using (VISReader db = new VISReader(options.SQLConnectString))
+			{
+				Sounds s = db.Sounds.Single();
+				Assert.Equal(7, s.EventID);
+				Assert.Equal(wav, s.SoundFile);
+				Assert.True(s.Enabled);
+			}
 		}
 	}
 }
