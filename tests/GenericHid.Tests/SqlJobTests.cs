@@ -174,6 +174,9 @@ namespace GenericHid.Tests
 			using (VISReader db = new VISReader(options.SQLConnectString))
 				Assert.Equal("new", db.NWSalert.Single().AlertID);
 			Assert.Equal(61f, RecordData.DayHighTemp, 1);
+			// J09: a .sdf database is no LocalDB, so no backup runs and the day's processing ends.
+			Assert.False(Field<bool>("SQLbackupRunning"));
+			Assert.Equal(System.Drawing.Color.Black, Field<Label>("DailyProc").BackColor);
 		}
 
 		[Fact]
@@ -360,41 +363,79 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void AddressWithNewServerAndItsEventsAreConfigured()
+		public void NewServerIsTestedAndSaved()
+		{
+			options.sql18sEnabled = options.sqlemEnabled = true;
+			options.SQLemailAddress = new EmailAddresses { EmailFriendlyName = "<Add New Email Address>" };
+			using (SQLEmailAddress a = new SQLEmailAddress())
+			{
+				a.Show();
+				OnDialog<SQLEMserver>(NewServer);
+				Ctl<ComboBox>(a, "Server").SelectedIndex = 1;
+				Assert.Equal("SINK", Ctl<ComboBox>(a, "Server").Text);
+				a.Close();
+			}
+			Assert.Null(dialogError);
+			Assert.Contains("Test notification", Mail().Single());
+			using (VISReader db = new VISReader(options.SQLConnectString))
+			{
+				EmailServers server = db.EmailServers.Single();
+				Assert.Equal("127.0.0.1", server.ServerAddress);
+				Assert.Equal(services.SmtpPort, server.ServerPort);
+			}
+		}
+
+		[Fact]
+		public void AddressIsAddedFromTheEventsDialog()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			Insert(new EmailServers { ServerFriendlyName = "SINK", ServerAddress = "127.0.0.1", ServerPort = 25, AuthUserName = "", AuthUserPassword = "" });
 			OnDialog<SQLEventCfg>(cfg =>
 			{
 				OnDialog<SQLEmailAddress>(a =>
 				{
-					OnDialog<SQLEMserver>(NewServer);
 					Ctl<ComboBox>(a, "FriendlyName").Text = "ann";
 					Raise(a, "FriendlyName_Leave");
 					Ctl<TextBox>(a, "Email").Text = "Ann@Home.test";
 					Raise(a, "Email_Leave");
-					Ctl<ComboBox>(a, "Server").SelectedIndex = 1;
+					Ctl<ComboBox>(a, "Server").SelectedItem = "SINK";
 					Ctl<Button>(a, "Save").PerformClick();
 				});
 				Ctl<ComboBox>(cfg, "Email").SelectedIndex = 1;
+				Assert.Equal("ANN", Ctl<ComboBox>(cfg, "Email").Text);
+			});
+			Call("SQLEN_Click", null, EventArgs.Empty);
+			Assert.Null(dialogError);
+			using (VISReader db = new VISReader(options.SQLConnectString))
+			{
+				EmailAddresses a = db.EmailAddresses.Single();
+				Assert.Equal("ann@home.test", a.EmailAddress);
+				Assert.Equal("SINK", a.EmailServer.ServerFriendlyName);
+			}
+		}
+
+		[Fact]
+		public void LimitEventIsAddedForAnAddress()
+		{
+			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
+			Subscriber();
+			OnDialog<SQLEventCfg>(cfg =>
+			{
+				Ctl<ComboBox>(cfg, "Email").SelectedItem = "Ann";
 				Ctl<ComboBox>(cfg, "EventList").SelectedItem = "Temperature High";
 				Ctl<Button>(cfg, "Add").PerformClick();
 				Ctl<TextBox>(cfg, "Limit").Text = "85";
 				Ctl<Button>(cfg, "Save").PerformClick();
 				Assert.Contains("Temperature High", Ctl<ListBox>(cfg, "SelectedEvents").Items.Cast<string>());
-				cfg.Close();
 			});
 			Call("SQLEN_Click", null, EventArgs.Empty);
 			Assert.Null(dialogError);
-			Assert.Contains("Test notification", Mail().Single());
 			using (VISReader db = new VISReader(options.SQLConnectString))
 			{
 				NotifyEmail n = db.NotifyEmail.Single();
 				Assert.Equal(7, n.EventID);
 				Assert.Equal(85f, n.Limit);
-				Assert.Equal("ANN", n.EmailAddress.EmailFriendlyName);
-				Assert.Equal("ann@home.test", n.EmailAddress.EmailAddress);
-				Assert.Equal("SINK", n.EmailAddress.EmailServer.ServerFriendlyName);
-				Assert.Equal(services.SmtpPort, n.EmailAddress.EmailServer.ServerPort);
+				Assert.True(n.Enabled);
 			}
 		}
 
@@ -419,7 +460,6 @@ namespace GenericHid.Tests
 				Assert.Equal("TX-Travis (Travis)", Ctl<Label>(cfg, "NWSLocation").Text);
 				Ctl<MaskedTextBox>(cfg, "NotifyTime").Text = "06:30";
 				Ctl<Button>(cfg, "Save").PerformClick();
-				cfg.Close();
 			});
 			Call("SQLEN_Click", null, EventArgs.Empty);
 			Assert.Null(dialogError);
@@ -449,7 +489,6 @@ namespace GenericHid.Tests
 					c.GetType().GetMethod("SoundFile_FileOk", Any).Invoke(c, new object[] { file, new CancelEventArgs() });
 					Ctl<Button>(c, "EnableSound").PerformClick();
 					Ctl<Button>(c, "Preview").PerformClick();
-					c.Close();
 				});
 				Assert.True(Ctl<Button>(events, "ConfigSound").Enabled);
 				Raise(events, "ConfigSound_Click");
