@@ -542,7 +542,7 @@ namespace GenericHid
                 if ((ReadRfData[3] & 0x3F) == 0x38)
                 {
                     if (par3){
-                        int tempi5 = ReadRfData[7];
+                        int tempi5 = ReadRfData[7] & 0x7F;
                         // Only 1..99 % is accepted; other values are logged and the previous
                         // humidity stays.
                         if (tempi5 < 1 || tempi5 > 99)

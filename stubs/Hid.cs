@@ -5,33 +5,44 @@ namespace GenericHid
 {
 	/// <summary>
 	/// Stands in for the Windows-only generic HID layer (hid.dll / kernel32): only the members the
-	/// reader calls.
+	/// reader calls. The device behind a handle is the simulated console (SimConsole.cs); a closed
+	/// or invalid handle reaches no device, and every call on it fails without throwing.
 	/// </summary>
 	internal sealed class Hid
 	{
+		private int inputBuffers = 32;
+
 		public bool FlushQueue(SafeFileHandle hidHandle)
 		{
-			throw new NotImplementedException("The console: HID replacement, simulated console, decoders and live readings");
+			// Reports are fetched by GET_REPORT only, so no interrupt input is ever queued.
+			return SimConsole.Find(hidHandle) != null;
 		}
 
 		public bool GetNumberOfInputBuffers(SafeFileHandle hidHandle, ref int numberOfInputBuffers)
 		{
-			throw new NotImplementedException("The console: HID replacement, simulated console, decoders and live readings");
+			if (SimConsole.Find(hidHandle) == null) return false;
+			numberOfInputBuffers = inputBuffers;
+			return true;
 		}
 
 		public bool SetNumberOfInputBuffers(SafeFileHandle hidHandle, int numberBuffers)
 		{
-			throw new NotImplementedException("The console: HID replacement, simulated console, decoders and live readings");
+			// HidD_SetNumInputBuffers takes 2 to 512.
+			if (SimConsole.Find(hidHandle) == null || numberBuffers < 2 || numberBuffers > 512) return false;
+			inputBuffers = numberBuffers;
+			return true;
 		}
 
 		public bool GetInputReportViaControlTransfer(SafeFileHandle hidHandle, ref byte[] inputReportBuffer)
 		{
-			throw new NotImplementedException("The console: HID replacement, simulated console, decoders and live readings");
+			SimConsole console = SimConsole.Find(hidHandle);
+			return console != null && console.GetInputReport(inputReportBuffer);
 		}
 
 		public bool SendOutputReportViaControlTransfer(SafeFileHandle hidHandle, ref byte[] outputReportBuffer)
 		{
-			throw new NotImplementedException("The console: HID replacement, simulated console, decoders and live readings");
+			SimConsole console = SimConsole.Find(hidHandle);
+			return console != null && console.SetOutputReport(outputReportBuffer);
 		}
 	}
 
@@ -42,7 +53,9 @@ namespace GenericHid
 	{
 		public bool StopReceivingDeviceNotifications(IntPtr deviceNotificationHandle)
 		{
-			throw new NotImplementedException("The console: HID replacement, simulated console, decoders and live readings");
+			// The reader never registers for notifications, so only a real registration could be
+			// removed; a zero handle fails as UnregisterDeviceNotification does.
+			return deviceNotificationHandle != IntPtr.Zero;
 		}
 	}
 }
