@@ -96,7 +96,7 @@ namespace GenericHid
 		private double intmp;
 		private double inhum;
 		private double baro;
-		private DateTime tempLastTime;
+		private DateTime tempLastTime = DateTime.Now;
 		private DateTime baroLastTime;
 		private int wpeak;
 		private int wdir;

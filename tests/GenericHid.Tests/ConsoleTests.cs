@@ -1,0 +1,164 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace GenericHid.Tests
+{
+	/// <summary>
+	/// The console jobs through FrmMain's own code, reading a simulated console fed by a readings
+	/// file; the decoders against reports encoded here from the console family's protocol.
+	/// </summary>
+	[Collection("FrmMain")]
+	public class ConsoleTests : IDisposable
+	{
+		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+		private const string Options = @"HKEY_CURRENT_USER\Software\VIS\VISReader\Options";
+		private const string WD = @"HKEY_CURRENT_USER\wdisplayftp.ini\acuritedata";
+		private readonly string readings = Path.Combine(Path.GetTempPath(), "readings-" + Guid.NewGuid().ToString("N") + ".txt");
+		private FrmMain frm;
+
+		private static object Get(object o, string name)
+		{
+			return o.GetType().GetField(name, Any).GetValue(o);
+		}
+
+		private static void Set(object o, string name, object value)
+		{
+			o.GetType().GetField(name, Any).SetValue(o, value);
+		}
+
+		private static object Call(object o, string name, params object[] args)
+		{
+			return o.GetType().GetMethod(name, Any).Invoke(o, args);
+		}
+
+		private string Text(string control)
+		{
+			return ((Control)Get(frm, control)).Text;
+		}
+
+		// A reader whose console sends these readings (one line per read cycle).
+		private FrmMain Reader(params string[] lines)
+		{
+			File.WriteAllLines(readings, lines);
+			Registry.SetValue(Options, "ConsoleReadings", readings);
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\VIS\VISReader\Adjustments"))
+			{
+				k.DeleteValue("BCV", false);
+				k.SetValue("CCN", "False");
+			}
+			options.sensorID = 0;
+			options.unitsImperial = true;
+			options.tempAdjust = 0;
+			options.humAdjust = 0;
+			options.baroAdjust = 0;
+			intdata.rainlast = -1;
+			frm = new FrmMain();
+			Set(frm, "lastnews", DateTime.Now);
+			Set(frm, "MyHid", new Hid());
+			Assert.True((bool)Call(frm, "FindTheHid"));
+			return frm;
+		}
+
+		public void Dispose()
+		{
+			if (frm != null) frm.Dispose();
+			File.Delete(readings);
+		}
+
+		[Theory]
+		[InlineData(0, 0.0)]
+		[InlineData(1, 1.8278)]
+		[InlineData(37, 31.6286)]
+		[InlineData(200, 166.56)]
+		public void WindDecodesTheSensorCount(int count, double kph)
+		{
+			frm = new FrmMain();
+			// Count in bits 0-4 of byte 4 and 4-6 of byte 5; parity bits and the low nibble are not speed.
+			byte b4 = (byte)(0x80 | count >> 3), b5 = (byte)(0x80 | (count & 7) << 4 | 0x0F);
+			Assert.Equal(kph, (float)Call(frm, "windkph", b4, b5), 3);
+			Assert.Equal(kph * 0.6213712, (float)Call(frm, "windmph", b4, b5), 3);
+			Assert.Equal(kph / 3.6, (float)Call(frm, "windmps", b4, b5), 3);
+		}
+
+		[Fact]
+		public void PressureDecodesBothSensors()
+		{
+			frm = new FrmMain();
+			options.useCalculatedIndoorTemp = false;
+			// Reports of an HP03 console (849.53 hPa, 18.96 C by the data sheet) and a 2032C (1021.19 hPa, 22.15 C).
+			byte[] hp03 = { 2, 0, 0, 0x4C, 0xBE, 0x0D, 0xEC, 0x01, 0x52, 0x03, 0x62, 0x7E, 0x38, 0x18, 0xEE, 0x09, 0xC4, 0x08, 0x22, 0x06, 0x07, 0x7B, 0xA4, 0x8A, 0x46 };
+			byte[] c2032 = { 2, 0, 0, 0x80, 0, 0, 0, 0, 0, 0x04, 0, 0x10, 0, 0, 0, 0x09, 0x60, 1, 1, 1, 1, 0x8F, 0xC7, 0x4C, 0xD3 };
+			Assert.Equal(84953.4, (double)Call(frm, "baropa", hp03), 0);
+			Assert.Equal(66.13, intdata.intempb, 1);
+			Assert.Equal(102118.75, (double)Call(frm, "baropa", c2032), 1);
+			Assert.Equal(71.87, intdata.intempb, 1);
+		}
+
+		[Fact]
+		public void RainCounterDropsItsParityBitAndWraps()
+		{
+			frm = new FrmMain();
+			intdata.rainlast = 16380;
+			Set(frm, "RainStartToday", 16300);
+			Set(frm, "RainStartMonth", 0);
+			Set(frm, "RainStartYear", 0);
+			// Counter 5 with bit 7 of byte 6 set for parity: 9 counts since 16380, 89 since the day began.
+			Call(frm, "updateRain", 0x80 << 7 | 5);
+			Assert.Equal(5, intdata.rainlast);
+			Assert.Equal(9, (int)Get(frm, "obsrain"));
+			Assert.Equal("0.89in", Text("RainfallToday"));
+		}
+
+		[Fact]
+		public void J02_ReadingsShowAsDecodedInImperialAndMetric()
+		{
+			Reader("72.5 44 20 ESE 1234 1013.2 70 40 low 2", "70.1 95 0 N 1240 1013.0 70 40 ok 3");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR2");
+			Assert.Equal("ESE", Text("WindDir").Trim());
+			Assert.Equal("112.5", Text("WindDirDeg"));
+			Assert.Equal("12.45mph", Text("WindSpeedMPH"));
+			Assert.Equal("72.5F", Text("TempF"));
+			Assert.Equal("44%", Text("Humidity"));
+			Assert.Equal("None", Text("RainfallToday"));
+			Assert.Equal(1013.2, intdata.pressure, 1);
+			Assert.EndsWith(" inHg", Text("BaroinHg"));
+			Assert.Equal("A", Text("Channel"));
+			Assert.False(options.batteryok);
+			Assert.Equal(2, options.rssi);
+			options.unitsImperial = false;
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR1");
+			Assert.Equal("N", Text("WindDir").Trim());
+			Assert.Equal("0.00kph", Text("WindSpeedMPH"));
+			Assert.Equal("1.5mm", Text("RainfallToday"));
+			Assert.Equal("21.2C", Text("TempF"));
+			Assert.Equal("95%", Text("Humidity"));
+			Assert.True(options.batteryok);
+			Assert.True((bool)Get(frm, "fulldataset"));
+		}
+
+		[Fact]
+		public void J03_BarometerIsReadAndItsCalibrationChecked()
+		{
+			Reader("50 50 0 N 0 1001.5 68 40 ok 3");
+			Call(frm, "ReadR2");
+			Assert.Equal(1001.5, intdata.pressure, 1);
+			Assert.Equal(Math.Round(intdata.pressure * 29.52998016) / 1000, double.Parse(Text("BaroinHg").Split(' ')[0]), 3);
+			byte[] bcv = (byte[])Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Adjustments", "BCV", null);
+			Assert.Equal(0x74, bcv[0]);
+			// A stored block from another console: the first mismatch decodes with the stored block.
+			bcv[0] = 0x70;
+			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Adjustments", "BCV", bcv, RegistryValueKind.Binary);
+			Call(frm, "ReadR2");
+			Assert.Equal(Color.DarkGoldenrod, ((Control)Get(frm, "R2CAL")).BackColor);
+			Assert.True((bool)Get(frm, "bcalmismatch"));
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using Xunit;
+
+namespace GenericHid.Tests
+{
+	[CollectionDefinition("FrmMain", DisableParallelization = true)] public class FrmMainCollection {}
+}
