@@ -721,7 +721,7 @@ namespace GenericHid
                    data.DewPoint.ToString("F1") + "," + data.InTemp.ToString("F1") + "," +
                    data.InHum.ToString() + "," + data.WindDirDeg.ToString("F1") + "," +
                    data.WindSpeed.ToString("F2") + "," + data.HeatIndex.ToString("F1") + "," +
-                   data.WindChill.ToString("F1") + "," + (obsrain / 100.0f).ToString("F2") + ",";
+                   data.WindChill.ToString("F1") + "," + (data.RainIn / 100.0f).ToString("F2") + ",";
             if (options.unitsImperial)
             {
                 appendString = appendString + data.Baro.ToString("F3") + ",";

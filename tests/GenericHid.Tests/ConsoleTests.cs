@@ -51,12 +51,6 @@ namespace GenericHid.Tests
 				k.DeleteValue("BCV", false);
 				k.SetValue("CCN", "False");
 			}
-			options.sensorID = 0;
-			options.unitsImperial = true;
-			options.tempAdjust = 0;
-			options.humAdjust = 0;
-			options.baroAdjust = 0;
-			intdata.rainlast = -1;
 			frm = new FrmMain();
 			Set(frm, "lastnews", DateTime.Now);
 			Set(frm, "MyHid", new Hid());
@@ -64,10 +58,21 @@ namespace GenericHid.Tests
 			return frm;
 		}
 
+		public ConsoleTests()
+		{
+			options.sensorID = 0;
+			options.unitsImperial = true;
+			options.tempAdjust = 0;
+			options.humAdjust = 0;
+			options.baroAdjust = 0;
+			intdata.rainlast = -1;
+		}
+
 		public void Dispose()
 		{
 			if (frm != null) frm.Dispose();
 			File.Delete(readings);
+			foreach (string f in new[] { "weatherdata.csv", "vis18s.csv", "belvono2.dat" }) File.Delete(AppFile(f));
 		}
 
 		[Theory]
@@ -159,6 +164,170 @@ namespace GenericHid.Tests
 			Call(frm, "ReadR2");
 			Assert.Equal(Color.DarkGoldenrod, ((Control)Get(frm, "R2CAL")).BackColor);
 			Assert.True((bool)Get(frm, "bcalmismatch"));
+		}
+
+		private static string AppFile(string name)
+		{
+			return Application.StartupPath + "\\" + name;
+		}
+
+		private static int Records()
+		{
+			return int.Parse((string)Registry.GetValue(WD + @"\RID4records", "count", "0"));
+		}
+
+		private static string LastLine(string file)
+		{
+			string[] l = File.ReadAllLines(AppFile(file));
+			return l[l.Length - 1];
+		}
+
+		[Fact]
+		public void J04_HistoryIsReadInUsbMode3()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			Set(frm, "usbmode", 3);
+			options.useCalculatedIndoorTemp = false;
+			intdata.intempf = 0;
+			intdata.inhumidity = 0;
+			int before = Records();
+			Call(frm, "BGReadR3_DoWork", null, null);
+			Assert.True((bool)Get(frm, "R3good"));
+			Assert.True(RIDdata.RID5valid);
+			Assert.Equal(before + 1, Records());
+			Assert.Equal("71.5F", Text("IndoorT"));
+			Assert.Equal("45%", Text("IndoorH"));
+		}
+
+		[Fact]
+		public void J05_Usb4BuildsTwelveMinuteRecordsIntoWeatherdataCsv()
+		{
+			Reader("60 50 5 S 100 1010 71.5 45 ok 3", "60 50 5 S 112 1010 71.5 45 ok 3");
+			options.csvformat = 0;
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR2");
+			Call(frm, "ReadR1");
+			Set(frm, "curobs", new Obs(DateTime.UtcNow.ToBinary(), intdata.outtempf, intdata.humidity, 71.5f, 45, intdata.winddir, intdata.wspeed, 0, intdata.pressure));
+			Registry.SetValue(WD + @"\RID4records", "DumpAt", (Records() + 1).ToString());
+			Call(frm, "buildRID4");
+			Assert.Equal(0, Records());
+			string[] csv = LastLine("weatherdata.csv").Split(',');
+			Assert.Equal("71.50", csv[2]);
+			Assert.Equal("60.00", csv[3]);
+			Assert.Equal("180.0", csv[10]);
+			Assert.Equal("0.12", csv[14]);
+		}
+
+		[Fact]
+		public void J06_ConsoleClockTwoMinutesFastIsOk()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			Set(frm, "usbmode", 3);
+			Call(frm, "DoClockSync_DoWork", null, null);
+			options.clockTimeLast = options.clockTimeLast.AddMinutes(-1);
+			Call(frm, "DoClockSync_DoWork", null, null);
+			Call(frm, "DoClockSync_RunWorkerCompleted", null, null);
+			Assert.StartsWith("OK about 01:", Text("ConsoleTime"));
+			Assert.EndsWith(" fast", Text("ConsoleTime"));
+		}
+
+		[Fact]
+		public void J07_ReadFailureResyncsOnceTheConsoleIsBack()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			Call(frm, "ReadR1");
+			File.Delete(readings);
+			Call(frm, "ReadR1");
+			Assert.Equal(1, (int)Get(frm, "errorcount"));
+			Assert.True(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
+			Assert.StartsWith("R1 RT", Text("R1status"));
+			File.WriteAllText(readings, "60 50 5 S 10 1010 71.5 45 ok 3");
+			Call(frm, "ReadR1");
+			Assert.Equal(0, (int)Get(frm, "errorcount"));
+			Assert.False(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
+		}
+
+		[Fact]
+		public void J17_CalibrationOffsetsAreApplied()
+		{
+			Reader("50.0 50 0 N 0 1000.0 68 40 ok 3");
+			options.tempAdjust = 1.5f;
+			options.humAdjust = -4;
+			options.baroAdjust = 250;
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR2");
+			Assert.Equal(50f, intdata.outtempa);
+			Assert.Equal("51.5F", Text("TempF"));
+			Assert.Equal(50u, intdata.humiditya);
+			Assert.Equal("46%", Text("Humidity"));
+			Assert.Equal(1000.0, intdata.pressurea / 100, 1);
+			Assert.Equal(1002.5, intdata.pressure, 1);
+		}
+
+		[Fact]
+		public void J23_LicensedCsvGetsEachEighteenSecondObservation()
+		{
+			Reader("60 50 5 S 100 1010 71.5 45 ok 3", "60 50 5 S 112 1010 71.5 45 ok 3");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR2");
+			Set(frm, "min1st", false);
+			Set(frm, "validating", true);
+			Set(frm, "checkLicenseAt", DateTime.MaxValue);
+			Set(frm, "checkforupdateat", DateTime.MaxValue);
+			options.midnightprocday = DateTime.Now.Day;
+			options.license18S = true;
+			options.license18Sexpires = DateTime.Now.AddDays(30);
+			options.csv18sEnabled = true;
+			try
+			{
+				int obs = Obsdata.observations.Count;
+				Set(frm, "windcounter", 17);
+				Call(frm, "timer1_Tick", null, EventArgs.Empty);
+				Assert.Equal(obs + 1, Obsdata.observations.Count);
+				string[] csv = LastLine("vis18s.csv").Split(',');
+				Assert.Equal("60.0", csv[1]);
+				Assert.Equal("0.12", csv[10]);
+			}
+			finally
+			{
+				options.license18S = false;
+				options.csv18sEnabled = false;
+			}
+		}
+
+		[Fact]
+		public void J25_ConsoleRecordsGoToWeatherdataCsvInMetric()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			Set(frm, "usbmode", 3);
+			options.csvformat = 1;
+			options.unitsImperial = false;
+			Registry.SetValue(WD + @"\RID4records", "DumpAt", "1");
+			Call(frm, "BGReadR3_DoWork", null, null);
+			Call(frm, "BGReadR3_RunWorkerCompleted", null, null);
+			Assert.Equal(0, Records());
+			string[] csv = LastLine("weatherdata.csv").Split(',');
+			Assert.Equal("21.94", csv[2]);
+			Assert.Equal("1010.00", csv[9]);
+			Assert.Equal("0.00", csv[14]);
+		}
+
+		[Fact]
+		public void J28_RawReportsArePublishedForWeatherDisplay()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR2");
+			Call(frm, "ReadR1");
+			string raw = Text("RAW1display");
+			Call(frm, "ReadR1");
+			Call(frm, "ReadR2");
+			Assert.Equal(raw, Registry.GetValue(WD, "data1", null));
+			Assert.StartsWith("02 00 00 74 D4 ", (string)Registry.GetValue(WD, "data3", null));
 		}
 	}
 }
