@@ -19,6 +19,7 @@ namespace GenericHid.Tests
 		private const string Options = @"HKEY_CURRENT_USER\Software\VIS\VISReader\Options";
 		private const string WD = @"HKEY_CURRENT_USER\wdisplayftp.ini\acuritedata";
 		private readonly string readings = Path.Combine(Path.GetTempPath(), "readings-" + Guid.NewGuid().ToString("N") + ".txt");
+		private readonly object setting = Registry.GetValue(Options, "ConsoleReadings", null);
 		private FrmMain frm;
 
 		private static object Get(object o, string name)
@@ -72,6 +73,8 @@ namespace GenericHid.Tests
 		{
 			if (frm != null) frm.Dispose();
 			File.Delete(readings);
+			if (setting != null) Registry.SetValue(Options, "ConsoleReadings", setting);
+			else using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\VIS\VISReader\Options")) k.DeleteValue("ConsoleReadings", false);
 			foreach (string f in new[] { "weatherdata.csv", "vis18s.csv", "belvono2.dat" }) File.Delete(AppFile(f));
 		}
 
@@ -169,6 +172,43 @@ namespace GenericHid.Tests
 		private static string AppFile(string name)
 		{
 			return Application.StartupPath + "\\" + name;
+		}
+
+		// Keeps TickTasks to the reader's own work: no window, licence, update or midnight tasks.
+		private void Quiet()
+		{
+			Set(frm, "min1st", false);
+			Set(frm, "validating", true);
+			Set(frm, "checkLicenseAt", DateTime.MaxValue);
+			Set(frm, "checkforupdateat", DateTime.MaxValue);
+			options.midnightprocday = DateTime.Now.Day;
+		}
+
+		private void Tick()
+		{
+			Quiet();
+			Call(frm, "TickTasks");
+		}
+
+		// Application.Exit posts a quit to the calling thread, so exits happen on a thread of their own.
+		private static void OwnThread(Action a)
+		{
+			Exception e = null;
+			System.Threading.Thread t = new System.Threading.Thread(() =>
+			{
+				try
+				{
+					a();
+				}
+				catch (Exception x)
+				{
+					e = x;
+				}
+			});
+			t.SetApartmentState(System.Threading.ApartmentState.STA);
+			t.Start();
+			t.Join();
+			if (e != null) throw new Exception(e.Message, e);
 		}
 
 		private static int Records()
@@ -273,11 +313,7 @@ namespace GenericHid.Tests
 			Call(frm, "ReadR1");
 			Call(frm, "ReadR1");
 			Call(frm, "ReadR2");
-			Set(frm, "min1st", false);
-			Set(frm, "validating", true);
-			Set(frm, "checkLicenseAt", DateTime.MaxValue);
-			Set(frm, "checkforupdateat", DateTime.MaxValue);
-			options.midnightprocday = DateTime.Now.Day;
+			Quiet();
 			options.license18S = true;
 			options.license18Sexpires = DateTime.Now.AddDays(30);
 			options.csv18sEnabled = true;
@@ -328,6 +364,125 @@ namespace GenericHid.Tests
 			Call(frm, "ReadR2");
 			Assert.Equal(raw, Registry.GetValue(WD, "data1", null));
 			Assert.StartsWith("02 00 00 74 D4 ", (string)Registry.GetValue(WD, "data3", null));
+		}
+
+		[Fact]
+		public void J78_FirstRunMovesTheOldBarometerOffset()
+		{
+			Reader("50 50 0 N 0 1000.0 68 40 ok 3");
+			frm.Dispose();
+			const string Adj = @"HKEY_CURRENT_USER\Software\VIS\VISReader\Adjustments";
+			Registry.SetValue(Adj, "BaroAdjust", 0, RegistryValueKind.DWord);
+			Registry.SetValue(Adj, "inBUD", 15, RegistryValueKind.DWord);
+			Registry.SetValue(Options, "USBMode", "4");
+			System.Net.IWebProxy proxy = System.Net.WebRequest.DefaultWebProxy;
+			System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+			try
+			{
+				OwnThread(() =>
+				{
+					frm = new FrmMain();
+					Set(frm, "lastnews", DateTime.Now);
+					// Answers the verification message box the migration shows.
+					Timer ok = new Timer { Interval = 200 };
+					ok.Tick += (o, e) =>
+					{
+						foreach (Form f in Application.OpenForms) if (f.GetType().Name == "MessageBoxForm") { f.Close(); return; }
+					};
+					ok.Start();
+					Call(frm, "FrmMain_Load", null, EventArgs.Empty);
+					ok.Dispose();
+					Call(frm, "ReadR1");
+					Call(frm, "ReadR2");
+				});
+				Assert.Equal(150, options.baroAdjust);
+				Assert.Equal(150, Registry.GetValue(Adj, "BaroAdjust", 0));
+				Assert.Equal(1001.5, intdata.pressure, 1);
+			}
+			finally
+			{
+				System.Net.WebRequest.DefaultWebProxy = proxy;
+				Registry.SetValue(Adj, "BaroAdjust", 0, RegistryValueKind.DWord);
+				Registry.SetValue(Adj, "inBUD", 0, RegistryValueKind.DWord);
+			}
+		}
+
+		[Fact]
+		public void J79_ExitFlagFileStopsTheReader()
+		{
+			OwnThread(() =>
+			{
+				Reader("50 50 0 N 0 1000.0 68 40 ok 3");
+				File.WriteAllText(AppFile("exitbelvono.txt"), "");
+				Tick();
+			});
+			Assert.False(File.Exists(AppFile("exitbelvono.txt")));
+			Assert.True(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
+		}
+
+		[Fact]
+		public void J80_DumpRequestWritesWeatherdataCsv()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			Set(frm, "usbmode", 3);
+			Registry.SetValue(WD + @"\RID4records", "DumpAt", "120");
+			Call(frm, "BGReadR3_DoWork", null, null);
+			// Under Mono the key with a trailing backslash is a separate handle: set it as the reader reads it.
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey("wdisplayftp.ini\\acuritedata\\")) k.SetValue("DoDump", "True");
+			Tick();
+			Assert.Equal(0, Records());
+			Assert.Equal("71.50", LastLine("weatherdata.csv").Split(',')[2]);
+		}
+
+		[Fact]
+		public void J81_DataDumpFlagSavesTheRawHistory()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			File.WriteAllText(AppFile("datadump.txt"), "");
+			Call(frm, "BGReadR3_DoWork", null, null);
+			Assert.StartsWith("03 AA 55 01 ", File.ReadAllText(AppFile("belvono2.dat")));
+			Tick();
+			Assert.False(File.Exists(AppFile("datadump.txt")));
+		}
+
+		[Fact]
+		public void J82_DebugFlagFileStartsTheDebugLog()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			File.WriteAllText(AppFile("visdebug.txt"), "");
+			try
+			{
+				Tick();
+			}
+			finally
+			{
+				File.Delete(AppFile("visdebug.txt"));
+			}
+			Assert.True((bool)Get(frm, "debugRunning"));
+			Assert.Contains("DEBUG LOGGING ENABLED", Text("LogMessageBox"));
+			Assert.Contains("VIS Reader V3.5.0 running from", File.ReadAllText(AppFile("acu35log.txt")));
+		}
+
+		[Fact]
+		public void J83_Usb1ExitsOnceTheDumpIsSaved()
+		{
+			Registry.SetValue(Options, "USBmode", "1");
+			try
+			{
+				OwnThread(() =>
+				{
+					Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+					Set(frm, "usbmode", 1);
+					Call(frm, "BGReadR3_DoWork", null, null);
+					Tick();
+				});
+			}
+			finally
+			{
+				Registry.SetValue(Options, "USBmode", "4");
+			}
+			Assert.True(File.Exists(AppFile("belvono2.dat")));
+			Assert.True(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
 		}
 	}
 }
