@@ -33,8 +33,9 @@ namespace GenericHid
             try
             {
                 // Shutdown blocks until the BGReadR3 worker finishes, so the handle is not closed
-                // under a running read. It checks once per second.
-                while (BGReadR3.IsBusy)
+                // under a running read. It checks once per second. The worker's own resync (on a
+                // pool thread) does not wait for itself.
+                while (BGReadR3.IsBusy && !Thread.CurrentThread.IsThreadPoolThread)
                 {
                     Thread.Sleep(1000);
                 }

@@ -289,6 +289,23 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
+		public void J07_HistoryReadFailureResyncsWithoutWaitingForItself()
+		{
+			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
+			Set(frm, "usbmode", 3);
+			File.Delete(readings);
+			System.ComponentModel.BackgroundWorker r3 = (System.ComponentModel.BackgroundWorker)Get(frm, "BGReadR3");
+			r3.RunWorkerAsync();
+			for (int i = 0; i < 100 && r3.IsBusy; i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				Application.DoEvents();
+			}
+			Assert.False(r3.IsBusy);
+			Assert.Equal(1, (int)Get(frm, "histerrorcount"));
+		}
+
+		[Fact]
 		public void J17_CalibrationOffsetsAreApplied()
 		{
 			Reader("50.0 50 0 N 0 1000.0 68 40 ok 3");
