@@ -34,7 +34,7 @@ namespace GenericHid
 		/// </summary>
 		private bool FindTheHid()
 		{
-			string file = (string)Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Options", "ConsoleReadings", null);
+			string file = Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Options", "ConsoleReadings", null) as string;
 			SafeFileHandle handle = SimConsole.Open(string.IsNullOrEmpty(file) ? Application.StartupPath + "\\readings.txt" : file);
 			if (handle == null) return false;
 			hidHandle = handle;

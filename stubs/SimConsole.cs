@@ -215,7 +215,7 @@ namespace GenericHid
 				int t = Math.Max(0, Math.Min(2047, (int)Math.Round(cur[0] * 10) + 400));
 				buf[5] = (byte)((n & 7) << 4 | t >> 7);
 				buf[6] = (byte)(t & 0x7F);
-				buf[7] = (byte)((int)cur[1] & 0x7F);
+				buf[7] = (byte)Math.Max(0, Math.Min(127, (int)cur[1]));
 			}
 			for (int i = 3; i < 8; i++)
 			{

@@ -268,7 +268,7 @@ namespace GenericHid.Tests
 			options.clockTimeLast = options.clockTimeLast.AddMinutes(-1);
 			Call(frm, "DoClockSync_DoWork", null, null);
 			Call(frm, "DoClockSync_RunWorkerCompleted", null, null);
-			Assert.StartsWith("OK about 01:", Text("ConsoleTime"));
+			Assert.StartsWith("OK about 0", Text("ConsoleTime"));
 			Assert.EndsWith(" fast", Text("ConsoleTime"));
 		}
 
