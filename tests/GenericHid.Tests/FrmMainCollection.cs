@@ -1,0 +1,3 @@
+using Xunit;
+
+[CollectionDefinition("FrmMain", DisableParallelization = true)] public class FrmMainCollection {}
