@@ -1,3 +1,6 @@
 using Xunit;
 
-[CollectionDefinition("FrmMain", DisableParallelization = true)] public class FrmMainCollection {}
+namespace GenericHid.Tests
+{
+	[CollectionDefinition("FrmMain", DisableParallelization = true)] public class FrmMainCollection {}
+}
