@@ -311,7 +311,9 @@ namespace GenericHid
                             }
                             // Each request overwrites reader.png. The page below points at
                             // /reader.png, which is served from this same file.
-                            image.Save(path2_1 + "reader.png", System.Drawing.Imaging.ImageFormat.Png);
+                            // Saved through a stream: GDI+ under Mono takes the backslash as part of the name.
+                            using (FileStream file = File.Create(path2_1 + "reader.png"))
+                                image.Save(file, System.Drawing.Imaging.ImageFormat.Png);
                         }
                         local1 = stringBuilder.Append("<meta name='description' content='VIS Reader' /><TITLE>VIS Reader Screenshot</TITLE></head><BODY bgcolor='#000000'>");
                         local1 = stringBuilder.Append("<img src='/reader.png' />");

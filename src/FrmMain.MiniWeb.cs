@@ -47,7 +47,7 @@ namespace GenericHid
                 // test page otherwise.
                 if (url == "/")
                 {
-                    if (!File.Exists(@"C:\VIS\MiniWeb\index.html"))
+                    if (!File.Exists(MiniWebFolder + "index.html"))
                     {
                         url = "/MiniWebTest.HTML";
                     }
@@ -114,11 +114,11 @@ namespace GenericHid
                     }
 
                     // make sure the requested file exists
-                    string req_file = @"C:\VIS\MiniWeb\" + url.Substring(1).Replace("/", @"\");
+                    string req_file = MiniWebFolder + url.Substring(1).Replace("/", @"\");
                     // The URL path is mapped straight onto the MiniWeb folder. The folder check
                     // rejects any request that climbs out of it with "..", and such a request gets
                     // the same 404 as a missing file.
-                    if (File.Exists(req_file) && MiniWebPathInFolder(req_file, @"C:\VIS\MiniWeb\"))
+                    if (File.Exists(req_file) && MiniWebPathInFolder(req_file, MiniWebFolder))
                     {
                         // proceed with request
                         // get the extension
@@ -731,15 +731,21 @@ namespace GenericHid
         }
 
         /// <summary>
+        /// The Elements page folder as a full path; Mono finds a relative path written with
+        /// backslashes only once it is rooted.
+        /// </summary>
+        private static readonly string MiniWebFolder = Path.GetFullPath(@"C:\VIS\MiniWeb") + @"\";
+
+        /// <summary>
         /// True only when path, once resolved, lies inside folder. GetFullPath collapses "." and
         /// ".." first, so "C:\VIS\MiniWeb\..\x.txt" resolves to "C:\VIS\x.txt" and fails.
         /// </summary>
         private static bool MiniWebPathInFolder(string path, string folder)
         {
             string root = Path.GetFullPath(folder);
-            // The trailing backslash keeps a sibling folder such as "C:\VIS\MiniWebX" from passing
+            // The trailing separator keeps a sibling folder such as "C:\VIS\MiniWebX" from passing
             // the prefix test.
-            if (!root.EndsWith(@"\")) root += @"\";
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString())) root += Path.DirectorySeparatorChar;
             // The comparison ignores case because Windows file names are case-insensitive.
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }

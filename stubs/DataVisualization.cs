@@ -107,11 +107,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
 		private void DrawArea(Graphics g, ChartArea area, Rectangle bounds)
 		{
 			Axis ax = area.AxisX, ay = area.AxisY;
+			// An axis whose MaximumAutoSize is 0 gets no room, so its labels are left out.
 			string widest = AxisLabel(ay, ay.Maximum).Length > AxisLabel(ay, ay.Minimum).Length ? AxisLabel(ay, ay.Maximum) : AxisLabel(ay, ay.Minimum);
-			SizeF label = g.MeasureString(widest, Font);
-			Rectangle plot = Rectangle.FromLTRB(bounds.Left + (int)label.Width + 8, bounds.Top + (int)(label.Height / 2) + 2, bounds.Right - (int)label.Width / 2 - 4, bounds.Bottom - (int)label.Height - 8);
-			if (plot.Width < 2 || plot.Height < 2)
-				plot = bounds;
+			SizeF label = ay.MaximumAutoSize > 0 ? g.MeasureString(widest, Font) : SizeF.Empty;
+			SizeF xlabel = ax.MaximumAutoSize > 0 ? g.MeasureString(AxisLabel(ax, ax.Maximum), Font) : SizeF.Empty;
+			Rectangle plot = Rectangle.FromLTRB(bounds.Left + (int)label.Width + 8, bounds.Top + (int)(label.Height / 2) + 2, bounds.Right - (int)xlabel.Width / 2 - 4, bounds.Bottom - (int)xlabel.Height - 8);
 			ax.SetPlot(plot.Left, plot.Right);
 			ay.SetPlot(plot.Bottom, plot.Top);
 			if (area.BackColor != Color.Empty)
@@ -130,7 +130,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
 						using (Pen p = new Pen(ay.MajorGrid.LineColor))
 							g.DrawLine(p, plot.Left, py, plot.Right, py);
 					string sy = AxisLabel(ay, vy);
-					g.DrawString(sy, Font, text, plot.Left - g.MeasureString(sy, Font).Width - 4, py - label.Height / 2);
+					if (ay.MaximumAutoSize > 0)
+						g.DrawString(sy, Font, text, plot.Left - g.MeasureString(sy, Font).Width - 4, py - label.Height / 2);
 					double vx = ax.Minimum + (ax.Maximum - ax.Minimum) * i / 5;
 					float px = (float)ax.ValueToPixelPosition(vx);
 					if (ax.MajorGrid.Enabled)
@@ -139,7 +140,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
 					using (Pen p = new Pen(ax.MajorTickMark.LineColor))
 						g.DrawLine(p, px, plot.Bottom - ax.MajorTickMark.Size, px, plot.Bottom + ax.MajorTickMark.Size);
 					string sx = AxisLabel(ax, vx);
-					g.DrawString(sx, Font, text, px - g.MeasureString(sx, Font).Width / 2, plot.Bottom + ax.MajorTickMark.Size + 1);
+					if (ax.MaximumAutoSize > 0)
+						g.DrawString(sx, Font, text, px - g.MeasureString(sx, Font).Width / 2, plot.Bottom + ax.MajorTickMark.Size + 1);
 				}
 				if (ax.MinorTickMark.Enabled && ax.MinorTickMark.IntervalType == DateTimeIntervalType.Hours && ax.MinorTickMark.Interval > 0)
 				{
@@ -244,7 +246,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 		public TickMark MinorTickMark { get; } = new TickMark();
 		public DateTimeIntervalType IntervalOffsetType { get; set; }
 		public double IntervalOffset { get; set; }
-		public float MaximumAutoSize { get; set; }
+		public float MaximumAutoSize { get; set; } = 75f;
 
 		internal void SetPlot(float minimumPixel, float maximumPixel)
 		{

@@ -15,21 +15,19 @@ namespace GenericHid.Tests
 	{
 		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
-		// A reader between reads: workers idle, the wind and baro counters inside the window the handlers wait for.
+		// A reader between reads: the wind and baro counters inside the window the handlers wait for.
 		private static FrmMain Reader(bool fulldataset)
 		{
 			FrmMain frm = new FrmMain();
-			foreach (string worker in new[] { "BGReadR3", "GenCharts" })
-				if (typeof(FrmMain).GetField(worker, Any).GetValue(frm) == null)
-					Set(frm, worker, new BackgroundWorker());
-			foreach (string label in new[] { "WSUP", "MiniWebReq", "Humidity", "RainfallToday" })
-				if (typeof(FrmMain).GetField(label, Any).GetValue(frm) == null)
-					Set(frm, label, new Label());
-			((Label)typeof(FrmMain).GetField("MiniWebReq", Any).GetValue(frm)).Text = "0";
 			Set(frm, "windcounter", 6);
 			Set(frm, "barocounter", 10);
 			Set(frm, "fulldataset", fulldataset);
 			return frm;
+		}
+
+		private static void SetText(FrmMain frm, string label, string text)
+		{
+			((Control)typeof(FrmMain).GetField(label, Any).GetValue(frm)).Text = text;
 		}
 
 		private static void Set(FrmMain frm, string field, object value)
@@ -92,50 +90,62 @@ namespace GenericHid.Tests
 			Obsdata.observations.Clear();
 			DateTime t = DateTime.Now.AddMinutes(-count);
 			for (int i = 0; i < count; i++)
-				Obsdata.observations.Add(new Obs(t.AddMinutes(i).ToUniversalTime().ToBinary(), 60f + i % 10 + 0.5f, (uint)(40 + i % 20), 70.2f, 40, (uint)(i * 22 % 360), 5 + i % 7, i % 3, 1010f + i % 5));
+				Obsdata.observations.Add(new Obs(t.AddMinutes(i).ToUniversalTime().ToBinary(), 60f + i % 10 + 0.5f, (uint)(40 + i % 20), 70.2f, 40, (uint)(i % 16), 5 + i % 7, i % 3, 1010f + i % 5));
 			FrmMain.curobs = Obsdata.observations[count - 1];
 		}
 
 		[Fact]
 		public void ServerStopsAndRestartsOnAnotherPortAndInTheOtherMode()
 		{
-			FrmMain frm = Reader(true);
-			int first = FreePort(), second = FreePort();
-			WebServer ws = Serve(frm.MiniWebStandard, first);
-			Assert.Equal(200, Get(first, "/").Item1);
-			ws.Stop();
-			ws = Serve(frm.MiniWebStandard, second);
-			Assert.Contains("MiniWeb Interface", Text(Get(second, "/")));
-			Assert.Throws<WebException>(() => Get(first, "/"));
-			ws.Stop();
-			ws = Serve(frm.MiniWebElements, second);
-			Assert.Equal(404, Get(second, "/nothing.html").Item1);
-			ws.Stop();
+			options.licenseMiniWeb = true;
+			options.MWElementsEnabled = true;
+			using (FrmMain frm = Reader(true))
+			{
+				int first = FreePort(), second = FreePort();
+				WebServer ws = Serve(frm.MiniWebStandard, first);
+				Assert.Equal(200, Get(first, "/").Item1);
+				ws.Stop();
+				ws = Serve(frm.MiniWebStandard, second);
+				Assert.Contains("MiniWeb Interface", Text(Get(second, "/")));
+				Assert.Throws<WebException>(() => Get(first, "/"));
+				ws.Stop();
+				ws = Serve(frm.MiniWebElements, second);
+				Tuple<int, string, byte[]> r = Get(second, "/nothing.html");
+				ws.Stop();
+				Assert.Equal(404, r.Item1);
+				Assert.StartsWith("404 File Not Found", Text(r));
+			}
 		}
 
 		[Fact]
 		public void MenuPageLinksEveryPage()
 		{
-			int port = FreePort();
-			WebServer ws = Serve(Reader(false).MiniWebStandard, port);
-			Tuple<int, string, byte[]> r = Get(port, "/");
-			ws.Stop();
-			Assert.Equal(200, r.Item1);
-			Assert.StartsWith("text/html", r.Item2);
-			Assert.StartsWith("<html>", Text(r));
-			foreach (string page in new[] { "/weather", "/charts", "/chartsmall", "/sc" })
-				Assert.Contains("href='" + page + "'", Text(r));
+			using (FrmMain frm = Reader(false))
+			{
+				int port = FreePort();
+				WebServer ws = Serve(frm.MiniWebStandard, port);
+				Tuple<int, string, byte[]> r = Get(port, "/");
+				ws.Stop();
+				Assert.Equal(200, r.Item1);
+				Assert.StartsWith("text/html", r.Item2);
+				Assert.StartsWith("<html>", Text(r));
+				foreach (string page in new[] { "/weather", "/charts", "/chartsmall", "/sc" })
+					Assert.Contains("href='" + page + "'", Text(r));
+			}
 		}
 
 		[Fact]
 		public void WeatherPageWaitsForAFullDataSet()
 		{
-			int port = FreePort();
-			WebServer ws = Serve(Reader(false).MiniWebStandard, port);
-			string page = Text(Get(port, "/weather"));
-			ws.Stop();
-			Assert.Contains("Pending full data set", page);
-			Assert.Contains("Your IP address: 127.0.0.1", page);
+			using (FrmMain frm = Reader(false))
+			{
+				int port = FreePort();
+				WebServer ws = Serve(frm.MiniWebStandard, port);
+				string page = Text(Get(port, "/weather"));
+				ws.Stop();
+				Assert.Contains("Pending full data set", page);
+				Assert.Contains("Your IP address: 127.0.0.1", page);
+			}
 		}
 
 		[Fact]
@@ -145,20 +155,27 @@ namespace GenericHid.Tests
 			intdata.outtempf = Obsdata.observations[2].Temp;
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Limits", "temphightoday", "80.5");
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Limits", "templowtoday", "50.5");
-			FrmMain frm = Reader(true);
-			((Label)typeof(FrmMain).GetField("Humidity", Any).GetValue(frm)).Text = "42%";
-			((Label)typeof(FrmMain).GetField("RainfallToday", Any).GetValue(frm)).Text = "---";
-			int port = FreePort();
-			WebServer ws = Serve(frm.MiniWebStandard, port);
-			Tuple<int, string, byte[]> r = Get(port, "/weather");
-			ws.Stop();
-			string page = Text(r);
-			Assert.Equal(200, r.Item1);
-			Assert.Contains("<h2 class='tmp'>62.5</h2>", page);
-			Assert.Contains("High<br />80.5", page);
-			Assert.Contains("Low<br />50.5", page);
-			Assert.Contains("<h2 class='hum'>42%</h2>", page);
-			Assert.Contains("<svg", page);
+			using (FrmMain frm = Reader(true))
+			{
+				// The display as the reader shows a full data set.
+				SetText(frm, "TempF", "62.5F");
+				SetText(frm, "Humidity", "42%");
+				SetText(frm, "WindDir", "NNW");
+				SetText(frm, "WindSpeedMPH", "5.00mph");
+				SetText(frm, "BaroinHg", "30.012 inHg");
+				SetText(frm, "RainfallToday", "0.12 in");
+				int port = FreePort();
+				WebServer ws = Serve(frm.MiniWebStandard, port);
+				Tuple<int, string, byte[]> r = Get(port, "/weather");
+				ws.Stop();
+				string page = Text(r);
+				Assert.Equal(200, r.Item1);
+				Assert.Contains("<h2 class='tmp'>62.5</h2>", page);
+				Assert.Contains("High<br />80.5", page);
+				Assert.Contains("Low<br />50.5", page);
+				Assert.Contains("<h2 class='hum'>42%</h2>", page);
+				Assert.Contains("<canvas id='tempbar'", page);
+			}
 		}
 
 		[Fact]
@@ -166,37 +183,46 @@ namespace GenericHid.Tests
 		{
 			string png = Application.StartupPath + "/rainichart.png";
 			File.WriteAllBytes(png, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0 });
-			int port = FreePort();
-			WebServer ws = Serve(Reader(true).MiniWebStandard, port);
-			string charts = Text(Get(port, "/charts"));
-			string small = Text(Get(port, "/chartsmall"));
-			Tuple<int, string, byte[]> image = Get(port, "/rainichart.png");
-			string unknown = Text(Get(port, "/nosuchchart.png"));
-			ws.Stop();
-			File.Delete(png);
-			Assert.Contains("<img src='/rainichart.png' />", charts);
-			Assert.Contains("<img src='/rainichart.png' width=512 height=200 />", small);
-			Assert.Equal("image/png", image.Item2);
-			Assert.True(IsPng(image.Item3));
-			Assert.Contains("404 Page not found", unknown);
+			File.Delete(Application.StartupPath + "/favicon.ico");
+			using (FrmMain frm = Reader(true))
+			{
+				int port = FreePort();
+				WebServer ws = Serve(frm.MiniWebStandard, port);
+				string charts = Text(Get(port, "/charts"));
+				string small = Text(Get(port, "/chartsmall"));
+				Tuple<int, string, byte[]> image = Get(port, "/rainichart.png");
+				int missing = Get(port, "/favicon.ico").Item1;
+				string unknown = Text(Get(port, "/nosuchchart.png"));
+				ws.Stop();
+				File.Delete(png);
+				Assert.Contains("<img src='/rainichart.png' />", charts);
+				Assert.Contains("<img src='/rainichart.png' width=512 height=200 />", small);
+				Assert.Equal("image/png", image.Item2);
+				Assert.True(IsPng(image.Item3));
+				Assert.Equal(404, missing);
+				Assert.Contains("404 Page not found", unknown);
+			}
 		}
 
 		[Fact]
 		public void ScreenshotPageServesTheReaderWindow()
 		{
-			FrmMain frm = Reader(true);
-			frm.Show();
-			Application.DoEvents();
-			int port = FreePort();
-			WebServer ws = Serve(frm.MiniWebStandard, port);
-			string page = Text(Get(port, "/sc"));
-			Tuple<int, string, byte[]> image = Get(port, "/reader.png");
-			ws.Stop();
-			frm.Close();
-			File.Delete(Application.StartupPath + "/reader.png");
-			Assert.Contains("<img src='/reader.png' />", page);
-			Assert.Equal("image/png", image.Item2);
-			Assert.True(IsPng(image.Item3));
+			using (FrmMain frm = Reader(true))
+			{
+				// Shown without its start-up (FrmMain_Load), which opens the console.
+				frm.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "FrmMain_Load");
+				frm.Show();
+				Application.DoEvents();
+				int port = FreePort();
+				WebServer ws = Serve(frm.MiniWebStandard, port);
+				string page = Text(Get(port, "/sc"));
+				Tuple<int, string, byte[]> image = Get(port, "/reader.png");
+				ws.Stop();
+				File.Delete(Application.StartupPath + "/reader.png");
+				Assert.Contains("<img src='/reader.png' />", page);
+				Assert.Equal("image/png", image.Item2);
+				Assert.True(IsPng(image.Item3));
+			}
 		}
 
 		[Fact]
@@ -206,15 +232,60 @@ namespace GenericHid.Tests
 			string[] names = { "tempchart", "humchart", "dewchart", "preschart", "windchart", "rainchart", "rainichart", "sm-tempchart", "sm-humchart", "sm-preschart" };
 			foreach (string name in names)
 				File.Delete(Application.StartupPath + "/" + name + ".png");
-			using (chart chart = new chart())
-			{
-				chart.savecharts();
-			}
+			using (FrmMain frm = Reader(true))
+				typeof(FrmMain).GetMethod("GenCharts_DoWork", Any).Invoke(frm, new object[] { null, null });
 			foreach (string name in names)
 			{
 				string path = Application.StartupPath + "/" + name + ".png";
 				Assert.True(IsPng(File.ReadAllBytes(path)), name);
 				File.Delete(path);
+			}
+		}
+
+		[Fact]
+		public void ElementsPagesFillPlaceholdersAndWidgets()
+		{
+			options.licenseMiniWeb = true;
+			options.MWElementsEnabled = true;
+			options.unitsImperial = true;
+			AddObservations(3);
+			Directory.CreateDirectory("C:/VIS/MiniWeb");
+			File.WriteAllText("C:/VIS/MiniWeb/index.html", "<p>{TEMP}{TEMPUNITS} {HUM}</p>{TEMPBAR|1|#ffffff|#ff0000|#2080ff|#ff0000}");
+			File.WriteAllText("C:/VIS/MiniWeb/site.css", "p{color:{TEMPCOLOR}}");
+			using (FrmMain frm = Reader(true))
+			{
+				int port = FreePort();
+				WebServer ws = Serve(frm.MiniWebElements, port);
+				Tuple<int, string, byte[]> page = Get(port, "/");
+				Tuple<int, string, byte[]> css = Get(port, "/site.css");
+				ws.Stop();
+				Directory.Delete("C:", true);
+				Assert.StartsWith("text/html", page.Item2);
+				Assert.StartsWith("<p>62.5F " + FrmMain.curobs.Hum + "%</p><canvas id='tempbar'", Text(page));
+				Assert.StartsWith("text/css", css.Item2);
+				Assert.Matches("^p\\{color:#[0-9A-Fa-f]{6}\\}$", Text(css));
+			}
+		}
+
+		[Fact]
+		public void ElementsServesImagesFromItsFolderOnly()
+		{
+			options.licenseMiniWeb = true;
+			options.MWElementsEnabled = true;
+			Directory.CreateDirectory("C:/VIS/MiniWeb");
+			File.WriteAllBytes("C:/VIS/MiniWeb/logo.png", new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0 });
+			string folder = (string)typeof(FrmMain).GetField("MiniWebFolder", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			MethodInfo inFolder = typeof(FrmMain).GetMethod("MiniWebPathInFolder", BindingFlags.NonPublic | BindingFlags.Static);
+			using (FrmMain frm = Reader(true))
+			{
+				int port = FreePort();
+				WebServer ws = Serve(frm.MiniWebElements, port);
+				Tuple<int, string, byte[]> logo = Get(port, "/logo.png");
+				ws.Stop();
+				Directory.Delete("C:", true);
+				Assert.Equal("image/png", logo.Item2);
+				Assert.True(IsPng(logo.Item3));
+				Assert.False((bool)inFolder.Invoke(null, new object[] { folder + @"..\MiniWebX\logo.png", folder }));
 			}
 		}
 	}
