@@ -95,25 +95,52 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void ServerStopsAndRestartsOnAnotherPortAndInTheOtherMode()
+		public void TicksStartTheServerAndRestartItOnAPortOrModeChange()
 		{
-			options.licenseMiniWeb = true;
+			options.idvalid = true;
+			options.midnightprocday = DateTime.Now.Day;
+			options.runhttp = true;
+			options.licenseMiniWeb = false;
 			options.MWElementsEnabled = true;
+			int first = FreePort(), second = FreePort();
+			options.httpport = first.ToString();
 			using (FrmMain frm = Reader(true))
 			{
-				int first = FreePort(), second = FreePort();
-				WebServer ws = Serve(frm.MiniWebStandard, first);
-				Assert.Equal(200, Get(first, "/").Item1);
-				ws.Stop();
-				ws = Serve(frm.MiniWebStandard, second);
-				Assert.Contains("MiniWeb Interface", Text(Get(second, "/")));
-				Assert.Throws<WebException>(() => Get(first, "/"));
-				ws.Stop();
-				ws = Serve(frm.MiniWebElements, second);
-				Tuple<int, string, byte[]> r = Get(second, "/nothing.html");
-				ws.Stop();
-				Assert.Equal(404, r.Item1);
-				Assert.StartsWith("404 File Not Found", Text(r));
+				// As after start-up: first tick done, licence and update checks not due.
+				Set(frm, "min1st", false);
+				Set(frm, "checkLicenseAt", DateTime.MaxValue);
+				Set(frm, "checkforupdateat", DateTime.MaxValue);
+				MethodInfo tick = typeof(FrmMain).GetMethod("TickTasks", Any);
+				try
+				{
+					// Without the MWEB licence the Elements switch is forced off: the standard MiniWeb runs.
+					tick.Invoke(frm, null);
+					Assert.False(options.MWElementsEnabled);
+					Assert.Contains("MiniWeb Interface", Text(Get(first, "/")));
+					options.httpport = second.ToString();
+					tick.Invoke(frm, null);
+					Assert.Contains("MiniWeb Interface", Text(Get(second, "/")));
+					Assert.Throws<WebException>(() => Get(first, "/"));
+					options.licenseMiniWeb = true;
+					options.licenseMiniWebExpires = DateTime.Now.AddDays(30);
+					options.MWElementsEnabled = true;
+					tick.Invoke(frm, null);
+					Tuple<int, string, byte[]> r = Get(second, "/nothing.html");
+					Assert.Equal(404, r.Item1);
+					Assert.StartsWith("404 File Not Found", Text(r));
+					options.runhttp = false;
+					tick.Invoke(frm, null);
+					Assert.Null(options.ws);
+					Assert.Throws<WebException>(() => Get(second, "/"));
+				}
+				finally
+				{
+					if (options.ws != null)
+						options.ws.Stop();
+					options.ws = null;
+					options.licenseMiniWeb = false;
+					options.MWElementsEnabled = false;
+				}
 			}
 		}
 
