@@ -15,6 +15,8 @@ namespace GenericHid.Tests
 	public class DialogTests
 	{
 		const string Reg = "HKEY_CURRENT_USER\\Software\\VIS\\VISReader\\";
+		static readonly string[] Switches = { "CSV18SEnabled", "SQL18SEnabled", "SQLEMEnabled", "SQLAPEnabled", "CWOPEnabled", "MWEBEnabled" };
+		static readonly string[] Boxes = { "CSV18S", "SQL18S", "SQLEM", "SQLAP", "CWOPchk", "MWEB" };
 
 		static T Field<T>(object o, string name)
 		{
@@ -81,12 +83,14 @@ namespace GenericHid.Tests
 		public void LicensedFeaturesSaveSwitchesSqlAndCwop()
 		{
 			SetLicences(true);
+			string sql = options.SQLConnectString;
+			object sqlReg = Registry.GetValue(Reg + "Licenses\\SQL", "SQLstring", "");
 			try
 			{
 				using (Licenses d = new Licenses())
 				{
 					Call(d, "Licenses_Load");
-					foreach (string box in new[] { "CSV18S", "SQL18S", "SQLEM", "SQLAP", "CWOPchk", "MWEB" })
+					foreach (string box in Boxes)
 						Field<CheckBox>(d, box).Checked = true;
 					Field<TextBox>(d, "SQLstring").Text = "visreader.sdf";
 					Field<TextBox>(d, "CWOPID").Text = "cw1234";
@@ -94,7 +98,7 @@ namespace GenericHid.Tests
 					Field<TextBox>(d, "CWOPDecLL").Text = "40.7128,-74.006";
 					Call(d, "btnSave_Click");
 				}
-				foreach (string v in new[] { "CSV18SEnabled", "SQL18SEnabled", "SQLEMEnabled", "SQLAPEnabled", "CWOPEnabled", "MWEBEnabled" })
+				foreach (string v in Switches)
 					Assert.Equal("Checked", Registry.GetValue(Reg + "Licenses", v, ""));
 				Assert.Equal("visreader.sdf", Registry.GetValue(Reg + "Licenses\\SQL", "SQLstring", ""));
 				Assert.Equal("CW1234", Registry.GetValue(Reg + "Licenses\\CWOP", "CWOPID", ""));
@@ -105,6 +109,11 @@ namespace GenericHid.Tests
 			finally
 			{
 				SetLicences(false);
+				foreach (string v in Switches)
+					Registry.SetValue(Reg + "Licenses", v, "Unchecked");
+				options.csv18sEnabled = options.sql18sEnabled = options.sqlemEnabled = options.sqlapEnabled = options.cwopEnabled = options.MWElementsEnabled = false;
+				options.SQLConnectString = sql;
+				Registry.SetValue(Reg + "Licenses\\SQL", "SQLstring", sqlReg ?? "");
 			}
 		}
 
@@ -112,12 +121,12 @@ namespace GenericHid.Tests
 		public void WithoutLicenceEverySwitchStaysOff()
 		{
 			SetLicences(false);
-			foreach (string v in new[] { "CSV18SEnabled", "SQL18SEnabled", "SQLEMEnabled", "SQLAPEnabled", "CWOPEnabled", "MWEBEnabled" })
+			foreach (string v in Switches)
 				Registry.SetValue(Reg + "Licenses", v, "Checked");
 			using (Licenses d = new Licenses())
 			{
 				Call(d, "Licenses_Load");
-				foreach (string box in new[] { "CSV18S", "SQL18S", "SQLEM", "SQLAP", "CWOPchk", "MWEB" })
+				foreach (string box in Boxes)
 				{
 					CheckBox c = Field<CheckBox>(d, box);
 					Assert.False(c.Enabled || c.Checked);
@@ -125,7 +134,7 @@ namespace GenericHid.Tests
 				}
 				Call(d, "btnSave_Click");
 			}
-			foreach (string v in new[] { "CSV18SEnabled", "SQL18SEnabled", "SQLEMEnabled", "SQLAPEnabled", "CWOPEnabled", "MWEBEnabled" })
+			foreach (string v in Switches)
 				Assert.Equal("Unchecked", Registry.GetValue(Reg + "Licenses", v, ""));
 			Assert.False(options.csv18sEnabled || options.sql18sEnabled || options.sqlemEnabled || options.sqlapEnabled || options.cwopEnabled || options.MWElementsEnabled);
 		}
