@@ -454,19 +454,16 @@ namespace GenericHid
 			// TempTrend
 			// 
 			this.TempTrend.Size = new System.Drawing.Size(16, 16);
-			this.TempTrend.Visible = false;
 			this.TempTrend.Name = "TempTrend";
 			// 
 			// HumTrend
 			// 
 			this.HumTrend.Size = new System.Drawing.Size(16, 16);
-			this.HumTrend.Visible = false;
 			this.HumTrend.Name = "HumTrend";
 			// 
 			// BaroTrend
 			// 
 			this.BaroTrend.Size = new System.Drawing.Size(16, 16);
-			this.BaroTrend.Visible = false;
 			this.BaroTrend.Name = "BaroTrend";
 			// 
 			// Channel
@@ -579,6 +576,7 @@ namespace GenericHid
 			this.RID4records.AutoSize = true;
 			this.RID4records.Name = "RID4records";
 			this.RID4records.Text = "";
+			this.RID4records.Click += new System.EventHandler(this.RID4records_Click);
 			// 
 			// ConsoleTime
 			// 
@@ -590,6 +588,7 @@ namespace GenericHid
 			// 
 			this.ResyncCount.AutoSize = true;
 			this.ResyncCount.Name = "ResyncCount";
+			this.ResyncCount.Visible = false;
 			this.ResyncCount.Text = "";
 			// 
 			// LogLength
@@ -608,30 +607,35 @@ namespace GenericHid
 			// 
 			this.LogToFile.AutoSize = true;
 			this.LogToFile.Name = "LogToFile";
+			this.LogToFile.Visible = false;
 			this.LogToFile.Text = "LOG";
 			// 
 			// CG
 			// 
 			this.CG.AutoSize = true;
 			this.CG.Name = "CG";
+			this.CG.Visible = false;
 			this.CG.Text = "CG";
 			// 
 			// MWCG
 			// 
 			this.MWCG.AutoSize = true;
 			this.MWCG.Name = "MWCG";
+			this.MWCG.Visible = false;
 			this.MWCG.Text = "MWCG";
 			// 
 			// label21
 			// 
 			this.label21.AutoSize = true;
 			this.label21.Name = "label21";
+			this.label21.Visible = false;
 			this.label21.Text = "MiniWeb";
 			// 
 			// MiniWebReq
 			// 
 			this.MiniWebReq.AutoSize = true;
 			this.MiniWebReq.Name = "MiniWebReq";
+			this.MiniWebReq.Visible = false;
 			this.MiniWebReq.Text = "0";
 			// 
 			// label22
@@ -662,12 +666,14 @@ namespace GenericHid
 			// 
 			this.NWS.AutoSize = true;
 			this.NWS.Name = "NWS";
+			this.NWS.Visible = false;
 			this.NWS.Text = "NWS";
 			// 
 			// WURF
 			// 
 			this.WURF.AutoSize = true;
 			this.WURF.Name = "WURF";
+			this.WURF.Visible = false;
 			this.WURF.Text = "WU";
 			this.WURF.Click += new System.EventHandler(this.WURF_Click);
 			// 
@@ -675,6 +681,7 @@ namespace GenericHid
 			// 
 			this.PWS.AutoSize = true;
 			this.PWS.Name = "PWS";
+			this.PWS.Visible = false;
 			this.PWS.Text = "PWS";
 			this.PWS.Click += new System.EventHandler(this.PWS_Click);
 			// 
@@ -682,6 +689,7 @@ namespace GenericHid
 			// 
 			this.WB.AutoSize = true;
 			this.WB.Name = "WB";
+			this.WB.Visible = false;
 			this.WB.Text = "WB";
 			this.WB.Click += new System.EventHandler(this.WB_Click);
 			// 
@@ -689,6 +697,7 @@ namespace GenericHid
 			// 
 			this.MBW.AutoSize = true;
 			this.MBW.Name = "MBW";
+			this.MBW.Visible = false;
 			this.MBW.Text = "MBW";
 			this.MBW.Click += new System.EventHandler(this.MBW_Click);
 			// 
@@ -703,6 +712,7 @@ namespace GenericHid
 			// 
 			this.WSUP.AutoSize = true;
 			this.WSUP.Name = "WSUP";
+			this.WSUP.Visible = false;
 			this.WSUP.Text = "WEB";
 			this.WSUP.Click += new System.EventHandler(this.WSUP_Click);
 			// 
@@ -718,6 +728,7 @@ namespace GenericHid
 			this.SQLEN.AutoSize = true;
 			this.SQLEN.Name = "SQLEN";
 			this.SQLEN.Text = "EN";
+			this.SQLEN.Click += new System.EventHandler(this.SQLEN_Click);
 			// 
 			// SQLAP
 			// 

@@ -280,6 +280,20 @@ namespace GenericHid
 		}
 
 		/// <summary>
+		/// The enhanced-notification lamp opens the per-address event settings while that feature is on.
+		/// </summary>
+		private void SQLEN_Click(object sender, EventArgs e)
+		{
+			if (options.sqlemEnabled)
+			{
+				using (SQLEventCfg dialog = new SQLEventCfg())
+				{
+					dialog.ShowDialog(this);
+				}
+			}
+		}
+
+		/// <summary>
 		/// With an update announced (the button then reads "UPDATE") a click asks the next tick to install it;
 		/// otherwise it opens the forum.
 		/// </summary>
