@@ -33,8 +33,9 @@ namespace GenericHid
             try
             {
                 // Shutdown blocks until the BGReadR3 worker finishes, so the handle is not closed
-                // under a running read. It checks once per second.
-                while (BGReadR3.IsBusy)
+                // under a running read. It checks once per second. The worker's own resync (on a
+                // pool thread) does not wait for itself.
+                while (BGReadR3.IsBusy && !Thread.CurrentThread.IsThreadPoolThread)
                 {
                     Thread.Sleep(1000);
                 }
@@ -542,7 +543,7 @@ namespace GenericHid
                 if ((ReadRfData[3] & 0x3F) == 0x38)
                 {
                     if (par3){
-                        int tempi5 = ReadRfData[7];
+                        int tempi5 = ReadRfData[7] & 0x7F;
                         // Only 1..99 % is accepted; other values are logged and the previous
                         // humidity stays.
                         if (tempi5 < 1 || tempi5 > 99)
