@@ -736,7 +736,6 @@ namespace GenericHid
 			this.SQLAP.Name = "SQLAP";
 			this.SQLAP.Text = "AP";
 			this.SQLAP.Click += new System.EventHandler(this.SQLAP_Click);
-			this.SQLEN.Click += new System.EventHandler(this.SQLEN_Click);
 			// 
 			// IntervalSave
 			// 

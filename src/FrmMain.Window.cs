@@ -221,20 +221,6 @@ namespace GenericHid
 			}
 		}
 
-		/// <summary>
-		/// The EN light opens the SQL notification events of each address (licensed SQLNOT).
-		/// </summary>
-		private void SQLEN_Click(object sender, EventArgs e)
-		{
-			if (options.licenseSQLNOT && options.sql18sEnabled && options.sqlemEnabled)
-			{
-				using (SQLEventCfg dialog = new SQLEventCfg())
-				{
-					dialog.ShowDialog(this);
-				}
-			}
-		}
-
 		private void showGraphs_Click(object sender, EventArgs e)
 		{
 			if (intdata.charts == null)
