@@ -14,7 +14,8 @@ using Xunit;
 namespace GenericHid.Tests
 {
 	/// <summary>
-	/// Starts stubs/services.py (HTTP through the proxy setting, SMTP sink, APRS-IS on 14580) for the network jobs.
+	/// Starts stubs/services.py (HTTP through the proxy setting, SMTP sink, APRS-IS on 14580) for the network jobs,
+	/// with stubs/cmd (reg.exe) on the PATH.
 	/// </summary>
 	public sealed class OutsideServices : IDisposable
 	{
@@ -29,14 +30,16 @@ namespace GenericHid.Tests
 			ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Repo("stubs/services.py") + "\" --http " + HttpPort + " --smtp " + SmtpPort + " --aprs 14580 --dir \"" + Dir + "\"");
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = true;
+			psi.RedirectStandardError = true;
 			process = Process.Start(psi);
-			process.StandardOutput.ReadLine();
+			if (process.StandardOutput.ReadLine() == null)
+			{
+				throw new InvalidOperationException("stubs/services.py did not start: " + process.StandardError.ReadToEnd());
+			}
 			// Under MONO_IOMAP a stream opened on "C:\\VIS\\name" lands in the folder "C:/VIS" below the working folder.
 			Directory.CreateDirectory("C:/VIS");
 			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + HttpPort, true);
-			Environment.SetEnvironmentVariable("SERVICES_DIR", Dir);
-			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + HttpPort);
-			Environment.SetEnvironmentVariable("PATH", Repo("stubs/bin") + ":" + Environment.GetEnvironmentVariable("PATH"));
+			Environment.SetEnvironmentVariable("PATH", Repo("stubs/cmd") + ":" + Environment.GetEnvironmentVariable("PATH"));
 		}
 
 		public static string Repo(string path)
@@ -162,6 +165,23 @@ namespace GenericHid.Tests
 			options.notifyhrstart = 0;
 			options.notifyhrstop = 24;
 			options.msgqlen = 0;
+		}
+
+		/// <summary>Answers the next modal window the code opens (a message box or a dialog) from a timer on this thread.</summary>
+		static void Answer(Action<Form> answer)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+				if (shown != null)
+				{
+					timer.Stop();
+					answer(shown);
+				}
+			};
+			timer.Start();
 		}
 
 		[Fact]
@@ -356,6 +376,104 @@ namespace GenericHid.Tests
 			Call(form, "SQLsave_Click", form, EventArgs.Empty);
 			Assert.NotEmpty(services.Log("requests.log", "licensing.example\t/LDB&VISR0011223344AA&", "&VISAnalyze.exe", "\t403\t"));
 			Assert.Contains("Unable to start VIS Analyze", ((TextBox)Get(form, "LogMessageBox")).Text);
+		}
+
+		[Fact]
+		public void ConsoleRegistrationIsPostedOnceConfirmed()
+		{
+			using (ConfigAcuLink dialog = new ConfigAcuLink())
+			{
+				((TextBox)Get(dialog, "MACAddress")).Text = "0011223344AA";
+				Answer(box => box.DialogResult = DialogResult.OK);
+				Call(dialog, "Register_Click", dialog, EventArgs.Empty);
+				Assert.False(((Button)Get(dialog, "Register")).Enabled);
+			}
+			Assert.NotEmpty(services.Log("requests.log", "POST\twww.console-registry.example\t/messages/\tid=0011223344AA&mt=register", "success\": 1"));
+		}
+
+		[Fact]
+		public void EmailServerTestFromOptionsReachesTheSink()
+		{
+			MailToSink();
+			using (Form1 dialog = new Form1())
+			{
+				Answer(server =>
+				{
+					Call(server, "Test_Click", server, EventArgs.Empty);
+					Call(server, "Save_Click", server, EventArgs.Empty);
+				});
+				Call(dialog, "emailTest_Click", dialog, EventArgs.Empty);
+				Assert.Equal("Settings OK", ((Button)Get(dialog, "emailTest")).Text);
+			}
+			Assert.Contains(services.Mail(), m => m.Contains("Subject: Test notification") && m.Contains("X-Envelope-To: <owner@station.example>"));
+		}
+
+		[Fact]
+		public void IdAndPasswordInOptionsTurnTheUploadOnAndAnEmptyIdIsRefused()
+		{
+			options.wuStationID = "KTXAUSTI99";
+			options.wuPassword = "wu pass";
+			using (Form1 dialog = new Form1())
+			{
+				Set(dialog, "init", true);
+				((TextBox)Get(dialog, "VISID")).Text = "stationowner";
+				((TextBox)Get(dialog, "VISPW")).Text = "secret";
+				options.wuEnabled = false;
+				((CheckBox)Get(dialog, "wuUpdate")).Checked = true;
+				Assert.True(options.idvalid);
+				Assert.True(options.wuEnabled);
+
+				((CheckBox)Get(dialog, "wuUpdate")).Checked = false;
+				((TextBox)Get(dialog, "VISID")).Text = "";
+				string said = null;
+				Answer(box => { said = box.Text; box.Close(); });
+				((CheckBox)Get(dialog, "wuUpdate")).Checked = true;
+				Assert.Equal("Nimbus Forum ID Required", said);
+				Assert.False(options.idvalid);
+				Assert.False(options.wuEnabled);
+			}
+		}
+
+		[Fact]
+		public void CountyAndRegionListsComeFromTheAlertServices()
+		{
+			options.SQLschemaVersion = 0f;
+			using (NWSCountySelect dialog = new NWSCountySelect())
+			{
+				Call(dialog, "DoGetCounties_DoWork", dialog, new DoWorkEventArgs(null));
+				ListBox list = (ListBox)Get(dialog, "CountyList");
+				Assert.Contains("Texas - Travis (TXC453)", list.Items.Cast<string>());
+				Assert.Contains("Ontario South - Ottawa North - Kanata - Orleans (!on61)", list.Items.Cast<string>());
+				list.SelectedItem = "Ontario South - Ottawa North - Kanata - Orleans (!on61)";
+				Call(dialog, "Save_Click", dialog, EventArgs.Empty);
+			}
+			Assert.Equal("!on61", alertdata.alertSelect);
+		}
+
+		[Fact]
+		public void SupportPackageIsMailedAndATicketOpened()
+		{
+			MailToSink();
+			string path = Application.StartupPath + "/";
+			File.WriteAllText(path + "acu35log.txt", "debug log\r\n");
+			using (Form1 dialog = new Form1())
+			{
+				((Button)Get(dialog, "emailTest")).Text = "Settings OK";
+				string said = null;
+				Answer(ticket =>
+				{
+					support.subject = "Console drops out";
+					support.description = "Readings stop at night";
+					ticket.Close();
+					Answer(box => { said = box.Text; box.Close(); });
+				});
+				Call(dialog, "SupportZIP_Click", dialog, EventArgs.Empty);
+				Assert.Equal("Support Package Created", said);
+			}
+			Assert.Contains(services.Mail(), m => m.Contains("Subject: Support Package") && m.Contains("X-Envelope-To: <support@nimbus.example>") && m.Contains("VISR0011223344AA.zip"));
+			Assert.NotEmpty(services.Log("tickets.log", "VISR0011223344AA\tConsole drops out\tReadings stop at night\tFalse"));
+			Assert.Contains("stationowner.reg", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(path + "VISR0011223344AA.zip")));
+			File.Delete(path + "VISR0011223344AA.zip");
 		}
 	}
 }
