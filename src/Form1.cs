@@ -113,7 +113,7 @@ namespace GenericHid
                 regkey.SetValue("ReaderEmailAuthentication", (options.emailAuthentication == true ? "Checked" : "Unchecked"), RegistryValueKind.String);
                 regkey.SetValue("ReaderEmailAddress", options.emailAddress, RegistryValueKind.String);
                 regkey.SetValue("ReaderEmailServer", options.emailServer, RegistryValueKind.String);
-                regkey.SetValue("SMTPport", options.SMTPport, RegistryValueKind.String);
+                regkey.SetValue("SMTPport", options.SMTPport.ToString(), RegistryValueKind.String);
                 regkey.SetValue("UseSSL", (options.emailSSL == true ? "Checked" : "Unchecked"), RegistryValueKind.String);
                 regkey.SetValue("ReaderEmailUsername", options.emailUsername, RegistryValueKind.String);
                 regkey.SetValue("ReaderEmailSubject", "Test notification", RegistryValueKind.String);

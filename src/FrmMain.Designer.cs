@@ -1058,11 +1058,11 @@ namespace GenericHid
 			// 
 			// Marquee
 			// 
-			this.Marquee.AutoSize = true;
 			this.Marquee.Cursor = System.Windows.Forms.Cursors.Hand;
 			this.Marquee.Dock = System.Windows.Forms.DockStyle.Top;
 			this.Marquee.Name = "Marquee";
 			this.Marquee.Padding = new System.Windows.Forms.Padding(3);
+			this.Marquee.Size = new System.Drawing.Size(760, 36);
 			this.Marquee.Text = "";
 			this.Marquee.Click += new System.EventHandler(this.Marquee_Click);
 			// 

@@ -42,13 +42,22 @@ namespace GenericHid
 		public void setLoadStatus(string text)
 		{
 			status.Text = text;
-			Refresh();
+			Repaint();
 		}
 
 		public void updateProgress(int percent)
 		{
 			progress.Value = Math.Max(0, Math.Min(100, percent));
+			Repaint();
+		}
+
+		private void Repaint()
+		{
 			Refresh();
+			foreach (Control control in Controls)
+			{
+				control.Refresh();
+			}
 		}
 	}
 }

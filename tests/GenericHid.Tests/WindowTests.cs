@@ -1,0 +1,153 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace GenericHid.Tests
+{
+	[Collection("FrmMain")]
+	public class WindowTests
+	{
+		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+		private static readonly string RecentFile = Application.StartupPath + "/" + FrmMain.RecentDataFile;
+
+		private static object Get(FrmMain frm, string name)
+		{
+			return typeof(FrmMain).GetField(name, Any).GetValue(frm);
+		}
+
+		private static void Call(FrmMain frm, string method, params object[] args)
+		{
+			typeof(FrmMain).GetMethod(method, Any).Invoke(frm, args);
+		}
+
+		private static Obs ObsAt(DateTime when, float temp)
+		{
+			return new Obs(when.ToUniversalTime().ToBinary(), temp, 55, 70.2f, 40, 3, 16.1, 12, 1013.2f);
+		}
+
+		// J26: the interval save writes every observation kept, and the start-up reload takes back those within maxrecs hours.
+		[Fact]
+		public void IntervalDataSavedThenReloadedWithinRetention()
+		{
+			options.maxrecs = 24;
+			Obs old = ObsAt(DateTime.Now.AddHours(-30), 50.5f);
+			Obs recent1 = ObsAt(DateTime.Now.AddHours(-2), 61.5f);
+			Obs recent2 = ObsAt(DateTime.Now.AddMinutes(-1), 62.5f);
+			Obsdata.observations.Clear();
+			Obsdata.observations.AddRange(new[] { old, recent1, recent2 });
+			intervaldata.intervalsavecount = 10;
+			try
+			{
+				using (FrmMain frm = new FrmMain())
+				{
+					Call(frm, "save18Sdata_DoWork", null, null);
+					Assert.Equal(0, intervaldata.intervalsavecount);
+					Assert.Equal(3, File.ReadAllLines(RecentFile).Length);
+
+					Obsdata.observations.Clear();
+					Call(frm, "getrecentdata");
+					Assert.Equal(new[] { recent1.serialize, recent2.serialize }, Obsdata.observations.Select(o => o.serialize));
+					Assert.Contains("2 recent observations loaded", ((TextBox)Get(frm, "LogMessageBox")).Text);
+				}
+			}
+			finally
+			{
+				File.Delete(RecentFile);
+				Obsdata.observations.Clear();
+			}
+		}
+
+		// J11: each action the workers send lands on its control; from another thread it is carried out on the window's thread.
+		[Fact]
+		public void MarshalActionsReachTheirControls()
+		{
+			using (FrmMain frm = new FrmMain())
+			{
+				typeof(FrmMain).GetField("wtm", Any).SetValue(frm, 8);
+				typeof(FrmMain).GetField("atm", Any).SetValue(frm, 5);
+				typeof(FrmMain).GetField("maxThreadsUsed", Any).SetValue(frm, 8);
+				frm.MyMarshalToForm("AddTotextbox1", "line one\r\n");
+				frm.MyMarshalToForm("SetR3Stat", "R3 RD now");
+				frm.MyMarshalToForm("SetR3Color", "Violet");
+				frm.MyMarshalToForm("SetHistData", "RID4 00 11");
+				frm.MyMarshalToForm("R3Retry", "2");
+				frm.MyMarshalToForm("SetINtmpF", "71.0F");
+				frm.MyMarshalToForm("SetINhum", "E~41%");
+				frm.MyMarshalToForm("Threads", "");
+				frm.MyMarshalToForm("ThreadLevel", "");
+
+				Assert.EndsWith("line one\r\n", ((TextBox)Get(frm, "LogMessageBox")).Text);
+				Assert.Equal("R3 RD now", ((Label)Get(frm, "R3status")).Text);
+				Assert.Equal(Color.Violet.ToArgb(), ((Label)Get(frm, "R3status")).ForeColor.ToArgb());
+				Assert.Equal("RID4 00 11", ((TextBox)Get(frm, "RAW3display")).Text);
+				Assert.Contains("2", ((Label)Get(frm, "R3data")).Text);
+				Assert.Equal("71.0F", ((Label)Get(frm, "IndoorT")).Text);
+				Assert.Equal("E~41%", ((Label)Get(frm, "IndoorH")).Text);
+				Assert.Equal("Threads 3/8 max 8", ((Label)Get(frm, "ThreadCount")).Text);
+				Assert.Equal(Color.Red.ToArgb(), ((Label)Get(frm, "ThreadCount")).ForeColor.ToArgb());
+
+				IntPtr handle = frm.Handle;
+				Thread worker = new Thread(() => frm.MyMarshalToForm("SetR3Stat", "R3 OK later"));
+				worker.Start();
+				worker.Join();
+				for (int i = 0; i < 50 && ((Label)Get(frm, "R3status")).Text != "R3 OK later"; i++)
+				{
+					Application.DoEvents();
+					Thread.Sleep(20);
+				}
+				Assert.Equal("R3 OK later", ((Label)Get(frm, "R3status")).Text);
+			}
+		}
+
+		// J01 and J61: the window starts through Startup on the simulated console, reloads the recent observations,
+		// and on closing saves them and its position.
+		[Fact]
+		public void StartReloadsRecentDataAndCloseSavesItAndThePosition()
+		{
+			string readings = Path.GetTempFileName();
+			File.WriteAllText(readings, "68.2 55 6.0 NW 1200 1012.8 71.0 42 ok 3\n");
+			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options");
+			key.SetValue("ConsoleReadings", readings);
+			key.SetValue("USBMode", "4");
+			key.SetValue("StartVisible", "True");
+			key.SetValue("MaxRecs", "24");
+			key.SetValue("DebugLog", "Unchecked");
+			key.SetValue("NWScode", "");
+			key.Close();
+			Registry.SetValue("HKEY_CURRENT_USER\\Software\\VIS\\VISReader\\Adjustments", "inBUD", 0, RegistryValueKind.DWord);
+			Obsdata.observations.Clear();
+			File.WriteAllLines(RecentFile, new[] { ObsAt(DateTime.Now.AddHours(-1), 60.5f).serialize, ObsAt(DateTime.Now.AddMinutes(-5), 61.5f).serialize });
+			try
+			{
+				using (FrmMain frm = new FrmMain())
+				{
+					GenericHid.FrmMy = frm;
+					frm.Show();
+					Assert.Contains("2 recent observations loaded", frm.LogMessageBox.Text);
+					Assert.Equal(2, Obsdata.observations.Count);
+					Assert.True(((System.Windows.Forms.Timer)Get(frm, "timer1")).Enabled);
+
+					Obsdata.observations.Add(ObsAt(DateTime.Now, 62.5f));
+					intervaldata.intervalsavecount = 1;
+					frm.Location = new Point(40, 30);
+					frm.Close();
+				}
+				Assert.Equal(3, File.ReadAllLines(RecentFile).Length);
+				Assert.StartsWith("40|30|", (string)Registry.GetValue("HKEY_CURRENT_USER\\Software\\VIS\\VISReader\\WinPos", "VISmainLocation", ""));
+			}
+			finally
+			{
+				File.Delete(RecentFile);
+				File.Delete(readings);
+				Obsdata.observations.Clear();
+				Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options").DeleteValue("ConsoleReadings", false);
+			}
+		}
+	}
+}
