@@ -113,6 +113,7 @@ namespace GenericHid.Tests
 			string readings = Path.GetTempFileName();
 			File.WriteAllText(readings, "68.2 55 6.0 NW 1200 1012.8 71.0 42 ok 3\n");
 			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options");
+			object before = key.GetValue("ConsoleReadings");
 			key.SetValue("ConsoleReadings", readings);
 			key.SetValue("USBMode", "4");
 			key.SetValue("StartVisible", "True");
@@ -146,7 +147,10 @@ namespace GenericHid.Tests
 				File.Delete(RecentFile);
 				File.Delete(readings);
 				Obsdata.observations.Clear();
-				Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options").DeleteValue("ConsoleReadings", false);
+				using (RegistryKey restore = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options"))
+				{
+					if (before == null) restore.DeleteValue("ConsoleReadings", false); else restore.SetValue("ConsoleReadings", before);
+				}
 			}
 		}
 	}
