@@ -32,7 +32,7 @@ namespace GenericHid
 
 		private SplashScreen splashScreen;
 		private SQL SQL = new SQL();
-		private float SQLVersion;
+		private float SQLVersion = 2.0f;
 		private Color SQLctrl;
 
 		public int RainStartToday = -1;
@@ -96,7 +96,7 @@ namespace GenericHid
 		private double intmp;
 		private double inhum;
 		private double baro;
-		private DateTime tempLastTime;
+		private DateTime tempLastTime = DateTime.Now;
 		private DateTime baroLastTime;
 		private int wpeak;
 		private int wdir;
