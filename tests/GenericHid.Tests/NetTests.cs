@@ -93,10 +93,11 @@ namespace GenericHid.Tests
 	}
 
 	[Collection("FrmMain")]
-	public class NetTests : IClassFixture<OutsideServices>
+	public class NetTests : IClassFixture<OutsideServices>, IDisposable
 	{
 		readonly OutsideServices services;
 		readonly FrmMain form;
+		System.Windows.Forms.Timer answering = new System.Windows.Forms.Timer();
 
 		public NetTests(OutsideServices services)
 		{
@@ -110,6 +111,12 @@ namespace GenericHid.Tests
 			options.license18S = options.licenseCWOP = options.licenseSQL18S = options.licenseMiniWeb = false;
 			form = new FrmMain();
 			GenericHid.FrmMy = form;
+		}
+
+		public void Dispose()
+		{
+			answering.Dispose();
+			form.Dispose();
 		}
 
 		static object Call(object target, string name, params object[] args)
@@ -168,9 +175,9 @@ namespace GenericHid.Tests
 		}
 
 		/// <summary>Answers the next modal window the code opens (a message box or a dialog) from a timer on this thread.</summary>
-		static void Answer(Action<Form> answer)
+		void Answer(Action<Form> answer)
 		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			System.Windows.Forms.Timer timer = answering = new System.Windows.Forms.Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
