@@ -482,5 +482,26 @@ namespace GenericHid.Tests
 			Assert.Contains("stationowner.reg", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(path + "VISR0011223344AA.zip")));
 			File.Delete(path + "VISR0011223344AA.zip");
 		}
+
+		[Fact]
+		public void ZoneCatalogueIsLoadedIntoTheDatabase()
+		{
+			string sql = options.SQLConnectString;
+			options.SQLConnectString = Path.Combine(services.Dir, "zones.sdf");
+			try
+			{
+				NWSfcst.PopulateDBZones();
+				using (VISReader db = new VISReader(options.SQLConnectString))
+				{
+					NWSzones travis = db.NWSzones.Single(z => z.ZoneID == "TX192");
+					Assert.Equal("Travis (Travis)", travis.ZoneCounty);
+					Assert.Equal(5, db.NWSzones.Count());
+				}
+			}
+			finally
+			{
+				options.SQLConnectString = sql;
+			}
+		}
 	}
 }
