@@ -98,10 +98,18 @@ namespace GenericHid.Tests
 		readonly OutsideServices services;
 		readonly FrmMain form;
 		System.Windows.Forms.Timer answering = new System.Windows.Forms.Timer();
+		// Settings the tests or the code under test write; each is put back as it was.
+		static readonly string[][] touched = { new[] { "Options", "ForumReg" }, new[] { "WeatherUnderground", "WUEnabled" },
+			new[] { "Licenses", "VISLicense" }, new[] { "Licenses", "CWOPEnabled" }, new[] { "Licenses", "CSV18SEnabled" }, new[] { "Licenses\\SQL", "VAversion" } };
+		readonly object[] kept = new object[touched.Length];
 
 		public NetTests(OutsideServices services)
 		{
 			this.services = services;
+			for (int i = 0; i < touched.Length; i++)
+			{
+				kept[i] = Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\" + touched[i][0], touched[i][1], null);
+			}
 			options.encrsalt = "VISR0011223344AA";
 			options.VisID = "stationowner";
 			options.VisPW = "secret";
@@ -117,6 +125,20 @@ namespace GenericHid.Tests
 		{
 			answering.Dispose();
 			form.Dispose();
+			for (int i = 0; i < touched.Length; i++)
+			{
+				using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\VIS\VISReader\" + touched[i][0]))
+				{
+					if (kept[i] == null)
+					{
+						key.DeleteValue(touched[i][1], false);
+					}
+					else
+					{
+						key.SetValue(touched[i][1], kept[i]);
+					}
+				}
+			}
 		}
 
 		static object Call(object target, string name, params object[] args)
