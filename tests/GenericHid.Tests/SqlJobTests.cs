@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace GenericHid.Tests
@@ -12,9 +14,18 @@ namespace GenericHid.Tests
 	/// The SQL jobs, each run through the reader's own code on a database made from the shipped schema.
 	/// </summary>
 	[Collection("FrmMain")]
-	public class SqlJobTests : IClassFixture<OutsideServices>
+	public class SqlJobTests : IClassFixture<OutsideServices>, IDisposable
 	{
 		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+		private const string Reg = @"Software\VIS\VISReader\";
+		// Settings the code under test writes (midnight rollover, notification settings dialog); put back as they were.
+		private static readonly string[] keys = { "Limits", "Notification\\Limits", "Options" };
+		private readonly Dictionary<string, object>[] kept = keys.Select(k =>
+		{
+			using (RegistryKey r = Registry.CurrentUser.CreateSubKey(Reg + k))
+				return r.GetValueNames().ToDictionary(n => n, n => r.GetValue(n));
+		}).ToArray();
+		private readonly string sqlString = options.SQLConnectString;
 		private readonly OutsideServices services;
 		private readonly int mailBefore;
 		private readonly FrmMain frm;
@@ -36,6 +47,24 @@ namespace GenericHid.Tests
 			GenericHid.FrmMy = frm;
 			options.SQLschemaVersion = new SQL().GetDBVersion();
 			Obsdata.observations.Clear();
+		}
+
+		public void Dispose()
+		{
+			frm.Dispose();
+			options.SQLConnectString = sqlString;
+			options.licenseSQL18S = options.licenseSQLNOT = options.licenseSQLARB = false;
+			options.sql18sEnabled = options.sqlemEnabled = options.sqlapEnabled = options.MWElementsEnabled = false;
+			for (int i = 0; i < keys.Length; i++)
+			{
+				using (RegistryKey r = Registry.CurrentUser.CreateSubKey(Reg + keys[i]))
+				{
+					foreach (string n in r.GetValueNames().Except(kept[i].Keys))
+						r.DeleteValue(n);
+					foreach (KeyValuePair<string, object> v in kept[i])
+						r.SetValue(v.Key, v.Value);
+				}
+			}
 		}
 
 		private Exception dialogError;
