@@ -175,7 +175,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void ObservationIsSavedAndTodaysRowKept()
+		public void J24_ObservationIsSavedAndTodaysRowKept()
 		{
 			options.licenseSQL18S = options.sql18sEnabled = true;
 			DateTime now = DateTime.Now;
@@ -191,8 +191,9 @@ namespace GenericHid.Tests
 			Assert.Equal(System.Drawing.Color.Green, Field<Label>("SQLsave").ForeColor);
 			Assert.Equal(2.0f, options.SQLschemaVersion);
 		}
+
 		[Fact]
-		public void MidnightTrimsOldAlertsAndRefreshesRecords()
+		public void J08_MidnightTrimsOldAlertsAndRefreshesRecords()
 		{
 			options.sql18sEnabled = options.sqlemEnabled = options.MWElementsEnabled = true;
 			Insert(new NWSalert { AlertID = "old", AlertTime = DateTime.Now.AddDays(-8) }, new NWSalert { AlertID = "new", AlertTime = DateTime.Now.AddDays(-1) });
@@ -209,7 +210,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void RecordsComeFromDailyRowsAndGrowWithEachObservation()
+		public void J27_RecordsComeFromDailyRowsAndGrowWithEachObservation()
 		{
 			options.sql18sEnabled = options.MWElementsEnabled = true;
 			DateTime now = DateTime.Now;
@@ -225,7 +226,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void ThresholdAlertIsMailedThroughTheSubscribersServer()
+		public void J44_ThresholdAlertIsMailedThroughTheSubscribersServer()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
 			Obsdata.observations.Add(Observation(DateTime.Now, 91f, 50, 20, 0, 1012f));
@@ -240,7 +241,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void DailySummaryIsMailedAtItsTime()
+		public void J45_DailySummaryIsMailedAtItsTime()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
 			new SQL().add18s(Observation(DateTime.Now.AddDays(-1), 77f, 50, 20, 0, 1012f));
@@ -256,7 +257,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void ForecastForTheChosenZoneIsMailed()
+		public void J46_ForecastForTheChosenZoneIsMailed()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
 			Obsdata.observations.Add(Observation(DateTime.Now, 70f, 50, 20, 0, 1012f));
@@ -273,7 +274,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void MailInQuietHoursIsQueuedThenSent()
+		public void J47_MailInQuietHoursIsQueuedThenSent()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
 			Obsdata.observations.Add(Observation(DateTime.Now, 91f, 50, 20, 0, 1012f));
@@ -297,7 +298,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void NewNwsAlertIsMailedOnce()
+		public void J49_NewNwsAlertIsMailedOnce()
 		{
 			options.licenseSQL18S = options.sql18sEnabled = options.sqlemEnabled = true;
 			Obsdata.observations.Add(Observation(DateTime.Now, 70f, 50, 20, 0, 1012f));
@@ -314,7 +315,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void EventSoundPlaysAtMostHourly()
+		public void J50_EventSoundPlaysAtMostHourly()
 		{
 			options.sql18sEnabled = true;
 			options.soundshours = false;
@@ -347,7 +348,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void LimitEventRunsItsProgramAndIsListed()
+		public void J51_LimitEventRunsItsProgram()
 		{
 			options.licenseSQLARB = options.sql18sEnabled = options.sqlapEnabled = true;
 			string fired = Path.Combine(Path.GetDirectoryName(options.SQLConnectString), "fired");
@@ -360,8 +361,9 @@ namespace GenericHid.Tests
 				System.Threading.Thread.Sleep(50);
 			Assert.True(File.Exists(fired));
 		}
+
 		[Fact]
-		public void TriggeredLimitEventsAreListed()
+		public void J20_TriggeredLimitEventsAreListed()
 		{
 			Insert(new EventTriggers { EventID = 7, Enabled = true, IsTriggered = true, TriggerCommand = "", TriggerArguments = "", UntriggerCommand = "", UntriggerArguments = "", LastTriggered = new DateTime(2026, 7, 1, 15, 30, 0), LastUntriggered = DateTime.Now });
 			string shown = null;
@@ -392,7 +394,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void NewServerIsTestedAndSaved()
+		public void J74_NewServerIsTestedAndSaved()
 		{
 			options.sql18sEnabled = options.sqlemEnabled = true;
 			options.SQLemailAddress = new EmailAddresses { EmailFriendlyName = "<Add New Email Address>" };
@@ -415,7 +417,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void AddressIsAddedFromTheEventsDialog()
+		public void J75_AddressIsAddedFromTheEventsDialog()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
 			Insert(new EmailServers { ServerFriendlyName = "SINK", ServerAddress = "127.0.0.1", ServerPort = 25, AuthUserName = "", AuthUserPassword = "" });
@@ -444,7 +446,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void LimitEventIsAddedForAnAddress()
+		public void J76_LimitEventIsAddedForAnAddress()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
 			Subscriber();
@@ -469,7 +471,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void ForecastZoneIsChosenFromTheCatalogue()
+		public void J77_ForecastZoneIsChosenFromTheCatalogue()
 		{
 			options.licenseSQLNOT = options.sql18sEnabled = options.sqlemEnabled = true;
 			int id = Subscriber();
@@ -502,7 +504,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void EventSoundIsChosenAndSwitchedOn()
+		public void J65_EventSoundIsChosenAndSwitchedOn()
 		{
 			options.sql18sEnabled = true;
 			string wav = Path.Combine(Path.GetDirectoryName(options.SQLConnectString), "event.wav");
