@@ -8,6 +8,7 @@ using System.Net;
 using System.Management;
 using System.Text;
 using System.Linq;
+using static GenericHid.GenericHid;
 
 namespace GenericHid
 {
@@ -913,7 +914,7 @@ namespace GenericHid
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             saveSettings();
-            GenericHid.FrmMy.ReportFeatures();
+            FrmMy.ReportFeatures();
             String _strWindowGeometry = GeometryToString(this);
             RegistryKey regkey11 = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\WinPos");
             regkey11.SetValue("VISoptionsLocation", _strWindowGeometry, RegistryValueKind.String);

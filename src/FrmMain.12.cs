@@ -15,6 +15,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using Microsoft.VisualBasic;
 using Microsoft.Win32;
+using static GenericHid.GenericHid;
 
 namespace GenericHid
 {
@@ -1093,12 +1094,12 @@ namespace GenericHid
                 min1st = false;
                 if (startvisible)
                 {
-                    GenericHid.FrmMy.Show();
-                    GenericHid.FrmMy.WindowState = FormWindowState.Normal;
+                    FrmMy.Show();
+                    FrmMy.WindowState = FormWindowState.Normal;
                 }
                 else
                 {
-                    GenericHid.FrmMy.Hide();
+                    FrmMy.Hide();
                     notifyIcon1.ShowBalloonTip(5000);
                 }
             }

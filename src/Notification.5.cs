@@ -7,6 +7,7 @@ using System.Net.Mail;
 using System.Resources;
 
 using System.Windows.Forms;
+using static GenericHid.GenericHid;
 
 [module: SuppressMessage("Microsoft.Design", "CA1020:AvoidNamespacesWithFewTypes", Scope="namespace", Target="FrmMyClasses")]
 [module: SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Scope="member", Target="FrmMyClasses.FrmMy.#SortOutNotifications(FrmMyClasses.Obs,System.DateTime,System.Boolean)")]
@@ -144,7 +145,7 @@ namespace GenericHid
 								}
 								if (options.logLevel > 1)
 								{
-									GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " sent\r\n");
+									FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " sent\r\n");
 								}
 							}
 							catch (SmtpFailedRecipientException E1)
@@ -196,7 +197,7 @@ namespace GenericHid
 					{
 						// The note gives the start hour as the earliest send time; the timer in
 						// SQLqueue does the actual sending.
-						GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " queued for later delivery after " + email.NotifyStartHour.TimeOfDay.ToString() + "\r\n");
+						FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Enhanced Notification " + subj + " to " + email.EmailFriendlyName + " via " + email.EmailServer.ServerFriendlyName + " queued for later delivery after " + email.NotifyStartHour.TimeOfDay.ToString() + "\r\n");
 					}
 				}
 			}
@@ -269,7 +270,7 @@ namespace GenericHid
 								}
 								if (options.logLevel > 1)
 								{
-									GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Queued Enhanced Notification " + theMsg.Subject.Replace("Weather: ", "") + " to " + theMsg.EmailAddress.EmailFriendlyName + " via " + theMsg.EmailAddress.EmailServer.ServerFriendlyName + " sent\r\n");
+									FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " Queued Enhanced Notification " + theMsg.Subject.Replace("Weather: ", "") + " to " + theMsg.EmailAddress.EmailFriendlyName + " via " + theMsg.EmailAddress.EmailServer.ServerFriendlyName + " sent\r\n");
 								}
 
 								// A row is deleted only after a send succeeds, so a failed message

@@ -3,6 +3,7 @@ using System.Security.Cryptography;
 using System.Net.Mail;
 using System.Linq;
 using Microsoft.Win32;
+using static GenericHid.GenericHid;
 
 namespace GenericHid
 {
@@ -43,7 +44,7 @@ namespace GenericHid
             // Rain is counted in hundredths of an inch since the start of the day: e.g. rainlast
             // 1534 and RainStartToday 1500 give 34 / 100 = 0.34 in. Metric output converts this
             // inch value with ItoM rather than reading a separate metric counter.
-            float rainLevel = (intdata.rainlast - GenericHid.FrmMy.RainStartToday) / 100f;
+            float rainLevel = (intdata.rainlast - FrmMy.RainStartToday) / 100f;
             start += (options.unitsImperial) ? rainLevel.ToString("F2") + "in" : options.Unit.ItoM(rainLevel).ToString("F2") + "mm";
             start += " rain today\r\n\r\n";
             return start;
@@ -152,7 +153,7 @@ namespace GenericHid
             regString = regString + regobs.WindDirTxt + " (" + regobs.WindDirDeg.ToString("F1") + ") @ " + regobs.WindSpeed.ToString("F2") + (options.unitsImperial ? "mph" : "kph");
             // wpeak is held in kph; 0.6213712 converts it to mph, e.g. 20 kph gives 12.43 mph.
             regString = regString + ", peak wind today: " + (options.unitsImperial ? (intdata.wpeak * 0.6213712).ToString("F2") + "mph " : intdata.wpeak.ToString("F2") + "kph ");
-            rainLevel = (intdata.rainlast - GenericHid.FrmMy.RainStartToday) / 100f;
+            rainLevel = (intdata.rainlast - FrmMy.RainStartToday) / 100f;
             regString = regString + "\r\n\r\nRain today: " + (options.unitsImperial ? rainLevel.ToString("F2") + "in" : options.Unit.ItoM(rainLevel).ToString("F2") + "mm");
             regString += "\r\n\r\n";
             return regString;
@@ -243,7 +244,7 @@ namespace GenericHid
                 // Sun times are recomputed only when the cached noon is from another day of the
                 // year. Coordinates summing to zero are treated as unset.
                 if(intdata.noon.DayOfYear!=DateTime.Now.DayOfYear && latitude+longitude!=0)
-                    GenericHid.FrmMy.SRSS(latitude, longitude);
+                    FrmMy.SRSS(latitude, longitude);
                 // These rows come after the using block ends but still before "</table>", so they
                 // stay inside the same table.
                 message += "<tr><th>Sun Data Today</th></td><td bgcolor='grey'>&nbsp;</td><td bgcolor='grey'>&nbsp;</td></td><td bgcolor='grey'>&nbsp;</td><td bgcolor='grey'>&nbsp;</td></tr>";

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Diagnostics;
+using static GenericHid.GenericHid;
 
 namespace GenericHid
 {
@@ -352,13 +353,13 @@ namespace GenericHid
                         try
                         {
                             System.Diagnostics.Process.Start(trigger.TriggerCommand, trigger.TriggerArguments);
-                            GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Trigger Execute " + trigger.TriggerCommand + "\r\n");
+                            FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Trigger Execute " + trigger.TriggerCommand + "\r\n");
                             if (options.debug) Logging.logIt(DateTime.Now.ToString() + " DEBUG SQLARBT: " + eventID.ToString() + " " +
                                 trigger.TriggerCommand + " " + trigger.TriggerArguments);
                         }
                         catch (Exception eze)
                         {
-                            GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.TriggerCommand + "\r\n");
+                            FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.TriggerCommand + "\r\n");
                             Logging.exceptionLog("SQLARBT " + eventID.ToString(), eze);
                         }
                     }
@@ -404,19 +405,19 @@ namespace GenericHid
                             try
                             {
                                 System.Diagnostics.Process.Start(trigger.UntriggerCommand, trigger.UntriggerArguments);
-                                GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Untrigger Execute " + trigger.UntriggerCommand + "\r\n");
+                                FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Untrigger Execute " + trigger.UntriggerCommand + "\r\n");
                                 if (options.debug) Logging.logIt(DateTime.Now.ToString() + " DEBUG SQLARBU: " + eventID.ToString() + " " +
                                 trigger.UntriggerCommand + " " + trigger.UntriggerArguments);
                             }
                             catch (Exception eze)
                             {
-                                GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.UntriggerCommand + "\r\n");
+                                FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Execute failed for " + trigger.UntriggerCommand + "\r\n");
                                 Logging.exceptionLog("SQLARBU " + eventID.ToString(), eze);
                             }
                         }
                         else
                         {
-                            GenericHid.FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Reset on event " + trigger.Event.EventFriendlyName + "\r\n");
+                            FrmMy.MyMarshalToForm("AddTotextbox1", DateTime.Now.ToString() + " AP Reset on event " + trigger.Event.EventFriendlyName + "\r\n");
                             if (options.debug) Logging.logIt(DateTime.Now.ToString() + " DEBUG SQLARB: RESET " + eventID.ToString());
                         }
                     }
