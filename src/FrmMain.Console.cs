@@ -200,10 +200,16 @@ namespace GenericHid
 			return -change < fast ? intdata.fallingslowly : intdata.falling;
 		}
 
+		// Each Properties.Resources getter decodes a new bitmap, so the five are loaded once, when first shown.
+		private static Bitmap[] trendArt;
+
 		private static void ShowTrend(PictureBox box, int trend)
 		{
-			Bitmap[] art = { Properties.Resources.falling, Properties.Resources.fallingslowly, Properties.Resources.steady, Properties.Resources.risingslowly, Properties.Resources.rising };
-			box.Image = art[trend - intdata.falling];
+			if (trendArt == null)
+			{
+				trendArt = new Bitmap[] { Properties.Resources.falling, Properties.Resources.fallingslowly, Properties.Resources.steady, Properties.Resources.risingslowly, Properties.Resources.rising };
+			}
+			box.Image = trendArt[trend - intdata.falling];
 			box.Visible = true;
 		}
 
