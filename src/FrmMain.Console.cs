@@ -24,9 +24,10 @@ namespace GenericHid
 		// Minutes of rain behind the rain rate on the main window.
 		private int rainRateSelect = 10;
 		private bool signalLost;
-		// Three characters and the compass angle for each 4-bit direction code of report 1.
+		// Three characters and the compass angle for each 4-bit direction code of report 1 (and of
+		// the history records, which History shows).
 		private string dirs = "NW WSWWNW W NNWSW  N SSWENESE  E ESENE SSENNE S ";
-		private float[] wdirdeg = { 315f, 247.5f, 292.5f, 270f, 337.5f, 225f, 0f, 202.5f, 67.5f, 135f, 90f, 112.5f, 45f, 157.5f, 22.5f, 180f };
+		internal static readonly float[] wdirdeg = { 315f, 247.5f, 292.5f, 270f, 337.5f, 225f, 0f, 202.5f, 67.5f, 135f, 90f, 112.5f, 45f, 157.5f, 22.5f, 180f };
 
 		/// <summary>
 		/// Opens the console: here the simulated one in stubs/, fed by the readings file that the
@@ -126,7 +127,7 @@ namespace GenericHid
 			}
 			intdata.rainlast = counter;
 			intdata.rainToday = ((counter - RainStartToday + featureMW) % featureMW) / 100f;
-			RainfallToday.Text = intdata.rainToday == 0 ? "None" : options.unitsImperial ? intdata.rainToday.ToString("F2") + "in" : (intdata.rainToday * 25.4).ToString("F1") + "mm";
+			RainfallToday.Text = intdata.rainToday == 0 ? "None" : options.unitsImperial ? intdata.rainToday.ToString("F2") + "in" : options.Unit.ItoM(intdata.rainToday).ToString("F1") + "mm";
 		}
 
 		private void updateHumid(int humidity)

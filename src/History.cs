@@ -90,7 +90,6 @@ namespace GenericHid
 				return null;
 			}
 			bool imp = options.unitsImperial;
-			double[] dirAngle = { 315, 247.5, 292.5, 270, 337.5, 225, 0, 202.5, 67.5, 135, 90, 112.5, 45, 157.5, 22.5, 180 };
 			ListViewItem row = new ListViewItem(when.ToString("g"));
 			row.Tag = when;
 			foreach (int at in new int[] { 0, 2 })
@@ -101,7 +100,7 @@ namespace GenericHid
 				row.SubItems.Add(Temp(buf, at, imp));
 			double hPa = (buf[14] << 8) | buf[15];
 			row.SubItems.Add(imp ? (hPa * 0.02952999).ToString("0.00") : hPa.ToString("0.0"));
-			row.SubItems.Add(dirAngle[buf[17] & 0x0f].ToString("0.0"));
+			row.SubItems.Add(FrmMain.wdirdeg[buf[17] & 0x0f].ToString("0.0"));
 			foreach (int at in new int[] { 18, 20, 22 })
 			{
 				double kph = ((buf[at] << 8) | buf[at + 1]) / 16.0;
@@ -115,7 +114,7 @@ namespace GenericHid
 		private static string Temp(byte[] buf, int at, bool imp)
 		{
 			double f = (((buf[at] << 8) | buf[at + 1]) - 1480) / 10.0;
-			return (imp ? f : (f - 32) * 5 / 9).ToString("0.0");
+			return (imp ? f : options.Unit.FtoC(f)).ToString("0.0");
 		}
 
 		private void History_Load(object sender, EventArgs e)
