@@ -1,10 +1,10 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static GenericHid.Tests.Reflect;
 
 namespace GenericHid.Tests
 {
@@ -15,31 +15,15 @@ namespace GenericHid.Tests
 	[Collection("FrmMain")]
 	public class ConsoleTests : IDisposable
 	{
-		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 		private const string Options = @"HKEY_CURRENT_USER\Software\VIS\VISReader\Options";
 		private const string WD = @"HKEY_CURRENT_USER\wdisplayftp.ini\acuritedata";
 		private readonly string readings = Path.Combine(Path.GetTempPath(), "readings-" + Guid.NewGuid().ToString("N") + ".txt");
-		private readonly object setting = Registry.GetValue(Options, "ConsoleReadings", null);
+		private readonly KeptSettings kept = new KeptSettings(new[] { "Options", "ConsoleReadings" });
 		private FrmMain frm;
-
-		private static object Get(object o, string name)
-		{
-			return o.GetType().GetField(name, Any).GetValue(o);
-		}
-
-		private static void Set(object o, string name, object value)
-		{
-			o.GetType().GetField(name, Any).SetValue(o, value);
-		}
-
-		private static object Call(object o, string name, params object[] args)
-		{
-			return o.GetType().GetMethod(name, Any).Invoke(o, args);
-		}
 
 		private string Text(string control)
 		{
-			return ((Control)Get(frm, control)).Text;
+			return Get<Control>(frm, control).Text;
 		}
 
 		// A reader whose console sends these readings (one line per read cycle).
@@ -73,8 +57,7 @@ namespace GenericHid.Tests
 		{
 			if (frm != null) frm.Dispose();
 			File.Delete(readings);
-			if (setting != null) Registry.SetValue(Options, "ConsoleReadings", setting);
-			else using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\VIS\VISReader\Options")) k.DeleteValue("ConsoleReadings", false);
+			kept.Dispose();
 			foreach (string f in new[] { "weatherdata.csv", "vis18s.csv", "belvono2.dat" }) File.Delete(AppFile(f));
 		}
 
@@ -118,7 +101,7 @@ namespace GenericHid.Tests
 			// Counter 5 with bit 7 of byte 6 set for parity: 9 counts since 16380, 89 since the day began.
 			Call(frm, "updateRain", 0x80 << 7 | 5);
 			Assert.Equal(5, intdata.rainlast);
-			Assert.Equal(9, (int)Get(frm, "obsrain"));
+			Assert.Equal(9, Get<int>(frm, "obsrain"));
 			Assert.Equal("0.89in", Text("RainfallToday"));
 		}
 
@@ -149,7 +132,7 @@ namespace GenericHid.Tests
 			Assert.Equal("21.2C", Text("TempF"));
 			Assert.Equal("95%", Text("Humidity"));
 			Assert.True(options.batteryok);
-			Assert.True((bool)Get(frm, "fulldataset"));
+			Assert.True(Get<bool>(frm, "fulldataset"));
 		}
 
 		[Fact]
@@ -165,8 +148,8 @@ namespace GenericHid.Tests
 			bcv[0] = 0x70;
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Adjustments", "BCV", bcv, RegistryValueKind.Binary);
 			Call(frm, "ReadR2");
-			Assert.Equal(Color.DarkGoldenrod, ((Control)Get(frm, "R2CAL")).BackColor);
-			Assert.True((bool)Get(frm, "bcalmismatch"));
+			Assert.Equal(Color.DarkGoldenrod, Get<Control>(frm, "R2CAL").BackColor);
+			Assert.True(Get<bool>(frm, "bcalmismatch"));
 		}
 
 		private static string AppFile(string name)
@@ -232,7 +215,7 @@ namespace GenericHid.Tests
 			intdata.inhumidity = 0;
 			int before = Records();
 			Call(frm, "BGReadR3_DoWork", null, null);
-			Assert.True((bool)Get(frm, "R3good"));
+			Assert.True(Get<bool>(frm, "R3good"));
 			Assert.True(RIDdata.RID5valid);
 			Assert.Equal(before + 1, Records());
 			Assert.Equal("71.5F", Text("IndoorT"));
@@ -279,13 +262,13 @@ namespace GenericHid.Tests
 			Call(frm, "ReadR1");
 			File.Delete(readings);
 			Call(frm, "ReadR1");
-			Assert.Equal(1, (int)Get(frm, "errorcount"));
-			Assert.True(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
+			Assert.Equal(1, Get<int>(frm, "errorcount"));
+			Assert.True(Get<Microsoft.Win32.SafeHandles.SafeFileHandle>(frm, "hidHandle").IsInvalid);
 			Assert.StartsWith("R1 RT", Text("R1status"));
 			File.WriteAllText(readings, "60 50 5 S 10 1010 71.5 45 ok 3");
 			Call(frm, "ReadR1");
-			Assert.Equal(0, (int)Get(frm, "errorcount"));
-			Assert.False(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
+			Assert.Equal(0, Get<int>(frm, "errorcount"));
+			Assert.False(Get<Microsoft.Win32.SafeHandles.SafeFileHandle>(frm, "hidHandle").IsInvalid);
 		}
 
 		[Fact]
@@ -294,7 +277,7 @@ namespace GenericHid.Tests
 			Reader("60 50 5 S 10 1010 71.5 45 ok 3");
 			Set(frm, "usbmode", 3);
 			File.Delete(readings);
-			System.ComponentModel.BackgroundWorker r3 = (System.ComponentModel.BackgroundWorker)Get(frm, "BGReadR3");
+			System.ComponentModel.BackgroundWorker r3 = Get<System.ComponentModel.BackgroundWorker>(frm, "BGReadR3");
 			r3.RunWorkerAsync();
 			for (int i = 0; i < 100 && r3.IsBusy; i++)
 			{
@@ -302,7 +285,7 @@ namespace GenericHid.Tests
 				Application.DoEvents();
 			}
 			Assert.False(r3.IsBusy);
-			Assert.Equal(1, (int)Get(frm, "histerrorcount"));
+			Assert.Equal(1, Get<int>(frm, "histerrorcount"));
 		}
 
 		[Fact]
@@ -338,7 +321,7 @@ namespace GenericHid.Tests
 			{
 				int obs = Obsdata.observations.Count;
 				Set(frm, "windcounter", 17);
-				Call(frm, "timer1_Tick", null, EventArgs.Empty);
+				Raise(frm, "timer1_Tick");
 				Assert.Equal(obs + 1, Obsdata.observations.Count);
 				string[] csv = LastLine("vis18s.csv").Split(',');
 				Assert.Equal("60.0", csv[1]);
@@ -407,7 +390,7 @@ namespace GenericHid.Tests
 						foreach (Form f in Application.OpenForms) if (f.GetType().Name == "MessageBoxForm") { f.Close(); return; }
 					};
 					ok.Start();
-					Call(frm, "FrmMain_Load", null, EventArgs.Empty);
+					Raise(frm, "FrmMain_Load");
 					ok.Dispose();
 					Call(frm, "ReadR1");
 					Call(frm, "ReadR2");
@@ -434,7 +417,7 @@ namespace GenericHid.Tests
 				Tick();
 			});
 			Assert.False(File.Exists(AppFile("exitbelvono.txt")));
-			Assert.True(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
+			Assert.True(Get<Microsoft.Win32.SafeHandles.SafeFileHandle>(frm, "hidHandle").IsInvalid);
 		}
 
 		[Fact]
@@ -475,7 +458,7 @@ namespace GenericHid.Tests
 			{
 				File.Delete(AppFile("visdebug.txt"));
 			}
-			Assert.True((bool)Get(frm, "debugRunning"));
+			Assert.True(Get<bool>(frm, "debugRunning"));
 			Assert.Contains("DEBUG LOGGING ENABLED", Text("LogMessageBox"));
 			Assert.Contains("VIS Reader V3.5.0 running from", File.ReadAllText(AppFile("acu35log.txt")));
 		}
@@ -499,7 +482,7 @@ namespace GenericHid.Tests
 				Registry.SetValue(Options, "USBmode", "4");
 			}
 			Assert.True(File.Exists(AppFile("belvono2.dat")));
-			Assert.True(((Microsoft.Win32.SafeHandles.SafeFileHandle)Get(frm, "hidHandle")).IsInvalid);
+			Assert.True(Get<Microsoft.Win32.SafeHandles.SafeFileHandle>(frm, "hidHandle").IsInvalid);
 		}
 	}
 }

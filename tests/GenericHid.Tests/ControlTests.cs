@@ -1,30 +1,25 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using Xunit;
+using static GenericHid.Tests.Reflect;
 
 namespace GenericHid.Tests
 {
 	[Collection("FrmMain")]
 	public class ControlTests
 	{
-		static void SetField(string name, object value)
-		{
-			typeof(FrmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GenericHid.FrmMy, value);
-		}
-
 		[Fact]
 		public void ClientGetsObservationScheduleAndAlertsFromTheRunningReader()
 		{
 			options.unitsImperial = true;
 			GenericHid.FrmMy = (FrmMain)FormatterServices.GetUninitializedObject(typeof(FrmMain));
 			FrmMain.curobs = new Obs(new DateTime(2026, 12, 13, 12, 0, 0, DateTimeKind.Utc).ToBinary(), 68.5f, 55, 70.2f, 40, 3, 16.1, 12, 1013.2f);
-			SetField("windcounter", 10);
-			SetField("barocounter", 255);
-			SetField("epromcounter", 4096);
+			Set(GenericHid.FrmMy, "windcounter", 10);
+			Set(GenericHid.FrmMy, "barocounter", 255);
+			Set(GenericHid.FrmMy, "epromcounter", 4096);
 			FrmMain.NWSalertItems.Clear();
 			FrmMain.NWSalertItems.Add(new NWSalertItem("KSZ045", "Winter Storm Warning", "http://alerts.example/KSZ045"));
 
@@ -47,9 +42,8 @@ namespace GenericHid.Tests
 		[Fact]
 		public void PortTakenAtStartupIsLoggedNotThrown()
 		{
-			FieldInfo f = typeof(ControlListener).GetField("host", BindingFlags.NonPublic | BindingFlags.Static);
-			((ServiceHost)f.GetValue(null))?.Close();
-			f.SetValue(null, null);
+			Get<ServiceHost>(typeof(ControlListener), "host")?.Close();
+			Set(typeof(ControlListener), "host", null);
 			TcpListener other = new TcpListener(IPAddress.Loopback, new Uri(ControlListener.Address).Port);
 			other.Start();
 			try

@@ -1,9 +1,9 @@
 using System;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static GenericHid.Tests.Reflect;
 
 namespace GenericHid.Tests
 {
@@ -18,16 +18,6 @@ namespace GenericHid.Tests
 		static readonly string[] Switches = { "CSV18SEnabled", "SQL18SEnabled", "SQLEMEnabled", "SQLAPEnabled", "CWOPEnabled", "MWEBEnabled" };
 		static readonly string[] Boxes = { "CSV18S", "SQL18S", "SQLEM", "SQLAP", "CWOPchk", "MWEB" };
 
-		static T Field<T>(object o, string name)
-		{
-			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-		}
-
-		static void Call(object o, string name)
-		{
-			o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-		}
-
 		static void SetLicences(bool on)
 		{
 			options.license18S = options.licenseSQL18S = options.licenseSQLNOT = on;
@@ -41,10 +31,10 @@ namespace GenericHid.Tests
 			Registry.SetValue(Reg + "Options", "CSVUT", "False");
 			using (CSVoptions d = new CSVoptions())
 			{
-				Call(d, "CSVoptions_Load");
-				Field<RadioButton>(d, "csvDisplayUnits").Checked = true;
-				Field<CheckBox>(d, "csvUTC").Checked = true;
-				Call(d, "btnSave_Click");
+				Raise(d, "CSVoptions_Load");
+				Get<RadioButton>(d, "csvDisplayUnits").Checked = true;
+				Get<CheckBox>(d, "csvUTC").Checked = true;
+				Raise(d, "btnSave_Click");
 			}
 			Assert.Equal("1", Registry.GetValue(Reg + "Options", "CSVformat", ""));
 			Assert.Equal("True", Registry.GetValue(Reg + "Options", "CSVUT", ""));
@@ -52,8 +42,8 @@ namespace GenericHid.Tests
 			options.csvUT = false;
 			using (CSVoptions d = new CSVoptions())
 			{
-				Call(d, "CSVoptions_Load");
-				Assert.True(Field<RadioButton>(d, "csvDisplayUnits").Checked);
+				Raise(d, "CSVoptions_Load");
+				Assert.True(Get<RadioButton>(d, "csvDisplayUnits").Checked);
 			}
 			Assert.Equal(1, options.csvformat);
 			Assert.True(options.csvUT);
@@ -64,16 +54,16 @@ namespace GenericHid.Tests
 		{
 			using (ConfigWB d = new ConfigWB())
 			{
-				Call(d, "ConfigWB_Load");
-				Field<TextBox>(d, "wbPubID").Text = "P123";
-				Field<TextBox>(d, "wbStationNum").Text = "77";
-				Field<TextBox>(d, "wbPassword").Text = "s&cret";
-				Call(d, "btnSave_Click");
+				Raise(d, "ConfigWB_Load");
+				Get<TextBox>(d, "wbPubID").Text = "P123";
+				Get<TextBox>(d, "wbStationNum").Text = "77";
+				Get<TextBox>(d, "wbPassword").Text = "s&cret";
+				Raise(d, "btnSave_Click");
 			}
 			Assert.Equal(Convert.ToBase64String(Encoding.UTF8.GetBytes("s&cret")), Registry.GetValue(Reg + "WeatherBug", "WBPassword", ""));
 			options.wbPubID = options.wbStationNum = options.wbPassword = "";
 			using (ConfigWB d = new ConfigWB())
-				Call(d, "ConfigWB_Load");
+				Raise(d, "ConfigWB_Load");
 			Assert.Equal("P123", options.wbPubID);
 			Assert.Equal("77", options.wbStationNum);
 			Assert.Equal("s&cret", options.wbPassword);
@@ -89,14 +79,14 @@ namespace GenericHid.Tests
 			{
 				using (Licenses d = new Licenses())
 				{
-					Call(d, "Licenses_Load");
+					Raise(d, "Licenses_Load");
 					foreach (string box in Boxes)
-						Field<CheckBox>(d, box).Checked = true;
-					Field<TextBox>(d, "SQLstring").Text = "visreader.sdf";
-					Field<TextBox>(d, "CWOPID").Text = "cw1234";
-					Field<TextBox>(d, "CWOPV").Text = "-1";
-					Field<TextBox>(d, "CWOPDecLL").Text = "40.7128,-74.006";
-					Call(d, "btnSave_Click");
+						Get<CheckBox>(d, box).Checked = true;
+					Get<TextBox>(d, "SQLstring").Text = "visreader.sdf";
+					Get<TextBox>(d, "CWOPID").Text = "cw1234";
+					Get<TextBox>(d, "CWOPV").Text = "-1";
+					Get<TextBox>(d, "CWOPDecLL").Text = "40.7128,-74.006";
+					Raise(d, "btnSave_Click");
 				}
 				foreach (string v in Switches)
 					Assert.Equal("Checked", Registry.GetValue(Reg + "Licenses", v, ""));
@@ -125,14 +115,14 @@ namespace GenericHid.Tests
 				Registry.SetValue(Reg + "Licenses", v, "Checked");
 			using (Licenses d = new Licenses())
 			{
-				Call(d, "Licenses_Load");
+				Raise(d, "Licenses_Load");
 				foreach (string box in Boxes)
 				{
-					CheckBox c = Field<CheckBox>(d, box);
+					CheckBox c = Get<CheckBox>(d, box);
 					Assert.False(c.Enabled || c.Checked);
 					c.Checked = true;
 				}
-				Call(d, "btnSave_Click");
+				Raise(d, "btnSave_Click");
 			}
 			foreach (string v in Switches)
 				Assert.Equal("Unchecked", Registry.GetValue(Reg + "Licenses", v, ""));
@@ -144,10 +134,10 @@ namespace GenericHid.Tests
 		{
 			using (Ticket d = new Ticket())
 			{
-				Field<TextBox>(d, "Subject").Text = "No readings";
-				Field<TextBox>(d, "Description").Text = "The console stopped at noon.";
-				Field<CheckBox>(d, "ForumChecked").Checked = true;
-				Call(d, "btnOK_Click");
+				Get<TextBox>(d, "Subject").Text = "No readings";
+				Get<TextBox>(d, "Description").Text = "The console stopped at noon.";
+				Get<CheckBox>(d, "ForumChecked").Checked = true;
+				Raise(d, "btnOK_Click");
 			}
 			Assert.Equal("No readings", support.subject);
 			Assert.Equal("The console stopped at noon.", support.description);
@@ -176,7 +166,7 @@ namespace GenericHid.Tests
 				using (History h = new History())
 				{
 					h.updateHist();
-					ListView list = Field<ListView>(h, "HistList");
+					ListView list = Get<ListView>(h, "HistList");
 					Assert.Single(list.Items);
 					Assert.Equal("10.0", list.Items[0].SubItems[2].Text);
 					Assert.Equal("1013.0", list.Items[0].SubItems[8].Text);

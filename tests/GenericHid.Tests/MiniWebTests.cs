@@ -1,19 +1,16 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static GenericHid.Tests.Reflect;
 
 namespace GenericHid.Tests
 {
 	[Collection("FrmMain")]
 	public class MiniWebTests
 	{
-		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
 		// A reader between reads: the wind and baro counters inside the window the handlers wait for.
 		private static FrmMain Reader(bool fulldataset)
 		{
@@ -26,21 +23,7 @@ namespace GenericHid.Tests
 
 		private static void SetText(FrmMain frm, string label, string text)
 		{
-			((Control)typeof(FrmMain).GetField(label, Any).GetValue(frm)).Text = text;
-		}
-
-		private static void Set(FrmMain frm, string field, object value)
-		{
-			typeof(FrmMain).GetField(field, Any).SetValue(frm, value);
-		}
-
-		private static int FreePort()
-		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int port = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			return port;
+			Reflect.Get<Control>(frm, label).Text = text;
 		}
 
 		private static WebServer Serve(Func<HttpListenerRequest, string> handler, int port)
@@ -101,7 +84,7 @@ namespace GenericHid.Tests
 			options.runhttp = true;
 			options.licenseMiniWeb = false;
 			options.MWElementsEnabled = true;
-			int first = FreePort(), second = FreePort();
+			int first = OutsideServices.FreePort(), second = OutsideServices.FreePort();
 			options.httpport = first.ToString();
 			using (FrmMain frm = Reader(true))
 			{
@@ -109,26 +92,25 @@ namespace GenericHid.Tests
 				Set(frm, "min1st", false);
 				Set(frm, "checkLicenseAt", DateTime.MaxValue);
 				Set(frm, "checkforupdateat", DateTime.MaxValue);
-				MethodInfo tick = typeof(FrmMain).GetMethod("TickTasks", Any);
 				try
 				{
 					// Without the MWEB licence the Elements switch is forced off: the standard MiniWeb runs.
-					tick.Invoke(frm, null);
+					Call(frm, "TickTasks");
 					Assert.False(options.MWElementsEnabled);
 					Assert.Contains("MiniWeb Interface", Text(Get(first, "/")));
 					options.httpport = second.ToString();
-					tick.Invoke(frm, null);
+					Call(frm, "TickTasks");
 					Assert.Contains("MiniWeb Interface", Text(Get(second, "/")));
 					Assert.Throws<WebException>(() => Get(first, "/"));
 					options.licenseMiniWeb = true;
 					options.licenseMiniWebExpires = DateTime.Now.AddDays(30);
 					options.MWElementsEnabled = true;
-					tick.Invoke(frm, null);
+					Call(frm, "TickTasks");
 					Tuple<int, string, byte[]> r = Get(second, "/nothing.html");
 					Assert.Equal(404, r.Item1);
 					Assert.StartsWith("404 File Not Found", Text(r));
 					options.runhttp = false;
-					tick.Invoke(frm, null);
+					Call(frm, "TickTasks");
 					Assert.Null(options.ws);
 					Assert.Throws<WebException>(() => Get(second, "/"));
 				}
@@ -148,7 +130,7 @@ namespace GenericHid.Tests
 		{
 			using (FrmMain frm = Reader(false))
 			{
-				int port = FreePort();
+				int port = OutsideServices.FreePort();
 				WebServer ws = Serve(frm.MiniWebStandard, port);
 				Tuple<int, string, byte[]> r = Get(port, "/");
 				ws.Stop();
@@ -165,7 +147,7 @@ namespace GenericHid.Tests
 		{
 			using (FrmMain frm = Reader(false))
 			{
-				int port = FreePort();
+				int port = OutsideServices.FreePort();
 				WebServer ws = Serve(frm.MiniWebStandard, port);
 				string page = Text(Get(port, "/weather"));
 				ws.Stop();
@@ -190,7 +172,7 @@ namespace GenericHid.Tests
 				SetText(frm, "WindSpeedMPH", "5.00mph");
 				SetText(frm, "BaroinHg", "30.012 inHg");
 				SetText(frm, "RainfallToday", "0.12 in");
-				int port = FreePort();
+				int port = OutsideServices.FreePort();
 				WebServer ws = Serve(frm.MiniWebStandard, port);
 				Tuple<int, string, byte[]> r = Get(port, "/weather");
 				ws.Stop();
@@ -212,7 +194,7 @@ namespace GenericHid.Tests
 			File.Delete(Application.StartupPath + "/favicon.ico");
 			using (FrmMain frm = Reader(true))
 			{
-				int port = FreePort();
+				int port = OutsideServices.FreePort();
 				WebServer ws = Serve(frm.MiniWebStandard, port);
 				string charts = Text(Get(port, "/charts"));
 				string small = Text(Get(port, "/chartsmall"));
@@ -239,7 +221,7 @@ namespace GenericHid.Tests
 				frm.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "FrmMain_Load");
 				frm.Show();
 				Application.DoEvents();
-				int port = FreePort();
+				int port = OutsideServices.FreePort();
 				WebServer ws = Serve(frm.MiniWebStandard, port);
 				string page = Text(Get(port, "/sc"));
 				Tuple<int, string, byte[]> image = Get(port, "/reader.png");
@@ -259,7 +241,7 @@ namespace GenericHid.Tests
 			foreach (string name in names)
 				File.Delete(Application.StartupPath + "/" + name + ".png");
 			using (FrmMain frm = Reader(true))
-				typeof(FrmMain).GetMethod("GenCharts_DoWork", Any).Invoke(frm, new object[] { null, null });
+				Call(frm, "GenCharts_DoWork", null, null);
 			foreach (string name in names)
 			{
 				string path = Application.StartupPath + "/" + name + ".png";
@@ -280,7 +262,7 @@ namespace GenericHid.Tests
 			File.WriteAllText("C:/VIS/MiniWeb/site.css", "p{color:{TEMPCOLOR}}");
 			using (FrmMain frm = Reader(true))
 			{
-				int port = FreePort();
+				int port = OutsideServices.FreePort();
 				WebServer ws = Serve(frm.MiniWebElements, port);
 				Tuple<int, string, byte[]> page = Get(port, "/");
 				Tuple<int, string, byte[]> css = Get(port, "/site.css");
@@ -300,18 +282,17 @@ namespace GenericHid.Tests
 			options.MWElementsEnabled = true;
 			Directory.CreateDirectory("C:/VIS/MiniWeb");
 			File.WriteAllBytes("C:/VIS/MiniWeb/logo.png", new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0 });
-			string folder = (string)typeof(FrmMain).GetField("MiniWebFolder", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			MethodInfo inFolder = typeof(FrmMain).GetMethod("MiniWebPathInFolder", BindingFlags.NonPublic | BindingFlags.Static);
+			string folder = Reflect.Get<string>(typeof(FrmMain), "MiniWebFolder");
 			using (FrmMain frm = Reader(true))
 			{
-				int port = FreePort();
+				int port = OutsideServices.FreePort();
 				WebServer ws = Serve(frm.MiniWebElements, port);
 				Tuple<int, string, byte[]> logo = Get(port, "/logo.png");
 				ws.Stop();
 				Directory.Delete("C:", true);
 				Assert.Equal("image/png", logo.Item2);
 				Assert.True(IsPng(logo.Item3));
-				Assert.False((bool)inFolder.Invoke(null, new object[] { folder + @"..\MiniWebX\logo.png", folder }));
+				Assert.False((bool)Call(typeof(FrmMain), "MiniWebPathInFolder", folder + @"..\MiniWebX\logo.png", folder));
 			}
 		}
 	}

@@ -5,11 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static GenericHid.Tests.Reflect;
 
 namespace GenericHid.Tests
 {
@@ -53,7 +53,7 @@ namespace GenericHid.Tests
 			return Path.Combine(dir, path);
 		}
 
-		static int FreePort(int from = 0)
+		internal static int FreePort(int from = 0)
 		{
 			Random r = new Random();
 			while (true)
@@ -110,17 +110,12 @@ namespace GenericHid.Tests
 		readonly FrmMain form;
 		System.Windows.Forms.Timer answering = new System.Windows.Forms.Timer();
 		// Settings the tests or the code under test write; each is put back as it was.
-		static readonly string[][] touched = { new[] { "Options", "ForumReg" }, new[] { "WeatherUnderground", "WUEnabled" },
-			new[] { "Licenses", "VISLicense" }, new[] { "Licenses", "CWOPEnabled" }, new[] { "Licenses", "CSV18SEnabled" }, new[] { "Licenses\\SQL", "VAversion" } };
-		readonly object[] kept = new object[touched.Length];
+		readonly KeptSettings kept = new KeptSettings(new[] { "Options", "ForumReg" }, new[] { "WeatherUnderground", "WUEnabled" },
+			new[] { "Licenses", "VISLicense" }, new[] { "Licenses", "CWOPEnabled" }, new[] { "Licenses", "CSV18SEnabled" }, new[] { "Licenses\\SQL", "VAversion" });
 
 		public NetTests(OutsideServices services)
 		{
 			this.services = services;
-			for (int i = 0; i < touched.Length; i++)
-			{
-				kept[i] = Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\" + touched[i][0], touched[i][1], null);
-			}
 			options.encrsalt = "VISR0011223344AA";
 			options.VisID = "stationowner";
 			options.VisPW = "secret";
@@ -136,36 +131,7 @@ namespace GenericHid.Tests
 		{
 			answering.Dispose();
 			form.Dispose();
-			for (int i = 0; i < touched.Length; i++)
-			{
-				using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\VIS\VISReader\" + touched[i][0]))
-				{
-					if (kept[i] == null)
-					{
-						key.DeleteValue(touched[i][1], false);
-					}
-					else
-					{
-						key.SetValue(touched[i][1], kept[i]);
-					}
-				}
-			}
-		}
-
-		static object Call(object target, string name, params object[] args)
-		{
-			Type t = target as Type ?? target.GetType();
-			return t.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target is Type ? null : target, args);
-		}
-
-		static object Get(object target, string name)
-		{
-			return target.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
-		}
-
-		static void Set(object target, string name, object value)
-		{
-			target.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+			kept.Dispose();
 		}
 
 		/// <summary>Runs a worker's DoWork handler on this thread and hands its result to the completion handler.</summary>
@@ -241,7 +207,7 @@ namespace GenericHid.Tests
 			alertdata.alertCode = "TXC453";
 			RunWorker("NWSget");
 			Assert.Contains(FrmMain.MarqueeItems, m => m.AlertTitle.StartsWith("Heat Advisory issued June 03"));
-			Assert.Equal(System.Drawing.Color.Blue, ((Label)Get(form, "NWS")).ForeColor);
+			Assert.Equal(System.Drawing.Color.Blue, Get<Label>(form, "NWS").ForeColor);
 		}
 
 		[Fact]
@@ -251,7 +217,7 @@ namespace GenericHid.Tests
 			options.wuStationID = "KTXAUSTI99";
 			options.wuPassword = "wu pass";
 			Assert.Equal(0, RunWorker("WUupdate"));
-			Assert.Equal(System.Drawing.Color.Green, ((Label)Get(form, "WURF")).ForeColor);
+			Assert.Equal(System.Drawing.Color.Green, Get<Label>(form, "WURF").ForeColor);
 			Assert.NotEmpty(services.Log("requests.log", "rtupdate.wunderground.com", "ID=KTXAUSTI99", "PASSWORD=wu+pass", "tempf=68.5", "humidity=55", "dailyrainin=0.20", "\t200\tsuccess"));
 		}
 
@@ -262,7 +228,7 @@ namespace GenericHid.Tests
 			options.pwsStationID = "AUSTIN99";
 			options.pwsPassword = "pws";
 			Assert.Equal(0, RunWorker("PWSupdate"));
-			Assert.Equal(System.Drawing.Color.Green, ((Label)Get(form, "PWS")).ForeColor);
+			Assert.Equal(System.Drawing.Color.Green, Get<Label>(form, "PWS").ForeColor);
 			Assert.NotEmpty(services.Log("requests.log", "www.pwsweather.com", "ID=AUSTIN99", "tempf=68.5", "action=updateraw", "Data Logged"));
 		}
 
@@ -287,8 +253,8 @@ namespace GenericHid.Tests
 		public void AcuLinkReceivesTheSensorMessage()
 		{
 			Set(form, "AcuLink31", "id=0011223344AA&sensor=01234&mt=5N1x31&windspeed=4&winddir=6&rainfall=0&battery=normal&rssi=3");
-			RunWorker("AcuLinkSend", Get(form, "AcuLink31"));
-			Assert.Equal(System.Drawing.Color.Green, ((Label)Get(form, "MBW")).ForeColor);
+			RunWorker("AcuLinkSend", Get<string>(form, "AcuLink31"));
+			Assert.Equal(System.Drawing.Color.Green, Get<Label>(form, "MBW").ForeColor);
 			Assert.NotEmpty(services.Log("requests.log", "POST\twww.acu-link.com\t/messages/", "mt=5N1x31", "success\": 1"));
 		}
 
@@ -302,7 +268,7 @@ namespace GenericHid.Tests
 			options.CWOPlatlon = "3020.08N/09746.92W";
 			options.CWOPhost = "127.0.0.1";
 			RunWorker("CWOPsend");
-			Assert.True((bool)Get(form, "CWOPsent"));
+			Assert.True(Get<bool>(form, "CWOPsent"));
 			Assert.NotEmpty(services.Log("aprs.log", "EW9876\tunverified\tok\tEW9876>APRS,TCPIP*:@", "z3020.08N/09746.92W_", "t069", "h55b10132 VISR350"));
 		}
 
@@ -338,7 +304,7 @@ namespace GenericHid.Tests
 			Set(form, "lastnews", DateTime.Now);
 			Call(form, "checkUpdate");
 			Assert.Equal("VIS Reader V3.5.0", form.Text);
-			Assert.False((bool)Get(form, "updateavailable"));
+			Assert.False(Get<bool>(form, "updateavailable"));
 			Assert.NotEmpty(services.Log("requests.log", "vls.example", "/VER&VISR0011223344AA&"));
 		}
 
@@ -349,7 +315,7 @@ namespace GenericHid.Tests
 			Set(form, "lastnews", DateTime.Now);
 			Set(form, "rfver", 3.4f);
 			Call(form, "checkUpdate");
-			Assert.Equal("UPDATE", ((Button)Get(form, "ForumButton")).Text);
+			Assert.Equal("UPDATE", Get<Button>(form, "ForumButton").Text);
 			Assert.Contains(services.Mail(), m => m.Contains("Subject: VIS Reader update available") && m.Contains("Version 3.5.0.0 is available"));
 		}
 
@@ -403,8 +369,8 @@ namespace GenericHid.Tests
 			options.midnightprocday = DateTime.Now.Day;
 			Call(form, "timer1_Tick", form, EventArgs.Empty);
 			Assert.NotEmpty(services.Log("requests.log", "updates.example\t/DLU&VISR0011223344AA&", "\t403\t"));
-			Assert.False((bool)Get(form, "doupdate"));
-			Assert.Contains("Unable to update, continuing", ((TextBox)Get(form, "LogMessageBox")).Text);
+			Assert.False(Get<bool>(form, "doupdate"));
+			Assert.Contains("Unable to update, continuing", Get<TextBox>(form, "LogMessageBox").Text);
 		}
 
 		[Fact]
@@ -415,7 +381,7 @@ namespace GenericHid.Tests
 			Registry.SetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Licenses\SQL", "VAversion", "1.0.0.0");
 			Call(form, "SQLsave_Click", form, EventArgs.Empty);
 			Assert.NotEmpty(services.Log("requests.log", "licensing.example\t/LDB&VISR0011223344AA&", "&VISAnalyze.exe", "\t403\t"));
-			Assert.Contains("Unable to start VIS Analyze", ((TextBox)Get(form, "LogMessageBox")).Text);
+			Assert.Contains("Unable to start VIS Analyze", Get<TextBox>(form, "LogMessageBox").Text);
 		}
 
 		[Fact]
@@ -423,10 +389,10 @@ namespace GenericHid.Tests
 		{
 			using (ConfigAcuLink dialog = new ConfigAcuLink())
 			{
-				((TextBox)Get(dialog, "MACAddress")).Text = "0011223344AA";
+				Get<TextBox>(dialog, "MACAddress").Text = "0011223344AA";
 				Answer(box => box.DialogResult = DialogResult.OK);
 				Call(dialog, "Register_Click", dialog, EventArgs.Empty);
-				Assert.False(((Button)Get(dialog, "Register")).Enabled);
+				Assert.False(Get<Button>(dialog, "Register").Enabled);
 			}
 			Assert.NotEmpty(services.Log("requests.log", "POST\twww.console-registry.example\t/messages/\tid=0011223344AA&mt=register", "success\": 1"));
 		}
@@ -443,7 +409,7 @@ namespace GenericHid.Tests
 					Call(server, "Save_Click", server, EventArgs.Empty);
 				});
 				Call(dialog, "emailTest_Click", dialog, EventArgs.Empty);
-				Assert.Equal("Settings OK", ((Button)Get(dialog, "emailTest")).Text);
+				Assert.Equal("Settings OK", Get<Button>(dialog, "emailTest").Text);
 			}
 			Assert.Contains(services.Mail(), m => m.Contains("Subject: Test notification") && m.Contains("X-Envelope-To: <owner@station.example>"));
 		}
@@ -456,18 +422,18 @@ namespace GenericHid.Tests
 			using (Form1 dialog = new Form1())
 			{
 				Set(dialog, "init", true);
-				((TextBox)Get(dialog, "VISID")).Text = "stationowner";
-				((TextBox)Get(dialog, "VISPW")).Text = "secret";
+				Get<TextBox>(dialog, "VISID").Text = "stationowner";
+				Get<TextBox>(dialog, "VISPW").Text = "secret";
 				options.wuEnabled = false;
-				((CheckBox)Get(dialog, "wuUpdate")).Checked = true;
+				Get<CheckBox>(dialog, "wuUpdate").Checked = true;
 				Assert.True(options.idvalid);
 				Assert.True(options.wuEnabled);
 
-				((CheckBox)Get(dialog, "wuUpdate")).Checked = false;
-				((TextBox)Get(dialog, "VISID")).Text = "";
+				Get<CheckBox>(dialog, "wuUpdate").Checked = false;
+				Get<TextBox>(dialog, "VISID").Text = "";
 				string said = null;
 				Answer(box => { said = box.Text; box.Close(); });
-				((CheckBox)Get(dialog, "wuUpdate")).Checked = true;
+				Get<CheckBox>(dialog, "wuUpdate").Checked = true;
 				Assert.Equal("Nimbus Forum ID Required", said);
 				Assert.False(options.idvalid);
 				Assert.False(options.wuEnabled);
@@ -481,7 +447,7 @@ namespace GenericHid.Tests
 			using (NWSCountySelect dialog = new NWSCountySelect())
 			{
 				Call(dialog, "DoGetCounties_DoWork", dialog, new DoWorkEventArgs(null));
-				ListBox list = (ListBox)Get(dialog, "CountyList");
+				ListBox list = Get<ListBox>(dialog, "CountyList");
 				Assert.Contains("Texas - Travis (TXC453)", list.Items.Cast<string>());
 				Assert.Contains("Ontario South - Ottawa North - Kanata - Orleans (!on61)", list.Items.Cast<string>());
 				list.SelectedItem = "Ontario South - Ottawa North - Kanata - Orleans (!on61)";
@@ -498,7 +464,7 @@ namespace GenericHid.Tests
 			File.WriteAllText(path + "acu35log.txt", "debug log\r\n");
 			using (Form1 dialog = new Form1())
 			{
-				((Button)Get(dialog, "emailTest")).Text = "Settings OK";
+				Get<Button>(dialog, "emailTest").Text = "Settings OK";
 				string said = null;
 				Answer(ticket =>
 				{

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static GenericHid.Tests.Reflect;
 
 namespace GenericHid.Tests
 {
@@ -16,7 +16,6 @@ namespace GenericHid.Tests
 	[Collection("FrmMain")]
 	public class SqlJobTests : IClassFixture<OutsideServices>, IDisposable
 	{
-		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 		private const string Reg = @"Software\VIS\VISReader\";
 		// Settings the code under test writes (midnight rollover, notification settings dialog); put back as they were.
 		private static readonly string[] keys = { "Limits", "Notification\\Limits", "Options" };
@@ -98,17 +97,6 @@ namespace GenericHid.Tests
 			OnDialog(f => f is T, f => act((T)f));
 		}
 
-		private static C Ctl<C>(object form, string name)
-		{
-			return (C)form.GetType().GetField(name, Any).GetValue(form);
-		}
-
-		// Raises one of a form's own handlers, as its control would.
-		private static void Raise(object form, string handler)
-		{
-			form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { null, EventArgs.Empty });
-		}
-
 		private static Obs Observation(DateTime local, float tempF, uint hum, double windKph, int rain, float baro)
 		{
 			return new Obs(local.ToUniversalTime().ToBinary(), tempF, hum, 70f, 40, 3, windKph, rain, baro);
@@ -117,7 +105,7 @@ namespace GenericHid.Tests
 		// Runs one of the form's workers as the reader starts it and waits for its completion handler.
 		private void RunWorker(string name, object argument = null)
 		{
-			BackgroundWorker w = (BackgroundWorker)typeof(FrmMain).GetField(name, Any).GetValue(frm);
+			BackgroundWorker w = Get<BackgroundWorker>(frm, name);
 			bool done = false;
 			Exception error = null;
 			w.RunWorkerCompleted += (s, e) => { done = true; error = e.Error; };
@@ -132,20 +120,10 @@ namespace GenericHid.Tests
 			Assert.Null(error);
 		}
 
-		private T Field<T>(string name)
-		{
-			return (T)typeof(FrmMain).GetField(name, Any).GetValue(frm);
-		}
-
 		// The messages the SMTP sink received during this test.
 		private string[] Mail()
 		{
 			return services.Mail().Skip(mailBefore).ToArray();
-		}
-
-		private void Call(string method, params object[] args)
-		{
-			typeof(FrmMain).GetMethod(method, Any).Invoke(frm, args);
 		}
 
 		private static void Insert<T>(params T[] rows) where T : class
@@ -188,7 +166,7 @@ namespace GenericHid.Tests
 				Assert.Equal(55f, d.OutTempHigh, 1);
 				Assert.Equal(50f, d.OutTempLow, 1);
 			}
-			Assert.Equal(System.Drawing.Color.Green, Field<Label>("SQLsave").ForeColor);
+			Assert.Equal(System.Drawing.Color.Green, Get<Label>(frm, "SQLsave").ForeColor);
 			Assert.Equal(2.0f, options.SQLschemaVersion);
 		}
 
@@ -198,15 +176,15 @@ namespace GenericHid.Tests
 			options.sql18sEnabled = options.sqlemEnabled = options.MWElementsEnabled = true;
 			Insert(new NWSalert { AlertID = "old", AlertTime = DateTime.Now.AddDays(-8) }, new NWSalert { AlertID = "new", AlertTime = DateTime.Now.AddDays(-1) });
 			new SQL().add18s(Observation(DateTime.Now, 61f, 50, 20, 0, 1012f));
-			Call("MidnightProc");
-			while (Field<BackgroundWorker>("UpdateRecords").IsBusy)
+			Call(frm, "MidnightProc");
+			while (Get<BackgroundWorker>(frm, "UpdateRecords").IsBusy)
 				Application.DoEvents();
 			using (VISReader db = new VISReader(options.SQLConnectString))
 				Assert.Equal("new", db.NWSalert.Single().AlertID);
 			Assert.Equal(61f, RecordData.DayHighTemp, 1);
 			// J09: a .sdf database is no LocalDB, so no backup runs and the day's processing ends.
-			Assert.False(Field<bool>("SQLbackupRunning"));
-			Assert.Equal(System.Drawing.Color.Black, Field<Label>("DailyProc").BackColor);
+			Assert.False(Get<bool>(frm, "SQLbackupRunning"));
+			Assert.Equal(System.Drawing.Color.Black, Get<Label>(frm, "DailyProc").BackColor);
 		}
 
 		[Fact]
@@ -369,10 +347,10 @@ namespace GenericHid.Tests
 			string shown = null;
 			OnDialog(f => f.GetType().Name == "MessageBoxForm", f =>
 			{
-				shown = Ctl<string>(f, "msgbox_text");
+				shown = Get<string>(f, "msgbox_text");
 				f.Close();
 			});
-			Call("SQLAP_Click", null, EventArgs.Empty);
+			Raise(frm, "SQLAP_Click");
 			Assert.Null(dialogError);
 			Assert.Equal("Temperature High at " + new DateTime(2026, 7, 1, 15, 30, 0) + "\r\n", shown);
 		}
@@ -380,17 +358,17 @@ namespace GenericHid.Tests
 		// The SQL e-mail server dialog as a user fills it in: a new definition, tested against the sink, saved.
 		private void NewServer(SQLEMserver d)
 		{
-			Ctl<ComboBox>(d, "FriendlyName").SelectedIndex = 1;
-			Ctl<ComboBox>(d, "FriendlyName").Text = "sink";
+			Get<ComboBox>(d, "FriendlyName").SelectedIndex = 1;
+			Get<ComboBox>(d, "FriendlyName").Text = "sink";
 			Raise(d, "FriendlyName_Leave");
-			Ctl<TextBox>(d, "DNSName").Text = "127.0.0.1";
+			Get<TextBox>(d, "DNSName").Text = "127.0.0.1";
 			Raise(d, "DNSName_Leave");
-			Ctl<TextBox>(d, "Port").Text = services.SmtpPort.ToString();
+			Get<TextBox>(d, "Port").Text = services.SmtpPort.ToString();
 			Raise(d, "Port_Leave");
-			Ctl<TextBox>(d, "Email").Text = "reader@station.test";
+			Get<TextBox>(d, "Email").Text = "reader@station.test";
 			Raise(d, "Email_Leave");
-			Ctl<Button>(d, "Test").PerformClick();
-			Ctl<Button>(d, "Save").PerformClick();
+			Get<Button>(d, "Test").PerformClick();
+			Get<Button>(d, "Save").PerformClick();
 		}
 
 		[Fact]
@@ -402,8 +380,8 @@ namespace GenericHid.Tests
 			{
 				a.Show();
 				OnDialog<SQLEMserver>(NewServer);
-				Ctl<ComboBox>(a, "Server").SelectedIndex = 1;
-				Assert.Equal("SINK", Ctl<ComboBox>(a, "Server").Text);
+				Get<ComboBox>(a, "Server").SelectedIndex = 1;
+				Assert.Equal("SINK", Get<ComboBox>(a, "Server").Text);
 				a.Close();
 			}
 			Assert.Null(dialogError);
@@ -425,17 +403,17 @@ namespace GenericHid.Tests
 			{
 				OnDialog<SQLEmailAddress>(a =>
 				{
-					Ctl<ComboBox>(a, "FriendlyName").Text = "ann";
+					Get<ComboBox>(a, "FriendlyName").Text = "ann";
 					Raise(a, "FriendlyName_Leave");
-					Ctl<TextBox>(a, "Email").Text = "Ann@Home.test";
+					Get<TextBox>(a, "Email").Text = "Ann@Home.test";
 					Raise(a, "Email_Leave");
-					Ctl<ComboBox>(a, "Server").SelectedItem = "SINK";
-					Ctl<Button>(a, "Save").PerformClick();
+					Get<ComboBox>(a, "Server").SelectedItem = "SINK";
+					Get<Button>(a, "Save").PerformClick();
 				});
-				Ctl<ComboBox>(cfg, "Email").SelectedIndex = 1;
-				Assert.Equal("ANN", Ctl<ComboBox>(cfg, "Email").Text);
+				Get<ComboBox>(cfg, "Email").SelectedIndex = 1;
+				Assert.Equal("ANN", Get<ComboBox>(cfg, "Email").Text);
 			});
-			Call("SQLEN_Click", null, EventArgs.Empty);
+			Raise(frm, "SQLEN_Click");
 			Assert.Null(dialogError);
 			using (VISReader db = new VISReader(options.SQLConnectString))
 			{
@@ -452,14 +430,14 @@ namespace GenericHid.Tests
 			Subscriber();
 			OnDialog<SQLEventCfg>(cfg =>
 			{
-				Ctl<ComboBox>(cfg, "Email").SelectedItem = "Ann";
-				Ctl<ComboBox>(cfg, "EventList").SelectedItem = "Temperature High";
-				Ctl<Button>(cfg, "Add").PerformClick();
-				Ctl<TextBox>(cfg, "Limit").Text = "85";
-				Ctl<Button>(cfg, "Save").PerformClick();
-				Assert.Contains("Temperature High", Ctl<ListBox>(cfg, "SelectedEvents").Items.Cast<string>());
+				Get<ComboBox>(cfg, "Email").SelectedItem = "Ann";
+				Get<ComboBox>(cfg, "EventList").SelectedItem = "Temperature High";
+				Get<Button>(cfg, "Add").PerformClick();
+				Get<TextBox>(cfg, "Limit").Text = "85";
+				Get<Button>(cfg, "Save").PerformClick();
+				Assert.Contains("Temperature High", Get<ListBox>(cfg, "SelectedEvents").Items.Cast<string>());
 			});
-			Call("SQLEN_Click", null, EventArgs.Empty);
+			Raise(frm, "SQLEN_Click");
 			Assert.Null(dialogError);
 			using (VISReader db = new VISReader(options.SQLConnectString))
 			{
@@ -479,20 +457,20 @@ namespace GenericHid.Tests
 			{
 				OnDialog<NWSzoneSelect>(z =>
 				{
-					Ctl<ComboBox>(z, "State").SelectedItem = "TX";
-					ComboBox county = Ctl<ComboBox>(z, "County");
+					Get<ComboBox>(z, "State").SelectedItem = "TX";
+					ComboBox county = Get<ComboBox>(z, "County");
 					county.SelectedItem = county.Items.Cast<string>().First(c => c.StartsWith("Travis"));
-					Ctl<Button>(z, "Save").PerformClick();
+					Get<Button>(z, "Save").PerformClick();
 				});
-				Ctl<ComboBox>(cfg, "Email").SelectedItem = "Ann";
-				Ctl<ComboBox>(cfg, "EventList").SelectedItem = "Forecast";
-				Ctl<Button>(cfg, "Add").PerformClick();
-				Ctl<Button>(cfg, "ChooseZone").PerformClick();
-				Assert.Equal("TX-Travis (Travis)", Ctl<Label>(cfg, "NWSLocation").Text);
-				Ctl<MaskedTextBox>(cfg, "NotifyTime").Text = "06:30";
-				Ctl<Button>(cfg, "Save").PerformClick();
+				Get<ComboBox>(cfg, "Email").SelectedItem = "Ann";
+				Get<ComboBox>(cfg, "EventList").SelectedItem = "Forecast";
+				Get<Button>(cfg, "Add").PerformClick();
+				Get<Button>(cfg, "ChooseZone").PerformClick();
+				Assert.Equal("TX-Travis (Travis)", Get<Label>(cfg, "NWSLocation").Text);
+				Get<MaskedTextBox>(cfg, "NotifyTime").Text = "06:30";
+				Get<Button>(cfg, "Save").PerformClick();
 			});
-			Call("SQLEN_Click", null, EventArgs.Empty);
+			Raise(frm, "SQLEN_Click");
 			Assert.Null(dialogError);
 			using (VISReader db = new VISReader(options.SQLConnectString))
 			{
@@ -514,14 +492,14 @@ namespace GenericHid.Tests
 				events.Show();
 				OnDialog<ConfigSounds>(c =>
 				{
-					Ctl<ListBox>(c, "SoundEvents").SelectedItem = "Temperature High";
-					OpenFileDialog file = Ctl<OpenFileDialog>(c, "SoundFile");
+					Get<ListBox>(c, "SoundEvents").SelectedItem = "Temperature High";
+					OpenFileDialog file = Get<OpenFileDialog>(c, "SoundFile");
 					file.FileName = wav;
-					c.GetType().GetMethod("SoundFile_FileOk", Any).Invoke(c, new object[] { file, new CancelEventArgs() });
-					Ctl<Button>(c, "EnableSound").PerformClick();
-					Ctl<Button>(c, "Preview").PerformClick();
+					Call(c, "SoundFile_FileOk", file, new CancelEventArgs());
+					Get<Button>(c, "EnableSound").PerformClick();
+					Get<Button>(c, "Preview").PerformClick();
 				});
-				Assert.True(Ctl<Button>(events, "ConfigSound").Enabled);
+				Assert.True(Get<Button>(events, "ConfigSound").Enabled);
 				Raise(events, "ConfigSound_Click");
 				events.Close();
 			}

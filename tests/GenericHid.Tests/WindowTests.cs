@@ -2,29 +2,18 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
+using static GenericHid.Tests.Reflect;
 
 namespace GenericHid.Tests
 {
 	[Collection("FrmMain")]
 	public class WindowTests
 	{
-		private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 		private static readonly string RecentFile = Application.StartupPath + "/" + FrmMain.RecentDataFile;
-
-		private static object Get(FrmMain frm, string name)
-		{
-			return typeof(FrmMain).GetField(name, Any).GetValue(frm);
-		}
-
-		private static void Call(FrmMain frm, string method, params object[] args)
-		{
-			typeof(FrmMain).GetMethod(method, Any).Invoke(frm, args);
-		}
 
 		private static Obs ObsAt(DateTime when, float temp)
 		{
@@ -53,7 +42,7 @@ namespace GenericHid.Tests
 					Obsdata.observations.Clear();
 					Call(frm, "getrecentdata");
 					Assert.Equal(new[] { recent1.serialize, recent2.serialize }, Obsdata.observations.Select(o => o.serialize));
-					Assert.Contains("2 recent observations loaded", ((TextBox)Get(frm, "LogMessageBox")).Text);
+					Assert.Contains("2 recent observations loaded", Get<TextBox>(frm, "LogMessageBox").Text);
 				}
 			}
 			finally
@@ -69,9 +58,9 @@ namespace GenericHid.Tests
 		{
 			using (FrmMain frm = new FrmMain())
 			{
-				typeof(FrmMain).GetField("wtm", Any).SetValue(frm, 8);
-				typeof(FrmMain).GetField("atm", Any).SetValue(frm, 5);
-				typeof(FrmMain).GetField("maxThreadsUsed", Any).SetValue(frm, 8);
+				Set(frm, "wtm", 8);
+				Set(frm, "atm", 5);
+				Set(frm, "maxThreadsUsed", 8);
 				frm.MyMarshalToForm("AddTotextbox1", "line one\r\n");
 				frm.MyMarshalToForm("SetR3Stat", "R3 RD now");
 				frm.MyMarshalToForm("SetR3Color", "Violet");
@@ -82,26 +71,26 @@ namespace GenericHid.Tests
 				frm.MyMarshalToForm("Threads", "");
 				frm.MyMarshalToForm("ThreadLevel", "");
 
-				Assert.EndsWith("line one\r\n", ((TextBox)Get(frm, "LogMessageBox")).Text);
-				Assert.Equal("R3 RD now", ((Label)Get(frm, "R3status")).Text);
-				Assert.Equal(Color.Violet.ToArgb(), ((Label)Get(frm, "R3status")).ForeColor.ToArgb());
-				Assert.Equal("RID4 00 11", ((TextBox)Get(frm, "RAW3display")).Text);
-				Assert.Contains("2", ((Label)Get(frm, "R3data")).Text);
-				Assert.Equal("71.0F", ((Label)Get(frm, "IndoorT")).Text);
-				Assert.Equal("E~41%", ((Label)Get(frm, "IndoorH")).Text);
-				Assert.Equal("Threads 3/8 max 8", ((Label)Get(frm, "ThreadCount")).Text);
-				Assert.Equal(Color.Red.ToArgb(), ((Label)Get(frm, "ThreadCount")).ForeColor.ToArgb());
+				Assert.EndsWith("line one\r\n", Get<TextBox>(frm, "LogMessageBox").Text);
+				Assert.Equal("R3 RD now", Get<Label>(frm, "R3status").Text);
+				Assert.Equal(Color.Violet.ToArgb(), Get<Label>(frm, "R3status").ForeColor.ToArgb());
+				Assert.Equal("RID4 00 11", Get<TextBox>(frm, "RAW3display").Text);
+				Assert.Contains("2", Get<Label>(frm, "R3data").Text);
+				Assert.Equal("71.0F", Get<Label>(frm, "IndoorT").Text);
+				Assert.Equal("E~41%", Get<Label>(frm, "IndoorH").Text);
+				Assert.Equal("Threads 3/8 max 8", Get<Label>(frm, "ThreadCount").Text);
+				Assert.Equal(Color.Red.ToArgb(), Get<Label>(frm, "ThreadCount").ForeColor.ToArgb());
 
 				IntPtr handle = frm.Handle;
 				Thread worker = new Thread(() => frm.MyMarshalToForm("SetR3Stat", "R3 OK later"));
 				worker.Start();
 				worker.Join();
-				for (int i = 0; i < 50 && ((Label)Get(frm, "R3status")).Text != "R3 OK later"; i++)
+				for (int i = 0; i < 50 && Get<Label>(frm, "R3status").Text != "R3 OK later"; i++)
 				{
 					Application.DoEvents();
 					Thread.Sleep(20);
 				}
-				Assert.Equal("R3 OK later", ((Label)Get(frm, "R3status")).Text);
+				Assert.Equal("R3 OK later", Get<Label>(frm, "R3status").Text);
 			}
 		}
 
@@ -112,8 +101,8 @@ namespace GenericHid.Tests
 		{
 			string readings = Path.GetTempFileName();
 			File.WriteAllText(readings, "68.2 55 6.0 NW 1200 1012.8 71.0 42 ok 3\n");
+			KeptSettings kept = new KeptSettings(new[] { "Options", "ConsoleReadings" });
 			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options");
-			object before = key.GetValue("ConsoleReadings");
 			key.SetValue("ConsoleReadings", readings);
 			key.SetValue("USBMode", "4");
 			key.SetValue("StartVisible", "True");
@@ -132,7 +121,7 @@ namespace GenericHid.Tests
 					frm.Show();
 					Assert.Contains("2 recent observations loaded", frm.LogMessageBox.Text);
 					Assert.Equal(2, Obsdata.observations.Count);
-					Assert.True(((System.Windows.Forms.Timer)Get(frm, "timer1")).Enabled);
+					Assert.True(Get<System.Windows.Forms.Timer>(frm, "timer1").Enabled);
 
 					Obsdata.observations.Add(ObsAt(DateTime.Now, 62.5f));
 					intervaldata.intervalsavecount = 1;
@@ -147,10 +136,7 @@ namespace GenericHid.Tests
 				File.Delete(RecentFile);
 				File.Delete(readings);
 				Obsdata.observations.Clear();
-				using (RegistryKey restore = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options"))
-				{
-					if (before == null) restore.DeleteValue("ConsoleReadings", false); else restore.SetValue("ConsoleReadings", before);
-				}
+				kept.Dispose();
 			}
 		}
 	}
