@@ -1055,6 +1055,7 @@ namespace GenericHid
             this.ExpandDisp.AutoSize = true;
             this.ExpandDisp.Name = "ExpandDisp";
             this.ExpandDisp.Text = "v";
+            this.ExpandDisp.Click += new System.EventHandler(this.ExpandDisp_Click);
             // 
             // Marquee
             // 

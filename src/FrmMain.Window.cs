@@ -24,6 +24,7 @@ namespace GenericHid
 		public FrmMain()
 		{
 			InitializeComponent();
+			fullHeight = Height;
 			readerVersion = "3.5.0";
 			// Same form as the update check gives cfver: "3.5.0" reads as 3.50.
 			rfver = float.Parse(readerVersion.Substring(0, 2) + readerVersion.Substring(2).Replace(".", ""));
@@ -308,6 +309,19 @@ namespace GenericHid
 			{
 				Process.Start("http://forum.example/index.php/board,10.0.html");
 			}
+		}
+
+		// The designer's height, the tallest of the three that ExpandDisp steps through.
+		private int fullHeight;
+
+		/// <summary>
+		/// Each click takes the window to the next height: short ("v"), middle ("L"), full ("^"), then short
+		/// again; the caption follows by Startup's test.
+		/// </summary>
+		private void ExpandDisp_Click(object sender, EventArgs e)
+		{
+			Height = Height < 360 ? 420 : Height < 460 ? fullHeight : 320;
+			ExpandDisp.Text = Height < 360 ? "v" : Height < 460 ? "L" : "^";
 		}
 	}
 }

@@ -94,6 +94,32 @@ namespace GenericHid.Tests
 			}
 		}
 
+		// The ExpandDisp button: from the designer's height, two clicks take the window to the middle height, captioned "L".
+		[Fact]
+		public void ExpandDispStepsThroughTheWindowHeights()
+		{
+			KeptSettings kept = new KeptSettings(new[] { "WinPos", "VISmainLocation" });
+			Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\WinPos").DeleteValue("VISmainLocation", false);
+			try
+			{
+				using (FrmMain frm = new FrmMain())
+				{
+					// Shown without Startup, whose console and services the button does not use.
+					frm.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), frm, "FrmMain_Load");
+					frm.Show();
+					Button expand = Get<Button>(frm, "ExpandDisp");
+					expand.PerformClick();
+					expand.PerformClick();
+					Assert.InRange(frm.Height, 360, 459);
+					Assert.Equal("L", expand.Text);
+				}
+			}
+			finally
+			{
+				kept.Dispose();
+			}
+		}
+
 		// J01 and J61: the window starts through Startup on the simulated console, reloads the recent observations,
 		// and on closing saves them and its position.
 		[Fact]
