@@ -24,19 +24,16 @@ namespace GenericHid
 		// Minutes of rain behind the rain rate on the main window.
 		private int rainRateSelect = 10;
 		private bool signalLost;
-		// Three characters and the compass angle for each 4-bit direction code of report 1 (and of
-		// the history records, which History shows).
+		// Three characters and the compass angle for each 4-bit direction code of report 1.
 		private string dirs = "NW WSWWNW W NNWSW  N SSWENESE  E ESENE SSENNE S ";
-		internal static readonly float[] wdirdeg = { 315f, 247.5f, 292.5f, 270f, 337.5f, 225f, 0f, 202.5f, 67.5f, 135f, 90f, 112.5f, 45f, 157.5f, 22.5f, 180f };
+		private float[] wdirdeg = { 315f, 247.5f, 292.5f, 270f, 337.5f, 225f, 0f, 202.5f, 67.5f, 135f, 90f, 112.5f, 45f, 157.5f, 22.5f, 180f };
 
 		/// <summary>
-		/// Opens the console: here the simulated one in stubs/, fed by the readings file that the
-		/// Options value ConsoleReadings names (default readings.txt beside the program).
+		/// Finds and opens the console through the HID layer; false when none is plugged in.
 		/// </summary>
 		private bool FindTheHid()
 		{
-			string file = Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Options", "ConsoleReadings", null) as string;
-			SafeFileHandle handle = SimConsole.Open(string.IsNullOrEmpty(file) ? Application.StartupPath + "\\readings.txt" : file);
+			SafeFileHandle handle = MyDeviceManagement.FindConsole();
 			if (handle == null) return false;
 			hidHandle = handle;
 			return true;

@@ -1,4 +1,6 @@
 using System;
+using System.Windows.Forms;
+using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
 
 namespace GenericHid
@@ -47,10 +49,22 @@ namespace GenericHid
 	}
 
 	/// <summary>
-	/// Stands in for the Windows device-notification helper (RegisterDeviceNotification).
+	/// Stands in for the Windows device helper: finding and opening the console, and device
+	/// notifications (RegisterDeviceNotification).
 	/// </summary>
 	internal sealed class DeviceManagement
 	{
+		/// <summary>
+		/// Finds the console and opens it; null when none is plugged in. The console is the simulated
+		/// one, fed by the readings file that the Options value ConsoleReadings names (default
+		/// readings.txt beside the program).
+		/// </summary>
+		public SafeFileHandle FindConsole()
+		{
+			string file = Registry.GetValue(@"HKEY_CURRENT_USER\Software\VIS\VISReader\Options", "ConsoleReadings", null) as string;
+			return SimConsole.Open(string.IsNullOrEmpty(file) ? Application.StartupPath + "\\readings.txt" : file);
+		}
+
 		public bool StopReceivingDeviceNotifications(IntPtr deviceNotificationHandle)
 		{
 			// The reader never registers for notifications, so only a real registration could be
