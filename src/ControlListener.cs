@@ -52,12 +52,12 @@ namespace GenericHid
 		private static ServiceHost host;
 
 		/// <summary>
-		/// Starts the listener once; returns false (and logs) when it cannot listen, e.g. the port is taken.
-		/// Open does not block: the host serves calls on its own threads.
+		/// Starts the listener once; when it cannot listen, e.g. the port is taken, it logs, aborts the host
+		/// and throws to the caller. Open does not block: the host serves calls on its own threads.
 		/// </summary>
-		public static bool StartCtrl()
+		public static void StartCtrl()
 		{
-			if (host != null) return true;
+			if (host != null) return;
 			ServiceHost h = new ServiceHost(typeof(ControlService));
 			try
 			{
@@ -65,13 +65,12 @@ namespace GenericHid
 				h.AddServiceEndpoint(typeof(IControl), new BasicHttpBinding() { HostNameComparisonMode = HostNameComparisonMode.Exact }, new Uri(Address));
 				h.Open();
 				host = h;
-				return true;
 			}
 			catch (Exception ex)
 			{
 				Logging.exceptionLog("STARTCTRL", ex);
 				h.Abort();
-				return false;
+				throw;
 			}
 		}
 	}

@@ -23,7 +23,7 @@ namespace GenericHid.Tests
 			FrmMain.NWSalertItems.Clear();
 			FrmMain.NWSalertItems.Add(new NWSalertItem("KSZ045", "Winter Storm Warning", "http://alerts.example/KSZ045"));
 
-			Assert.True(ControlListener.StartCtrl());
+			ControlListener.StartCtrl();
 			ChannelFactory<IControl> factory = new ChannelFactory<IControl>(new BasicHttpBinding(), ControlListener.Address);
 			IControl client = factory.CreateChannel();
 			Obs obs = client.GetCurrentObs();
@@ -40,7 +40,7 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
-		public void PortTakenAtStartupIsLoggedNotThrown()
+		public void PortTakenAtStartupThrowsToTheCaller()
 		{
 			Get<ServiceHost>(typeof(ControlListener), "host")?.Close();
 			Set(typeof(ControlListener), "host", null);
@@ -48,7 +48,7 @@ namespace GenericHid.Tests
 			other.Start();
 			try
 			{
-				Assert.False(ControlListener.StartCtrl());
+				Assert.ThrowsAny<Exception>(() => ControlListener.StartCtrl());
 			}
 			finally
 			{
