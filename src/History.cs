@@ -72,49 +72,25 @@ namespace GenericHid
 		}
 
 		/// <summary>
-		/// One 32-byte record in the layout MakeCSV reads: temperatures in tenths of a degree F plus
-		/// 1480, pressure in hPa, wind in sixteenths of km/h, rain in hundredths of an inch, and the
-		/// time in bytes 26 to 30. A record that does not decode gives null.
+		/// One record's row: the columns of its CSV line in the display units (MakeCSV or
+		/// MakeCSVMetric), the date and time joined. A record that does not decode gives null.
 		/// </summary>
 		internal static ListViewItem RecordRow(string rec)
 		{
-			byte[] buf = new byte[32];
-			options.Unit.hexstringtobyte(rec, ref buf);
-			DateTime when;
+			string[] cols;
 			try
 			{
-				when = new DateTime(buf[26] + 2000, buf[27], buf[28], buf[29], buf[30], 0);
+				cols = GenericHid.FrmMy.RecordCSV(rec).Split(',');
 			}
-			catch (ArgumentOutOfRangeException)
+			catch (Exception)
 			{
 				return null;
 			}
-			bool imp = options.unitsImperial;
-			ListViewItem row = new ListViewItem(when.ToString("g"));
-			row.Tag = when;
-			foreach (int at in new int[] { 0, 2 })
-				row.SubItems.Add(Temp(buf, at, imp));
-			row.SubItems.Add(buf[5].ToString());
-			row.SubItems.Add(buf[7].ToString());
-			foreach (int at in new int[] { 8, 10, 12 })
-				row.SubItems.Add(Temp(buf, at, imp));
-			double hPa = (buf[14] << 8) | buf[15];
-			row.SubItems.Add(imp ? (hPa * 0.02952999).ToString("0.00") : hPa.ToString("0.0"));
-			row.SubItems.Add(FrmMain.wdirdeg[buf[17] & 0x0f].ToString("0.0"));
-			foreach (int at in new int[] { 18, 20, 22 })
-			{
-				double kph = ((buf[at] << 8) | buf[at + 1]) / 16.0;
-				row.SubItems.Add((imp ? kph * .6213712 : kph).ToString("0.0"));
-			}
-			double rain = (buf[24] << 8) | buf[25];
-			row.SubItems.Add(imp ? (rain * 0.01).ToString("0.00") : (rain * 0.254).ToString("0.0"));
+			ListViewItem row = new ListViewItem(cols[0] + " " + cols[1]);
+			row.Tag = DateTime.Parse(row.Text);
+			for (int i = 2; i < cols.Length - 1; i++)
+				row.SubItems.Add(cols[i]);
 			return row;
-		}
-
-		private static string Temp(byte[] buf, int at, bool imp)
-		{
-			double f = (((buf[at] << 8) | buf[at + 1]) - 1480) / 10.0;
-			return (imp ? f : options.Unit.FtoC(f)).ToString("0.0");
 		}
 
 		private void History_Load(object sender, EventArgs e)
@@ -145,6 +121,14 @@ namespace GenericHid
 
 	public partial class FrmMain
 	{
+		/// <summary>
+		/// A 12-minute record as DumpCSV writes it when the CSV follows the unit setting.
+		/// </summary>
+		internal string RecordCSV(string rec)
+		{
+			return options.unitsImperial ? MakeCSV(rec) : MakeCSVMetric(rec);
+		}
+
 		/// <summary>
 		/// Opens the 12-minute records window from the stored-records count (RID4records), or brings
 		/// it forward when it is already open.

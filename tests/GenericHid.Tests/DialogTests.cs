@@ -163,14 +163,16 @@ namespace GenericHid.Tests
 			options.unitsImperial = false;
 			try
 			{
+				using (FrmMain frm = new FrmMain())
 				using (History h = new History())
 				{
+					GenericHid.FrmMy = frm;
 					h.updateHist();
 					ListView list = Get<ListView>(h, "HistList");
 					Assert.Single(list.Items);
-					Assert.Equal("10.0", list.Items[0].SubItems[2].Text);
-					Assert.Equal("1013.0", list.Items[0].SubItems[8].Text);
-					Assert.Equal("5.1", list.Items[0].SubItems[13].Text);
+					Assert.Equal("10.00", list.Items[0].SubItems[2].Text);
+					Assert.Equal("1013.00", list.Items[0].SubItems[8].Text);
+					Assert.Equal("5.08", list.Items[0].SubItems[13].Text);
 				}
 			}
 			finally
