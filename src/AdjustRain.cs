@@ -65,10 +65,17 @@ namespace GenericHid
 		}
 		/// <summary>
 		/// Saving runs on every close, including the title bar close button, so each close writes
-		/// all three start values. double.Parse throws on text that is not a number.
+		/// all three start values. Text that is not a number keeps the dialog open.
 		/// </summary>
 		private void AdjustRain_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			double check;
+			if (!double.TryParse(this.Today.Text, out check) || !double.TryParse(this.Month.Text, out check) || !double.TryParse(this.Year.Text, out check))
+			{
+				MessageBox.Show("Enter a number for each rain total.");
+				e.Cancel = true;
+				return;
+			}
 			this.SaveSettings();
 			string value = AdjustRain.GeometryToString(this);
 			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\WinPos");
@@ -79,12 +86,12 @@ namespace GenericHid
 		{
             // Inverse of the load conversion: text back to counts, then start = rainlast - counts,
             // wrapped once. For example, 2.00 in is 200 counts, and with rainlast 100 the start is
-            // 16284. The cast drops fractional counts.
-            int num = (int)(options.unitsImperial ? (double) double.Parse(this.Today.Text) * 100.0 : (double)double.Parse(this.Today.Text) / 0.254);
+            // 16284. The value is rounded to the nearest count.
+            int num = (int)Math.Round(options.unitsImperial ? (double) double.Parse(this.Today.Text) * 100.0 : (double)double.Parse(this.Today.Text) / 0.254);
 			this.RainStartToday = ((intdata.rainlast - num < 0) ? (intdata.rainlast - num + 16384) : (intdata.rainlast - num));
-            num = (int)(options.unitsImperial ? (double)double.Parse(this.Month.Text) * 100.0 : (double)double.Parse(this.Month.Text) / 0.254);
+            num = (int)Math.Round(options.unitsImperial ? (double)double.Parse(this.Month.Text) * 100.0 : (double)double.Parse(this.Month.Text) / 0.254);
 			this.RainStartMonth = ((intdata.rainlast - num < 0) ? (intdata.rainlast - num + 16384) : (intdata.rainlast - num));
-            num = (int)(options.unitsImperial ? (double)double.Parse(this.Year.Text) * 100.0 : (double)double.Parse(this.Year.Text) / 0.254);
+            num = (int)Math.Round(options.unitsImperial ? (double)double.Parse(this.Year.Text) * 100.0 : (double)double.Parse(this.Year.Text) / 0.254);
             this.RainStartYear = ((intdata.rainlast - num < 0) ? (intdata.rainlast - num + 16384) : (intdata.rainlast - num));
 			if (options.debug)
 			{
