@@ -168,8 +168,12 @@ namespace GenericHid
                     // Only the first two comma-separated parts are used. They are parsed with the
                     // invariant culture, so the decimal separator is always a period. Example:
                     // "40.7128,-74.006" gives num1 = 40.7128 and num2 = -74.006.
-                    num1 = float.Parse(DecDeg.Text.Split(',')[0], CultureInfo.InvariantCulture);
-                    num2 = float.Parse(DecDeg.Text.Split(',')[1], CultureInfo.InvariantCulture);
+                    if (!float.TryParse(DecDeg.Text.Split(',')[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num1)
+                        || !float.TryParse(DecDeg.Text.Split(',')[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num2))
+                    {
+                        num1 = 0.0f;
+                        num2 = 0.0f;
+                    }
                 }
                 // The 405x329 image fits inside the 425x349 browser, which has scroll bars
                 // disabled.
