@@ -207,7 +207,7 @@ namespace GenericHid
 		private void FileBrowse_Click(object sender, System.EventArgs e)
 		{
 			// only open if an event is selected
-			if (EventDesc.Text != "")
+			if (SoundEvents.SelectedIndex >= 0)
 				SoundFile.ShowDialog();
 		}
 
@@ -319,7 +319,8 @@ namespace GenericHid
 			// path was shown.
 			using (var sp = new SoundPlayer(SoundPath.Text))
 			{
-				sp.Play();
+				if (File.Exists(SoundPath.Text))
+					sp.Play();
 			}
 		}
 
