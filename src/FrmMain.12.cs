@@ -94,16 +94,23 @@ namespace GenericHid
                     marqueeIndex = 0;
                 }
                 // Titles over 75 characters are split onto two lines at the last space at or
-                // before the midpoint. For length 80, loc starts at 41 and walks left to a space,
-                // and that space is dropped from the output.
+                // before the midpoint, if there is one. For length 80, loc starts at 41 and walks
+                // left to a space, and that space is dropped from the output.
                 if (MarqueeItems[marqueeIndex].AlertTitle.Length > 75)
                 {
                     int loc = MarqueeItems[marqueeIndex].AlertTitle.Length / 2 + 1;
-                    while (MarqueeItems[marqueeIndex].AlertTitle.Substring(loc, 1) != " ")
+                    while (loc > 0 && MarqueeItems[marqueeIndex].AlertTitle.Substring(loc, 1) != " ")
                     {
                         loc--;
                     }
-                    Marquee.Text = MarqueeItems[marqueeIndex].AlertTitle.Substring(0, loc) + "\r\n" + MarqueeItems[marqueeIndex].AlertTitle.Substring(loc + 1);
+                    if (MarqueeItems[marqueeIndex].AlertTitle.Substring(loc, 1) == " ")
+                    {
+                        Marquee.Text = MarqueeItems[marqueeIndex].AlertTitle.Substring(0, loc) + "\r\n" + MarqueeItems[marqueeIndex].AlertTitle.Substring(loc + 1);
+                    }
+                    else
+                    {
+                        Marquee.Text = MarqueeItems[marqueeIndex].AlertTitle;
+                    }
                 }
                 else
                 {
