@@ -443,28 +443,33 @@ namespace GenericHid
 					request.Timeout=10000;	//default is 100 seconds, set to 10
 					try 
 					{
-						HttpWebResponse response = (HttpWebResponse) request.GetResponse();
-						if ((response.StatusCode == HttpStatusCode.OK) || (response.StatusCode == HttpStatusCode.Created) || (response.StatusCode == HttpStatusCode.Accepted))
+						using (HttpWebResponse response = (HttpWebResponse) request.GetResponse())
 						{
-							// Get the stream associated with the response.
-							Stream receiveStream = response.GetResponseStream ();
-							int bytes;
-							do
+							if ((response.StatusCode == HttpStatusCode.OK) || (response.StatusCode == HttpStatusCode.Created) || (response.StatusCode == HttpStatusCode.Accepted))
 							{
-								bytes = receiveStream.Read (buffer, 0, buffer.Length);
-								if (bytes != 0) {
-									datas.Append (Encoding.ASCII.GetString (buffer, 0, bytes));
-								}
-							} while (bytes > 0);
-						} else 
-						{
-							PWSresult = response.StatusDescription.ToString();
-							e.Result = 1;	//server failure
+								// Get the stream associated with the response.
+								Stream receiveStream = response.GetResponseStream ();
+								int bytes;
+								do
+								{
+									bytes = receiveStream.Read (buffer, 0, buffer.Length);
+									if (bytes != 0) {
+										datas.Append (Encoding.ASCII.GetString (buffer, 0, bytes));
+									}
+								} while (bytes > 0);
+							} else 
+							{
+								PWSresult = response.StatusDescription.ToString();
+								e.Result = 1;	//server failure
+							}
+							response.Close ();
 						}
-						response.Close ();
 					} catch (WebException web) {
 						Logging.exceptionLog ("PWSSEND", web);
 						PWSresult=web.Message;
+					} catch (IOException io) {
+						Logging.exceptionLog ("PWSSEND", io);
+						PWSresult=io.Message;
 					}
 					// Success depends only on the marker text in the body. A status or exception
 					// message already stored in PWSresult is kept in preference to the body.
@@ -654,28 +659,33 @@ namespace GenericHid
 					request.Timeout=14000;	//default is 100 seconds, set to 14
 					try 
 					{
-						HttpWebResponse response = (HttpWebResponse) request.GetResponse();
-						if ((response.StatusCode == HttpStatusCode.OK) || (response.StatusCode == HttpStatusCode.Created) || (response.StatusCode == HttpStatusCode.Accepted))
+						using (HttpWebResponse response = (HttpWebResponse) request.GetResponse())
 						{
-							// Get the stream associated with the response.
-							Stream receiveStream = response.GetResponseStream ();
-							int bytes;
-							do
+							if ((response.StatusCode == HttpStatusCode.OK) || (response.StatusCode == HttpStatusCode.Created) || (response.StatusCode == HttpStatusCode.Accepted))
 							{
-								bytes = receiveStream.Read (buffer, 0, buffer.Length);
-								if (bytes != 0) {
-									datas.Append (Encoding.ASCII.GetString (buffer, 0, bytes));	//get full http response
-								}
-							} while (bytes > 0);
-						} else 
-						{
-							WBresult = response.StatusDescription.ToString();
-							e.Result = 1;	//server failure
+								// Get the stream associated with the response.
+								Stream receiveStream = response.GetResponseStream ();
+								int bytes;
+								do
+								{
+									bytes = receiveStream.Read (buffer, 0, buffer.Length);
+									if (bytes != 0) {
+										datas.Append (Encoding.ASCII.GetString (buffer, 0, bytes));	//get full http response
+									}
+								} while (bytes > 0);
+							} else 
+							{
+								WBresult = response.StatusDescription.ToString();
+								e.Result = 1;	//server failure
+							}
+							response.Close ();
 						}
-						response.Close ();
 					} catch (WebException web) {
 						Logging.exceptionLog ("WBSEND", web);
 						WBresult=web.Message;
+					} catch (IOException io) {
+						Logging.exceptionLog ("WBSEND", io);
+						WBresult=io.Message;
 					}
 					// As with PWS, only the word Success in the body counts as a successful
 					// upload.
