@@ -162,9 +162,10 @@ namespace GenericHid
                     HttpWebRequest WUreq = (HttpWebRequest)WebRequest.Create(url.ToString());
                     WUreq.Timeout = 10000;
 
+                    HttpWebResponse WUresp = null;
                     try
                     {
-                        HttpWebResponse WUresp = (HttpWebResponse)WUreq.GetResponse();
+                        WUresp = (HttpWebResponse)WUreq.GetResponse();
 
                         if (WUresp.StatusCode == HttpStatusCode.OK ||
                             WUresp.StatusCode == HttpStatusCode.Created ||
@@ -193,6 +194,18 @@ namespace GenericHid
                     {
                         Logging.exceptionLog("WUSEND", wex);
                         WUresult = wex.Message;
+                    }
+                    catch (IOException iex)
+                    {
+                        Logging.exceptionLog("WUSEND", iex);
+                        WUresult = iex.Message;
+                    }
+                    finally
+                    {
+                        if (WUresp != null)
+                        {
+                            WUresp.Close();
+                        }
                     }
 
 
