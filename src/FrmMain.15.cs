@@ -414,16 +414,23 @@ namespace GenericHid
 		{
 			UpdateThreads();
 
-			if (alertdata.alertCode.StartsWith("!"))
+			MethodInvoker showSource = delegate
 			{
-				NWS.Text = " EC";
-				ToolTip1.SetToolTip(NWS, "Environment Canada\r\nAdvisories, Watches and Warnings");
-			}
+				if (alertdata.alertCode.StartsWith("!"))
+				{
+					NWS.Text = " EC";
+					ToolTip1.SetToolTip(NWS, "Environment Canada\r\nAdvisories, Watches and Warnings");
+				}
+				else
+				{
+					NWS.Text = "NWS";
+					ToolTip1.SetToolTip(NWS, "National Weather Service\r\nAdvisories, Watches and Warnings");
+				}
+			};
+			if (InvokeRequired)
+				Invoke(showSource);
 			else
-			{
-				NWS.Text = "NWS";
-				ToolTip1.SetToolTip(NWS, "National Weather Service\r\nAdvisories, Watches and Warnings");
-			}
+				showSource();
 
 			if (alertdata.alertCode != "")
 			{
