@@ -40,6 +40,7 @@ namespace GenericHid
 		    }
 		    Thread.Sleep(3000);
 		    Application.Exit();
+		    return;
 		}
 
 		try
@@ -303,23 +304,23 @@ namespace GenericHid
 			{
 			    if (options.debug) { dtTod = DateTime.Now;    Logging.logIt(dtTod.ToString() + " SI41 NOTIFY LIMITS"); }
 			    options.notifyTempLT = ((string)regTmpKeyN.GetValue("NotifyTempLT", "Unchecked") == "Checked" ? true : false);
-			    options.notifyTempValueL = float.Parse((string)regTmpKeyN.GetValue("NotifyTempLTV", "32.1"));
+			    options.notifyTempValueL = float.Parse((string)regTmpKeyN.GetValue("NotifyTempLTV", 32.1f.ToString()));
 			    options.notifyTempGT = ((string)regTmpKeyN.GetValue("NotifyTempGT", "Unchecked") == "Checked" ? true : false);
-			    options.notifyTempValueH = float.Parse((string)regTmpKeyN.GetValue("NotifyTempGTV", "89.9"));
+			    options.notifyTempValueH = float.Parse((string)regTmpKeyN.GetValue("NotifyTempGTV", 89.9f.ToString()));
 			    options.notifyTempC = ((string)regTmpKeyN.GetValue("NotifyTempC", "Unchecked") == "Checked" ? true : false);
 			    options.notifyTempValueC = float.Parse((string)regTmpKeyN.GetValue("NotifyTempCV", "10"));
 
 			    options.notifyDewLT = ((string)regTmpKeyN.GetValue("NotifyDewLT", "Unchecked") == "Checked" ? true : false);
 			    options.notifyDewValueL = float.Parse((string)regTmpKeyN.GetValue("NotifyDewLTV", "20"));
 			    options.notifyDewGT = ((string)regTmpKeyN.GetValue("NotifyDewGT", "Unchecked") == "Checked" ? true : false);
-			    options.notifyDewValueH = float.Parse((string)regTmpKeyN.GetValue("NotifyDewGTV", "69.9"));
+			    options.notifyDewValueH = float.Parse((string)regTmpKeyN.GetValue("NotifyDewGTV", 69.9f.ToString()));
 			    options.notifyDewC = ((string)regTmpKeyN.GetValue("NotifyDewC", "Unchecked") == "Checked" ? true : false);
 			    options.notifyDewValueC = float.Parse((string)regTmpKeyN.GetValue("NotifyDewCV", "10"));
 
 			    options.notifyApparentLT = ((string)regTmpKeyN.GetValue("NotifyApparentLT", "Unchecked") == "Checked" ? true : false);
-			    options.notifyApparentValueL = float.Parse((string)regTmpKeyN.GetValue("NotifyApparentLTV", "32.1"));
+			    options.notifyApparentValueL = float.Parse((string)regTmpKeyN.GetValue("NotifyApparentLTV", 32.1f.ToString()));
 			    options.notifyApparentGT = ((string)regTmpKeyN.GetValue("NotifyApparentGT", "Unchecked") == "Checked" ? true : false);
-			    options.notifyApparentValueH = float.Parse((string)regTmpKeyN.GetValue("NotifyApparentGTV", "89.9"));
+			    options.notifyApparentValueH = float.Parse((string)regTmpKeyN.GetValue("NotifyApparentGTV", 89.9f.ToString()));
 			    options.notifyApparentC = ((string)regTmpKeyN.GetValue("NotifyApparentC", "Unchecked") == "Checked" ? true : false);
 			    options.notifyApparentValueC = float.Parse((string)regTmpKeyN.GetValue("NotifyApparentCV", "10"));
 
@@ -340,7 +341,7 @@ namespace GenericHid
 			    options.notifyPressureGT = ((string)regTmpKeyN.GetValue("NotifyPressureGT", "Unchecked") == "Checked" ? true : false);
 			    options.notifyPressureValueH = float.Parse((string)regTmpKeyN.GetValue("NotifyPressureGTV", "32"));
 			    options.notifyPressureC = ((string)regTmpKeyN.GetValue("NotifyPressureC", "Unchecked") == "Checked" ? true : false);
-			    options.notifyPressureValueC = float.Parse((string)regTmpKeyN.GetValue("NotifyPressureCV", "0.06"));
+			    options.notifyPressureValueC = float.Parse((string)regTmpKeyN.GetValue("NotifyPressureCV", 0.06f.ToString()));
 
 			    options.notifyFirstRain = ((string)regTmpKeyN.GetValue("NotifyFirstRain", "Unchecked") == "Checked" ? true : false);
 
