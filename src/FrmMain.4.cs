@@ -293,7 +293,7 @@ namespace GenericHid
         {
             string aws_fname = System.Windows.Forms.Application.StartupPath;
             aws_fname += "\\";
-            LastValid.Text = DateTime.Now.ToString("T");
+            MyMarshalToForm("SetLastValid", DateTime.Now.ToString("T"));
 
             byte[] rid4 = null;
             rid4 = new byte[featureMBW];
@@ -977,8 +977,8 @@ namespace GenericHid
 
             string str = options.Unit.buildstring(ref rid4, featureMBW);
 
-            Registry.CurrentUser.SetValue("wdisplayftp.ini\\acuritedata\\RID4data",
-                str, RegistryValueKind.String);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("wdisplayftp.ini\\acuritedata\\"))
+                key.SetValue("RID4data", str, RegistryValueKind.String);
             using (RegistryKey key2 = Registry.CurrentUser.CreateSubKey("wdisplayftp.ini\\acuritedata\\RID4records"))
             {
                 uint recn = uint.Parse((string)key2.GetValue("count", "0"));

@@ -79,6 +79,9 @@ namespace GenericHid
 				case "SetINhum":
 					IndoorH.Text = textToDisplay;
 					break;
+				case "SetLastValid":
+					LastValid.Text = textToDisplay;
+					break;
 				case "Threads":
 					ThreadCount.Text = "Threads " + (wtm - atm).ToString() + "/" + wtm.ToString() + " max " + maxThreadsUsed.ToString();
 					break;
