@@ -371,8 +371,8 @@ namespace GenericHid
             // handle time zone
             TimeZoneInfo.ClearCachedData();
             // Cached zone data is cleared first so that a daylight-saving or zone change made
-            // while the app runs is picked up. Only the whole hours of the offset are used.
-            double localOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).Hours;
+            // while the app runs is picked up. The full offset, including any minutes, is used.
+            double localOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours;
 
             const double d2r = 0.0174532925;
             const double r2d = 57.2957795;
