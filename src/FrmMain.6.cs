@@ -2,6 +2,7 @@ using Microsoft.Win32;
 using System;
 using System.Net.NetworkInformation;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.IO.Ports;
@@ -50,7 +51,7 @@ namespace GenericHid
             int height = (int)(540 * k);
             ret += "<canvas id='windrose' width='" + width + "' height='" + height + "'></canvas><script type='text/javascript'>";
             ret += "var canvas=document.getElementById('windrose');var ctx=canvas.getContext('2d');";
-            ret += "ctx.scale(" + k + "," + k + ");ctx.strokeStyle='" + tickColor + "';ctx.save();";
+            ret += "ctx.scale(" + k.ToString(CultureInfo.InvariantCulture) + "," + k.ToString(CultureInfo.InvariantCulture) + ");ctx.strokeStyle='" + tickColor + "';ctx.save();";
             ret += "var grd=ctx.createRadialGradient(270,270,240,270,270,1);";
             ret += "grd.addColorStop(0,'" + grdOuter + "');grd.addColorStop(.6,'" + grdMid + "');grd.addColorStop(1,'" + grdInner + "');";
             ret += "ctx.beginPath();ctx.arc(270,270,240,0,2*Math.PI);ctx.fillStyle=grd;ctx.fill();";
@@ -82,7 +83,7 @@ namespace GenericHid
             // Angles start 225° clockwise from straight up, so 0 sits lower left and full scale
             // sits lower right at 495° (135°). This matches where the '0' and max labels are
             // drawn.
-            ret += "for(var a=0;a<=" + num + ";a=a+1){ctx.save();ctx.rotate((225+(a*" + vall;
+            ret += "for(var a=0;a<=" + num + ";a=a+1){ctx.save();ctx.rotate((225+(a*" + vall.ToString(CultureInfo.InvariantCulture);
             ret += "))*Math.PI/180);ctx.moveTo(0,-260);ctx.lineTo(0,-250);ctx.stroke();ctx.restore();}";
             ret += "ctx.restore();ctx.save();ctx.font='40px Arial';";
             ret += "ctx.fillStyle='" + scaleColor + "';ctx.fillText('0',60,475);ctx.fillText('" + max + "',460,475);";
@@ -132,7 +133,7 @@ namespace GenericHid
                     // source-atop draws only over pixels already present, so the direction arrows
                     // are clipped to the disc and ticks drawn earlier.
                     ret += "ctx.restore();ctx.save();ctx.globalCompositeOperation='source-atop';ctx.lineWidth='2';ctx.lineJoin='miter';";
-                    ret += "ctx.miterLimit=10;ctx.translate(270,270);ctx.rotate(" + theta + ");";
+                    ret += "ctx.miterLimit=10;ctx.translate(270,270);ctx.rotate(" + theta.ToString(CultureInfo.InvariantCulture) + ");";
                     ret += "ctx.beginPath();ctx.moveTo(-30,-243);ctx.lineTo(0,-200);ctx.lineTo(30,-243);ctx.lineTo(-30,-243);";
                     ret += "ctx.strokeStyle='" + wadsColor + "';ctx.fillStyle='" + wadfColor + "';ctx.stroke();";
                     if (xyval > 0) ret += "ctx.fill();";
@@ -145,7 +146,7 @@ namespace GenericHid
                 gustdir = 0;
                 gustdir = ((dirList[intdata.winddir] * Math.PI) / 180);
                 ret += "ctx.restore();ctx.save();ctx.globalCompositeOperation='source-atop';ctx.lineWidth='2';ctx.lineJoin='miter';";
-                ret += "ctx.miterLimit=10;ctx.translate(270,270);ctx.rotate(" + gustdir + ");";
+                ret += "ctx.miterLimit=10;ctx.translate(270,270);ctx.rotate(" + gustdir.ToString(CultureInfo.InvariantCulture) + ");";
                 ret += "ctx.beginPath();ctx.moveTo(-15,-243);ctx.lineTo(0,-162);ctx.lineTo(15,-243);ctx.lineTo(-15,-243);";
                 ret += "ctx.strokeStyle='" + wgsColor + "';ctx.fillStyle='" + wgfColor + "';ctx.stroke();";
                 if (intdata.wspeed > 0) ret += "ctx.fill();";
@@ -164,7 +165,7 @@ namespace GenericHid
             else
                 gaugeGust = ((sum * (270 / max)) + 225) * Math.PI / 180;
 
-            ret += "ctx.restore();ctx.save();ctx.translate(270,270);ctx.globalCompositeOperation='source-atop';ctx.rotate(" + gaugeGust+ ");";
+            ret += "ctx.restore();ctx.save();ctx.translate(270,270);ctx.globalCompositeOperation='source-atop';ctx.rotate(" + gaugeGust.ToString(CultureInfo.InvariantCulture) + ");";
             ret += "ctx.lineWidth='14';ctx.lineCap='round';";
             ret += "ctx.beginPath();ctx.moveTo(0,0);ctx.lineTo(0,-160);ctx.strokeStyle='" + w5maColor + "';ctx.stroke();ctx.restore();ctx.save();";
             ret += "ctx.font='bold 40px Arial';ctx.fillStyle='" + w5maColor + "';ctx.textAlign='center';ctx.textBaseline='middle';ctx.fillText('5M Avg ";
@@ -177,7 +178,7 @@ namespace GenericHid
                 gustdir = ((intdata.wpeak * (270 / max)) + 225) * Math.PI / 180;
 
             ret += "ctx.restore();ctx.save();ctx.globalCompositeOperation='source-over';ctx.lineWidth='2';ctx.lineJoin='miter';";
-            ret += "ctx.miterLimit=10;ctx.translate(270,270);ctx.rotate(" + gustdir + ");";
+            ret += "ctx.miterLimit=10;ctx.translate(270,270);ctx.rotate(" + gustdir.ToString(CultureInfo.InvariantCulture) + ");";
             ret += "ctx.beginPath();ctx.moveTo(0,-263);ctx.lineTo(15,-230);ctx.lineTo(-15,-230);ctx.lineTo(0,-263);ctx.strokeStyle='red';";
             ret += "ctx.fillStyle='" + wpgColor + "';ctx.fill();";
             if (options.unitsImperial)
@@ -187,7 +188,7 @@ namespace GenericHid
             // The ctx.restore() on the next line has no saved state left to pop, so this translate
             // and rotate stay in force. The hub circle drawn at the origin therefore lands on the
             // dial centre, and because it is round the rotation does not show.
-            ret += "ctx.restore();ctx.translate(270,270);ctx.globalCompositeOperation='source-atop';ctx.rotate(" + gustdir + ");ctx.lineWidth='8';ctx.lineCap='round';";
+            ret += "ctx.restore();ctx.translate(270,270);ctx.globalCompositeOperation='source-atop';ctx.rotate(" + gustdir.ToString(CultureInfo.InvariantCulture) + ");ctx.lineWidth='8';ctx.lineCap='round';";
             ret += "ctx.beginPath();ctx.moveTo(0,0);ctx.lineTo(0,-240);ctx.strokeStyle='" + wgaColor + "';ctx.stroke();";
             ret += "ctx.restore();ctx.globalCompositeOperation='source-atop';ctx.lineWidth='8';ctx.beginPath();";
             ret += "ctx.arc(0,0,10,0,2*Math.PI);ctx.strokeStyle='" + wgaColor + "';ctx.fillStyle='#402020';ctx.fill();ctx.stroke();";
@@ -225,7 +226,7 @@ namespace GenericHid
             int height = (int)(540 * k);
             ret += "<canvas id='barometer' width='" + width + "' height='" + height + "'></canvas><script type='text/javascript'>";
             ret += "var canvas=document.getElementById('barometer');var ctx3=canvas.getContext('2d');";
-            ret += "ctx3.scale(" + k + "," + k + ");";
+            ret += "ctx3.scale(" + k.ToString(CultureInfo.InvariantCulture) + "," + k.ToString(CultureInfo.InvariantCulture) + ");";
             ret += "ctx3.save();";
 			ret +="ctx3.moveTo(0,0);ctx3.fillStyle='" + tickColor + "';ctx3.fillRect(103,10,20,507);";
             ret += "var grd3=ctx3.createLinearGradient(106, 0, 120, 0);";
@@ -354,7 +355,7 @@ namespace GenericHid
             // YEAR gauges can share one page.
             ret += "<canvas id='rg" + which + "' width='" + width + "' height='" + height + "'></canvas><script type='text/javascript'>";
             ret += "var canvas=document.getElementById('rg" + which + "');var ctx" + which + "=canvas.getContext('2d');";
-            ret += "ctx" + which + ".scale(" + k + "," + k + ");ctx" + which + ".save();";
+            ret += "ctx" + which + ".scale(" + k.ToString(CultureInfo.InvariantCulture) + "," + k.ToString(CultureInfo.InvariantCulture) + ");ctx" + which + ".save();";
 			ret +="ctx" + which + ".moveTo(0,0);ctx" + which + ".fillStyle='" + outline + "';ctx" + which + ".fillRect(83,50,20,510);";
             ret += "var grd" + which + "=ctx" + which + ".createLinearGradient(86, 0, 100, 0);";
             ret += "grd" + which + ".addColorStop(0, '" + grdHigh + "');";
