@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 using System.Net.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -84,7 +85,7 @@ namespace GenericHid
                      "<script type='text/javascript'>";
             gauge += "var canvas=document.getElementById('th" + which + "');" +
                      "var ctx" + which + "=canvas.getContext('2d');";
-            gauge += "ctx" + which + ".scale(" + sf.ToString() + "," + sf.ToString() + ");";
+            gauge += "ctx" + which + ".scale(" + sf.ToString(CultureInfo.InvariantCulture) + "," + sf.ToString(CultureInfo.InvariantCulture) + ");";
             gauge += "ctx" + which + ".moveTo(83,60);" +
                  "ctx" + which + ".fillStyle='" + outline + "';" +
                  "ctx" + which + ".fillRect(83,60,20,510);";
@@ -184,7 +185,7 @@ namespace GenericHid
                     "<script type='text/javascript'>";
             gauge += "var canvas=document.getElementById('mt" + which + "');" +
                "var ctxmt" + which + "=canvas.getContext('2d');";
-            gauge += "ctxmt" + which + ".scale(" + sf.ToString() + "," + sf.ToString() + ");" +
+            gauge += "ctxmt" + which + ".scale(" + sf.ToString(CultureInfo.InvariantCulture) + "," + sf.ToString(CultureInfo.InvariantCulture) + ");" +
                           "ctxmt" + which + ".save();";
             gauge += "ctxmt" + which + ".beginPath();" + "ctxmt" + which + ".fillStyle = '#7f7f7f';";
             gauge += "ctxmt" + which + ".arc(220,219,200,Math.PI,2*Math.PI);" + "ctxmt" + which + ".fill();";
@@ -355,15 +356,15 @@ namespace GenericHid
             {
                 // The divisor must equal tmax - tmin, which is 100 for imperial and 50 for metric,
                 // or the needle will not line up with the end labels.
-                gauge += (((float)(valu - tmin) / (float)(options.unitsImperial ? 100.0f : 50.0f))).ToString();
+                gauge += (((float)(valu - tmin) / (float)(options.unitsImperial ? 100.0f : 50.0f))).ToString(CultureInfo.InvariantCulture);
             }
             else if (which == "INHUM")
             {
-                gauge += ((float)(curobs.InHum) / 100.0f).ToString();
+                gauge += ((float)(curobs.InHum) / 100.0f).ToString(CultureInfo.InvariantCulture);
             }
             else
             {
-                gauge += ((float)(curobs.Hum) / 100.0f).ToString();
+                gauge += ((float)(curobs.Hum) / 100.0f).ToString(CultureInfo.InvariantCulture);
             }
             gauge += "*160))*Math.PI/180);" + "ctxmt" + which + ".moveTo(0,-25);" +
                      "ctxmt" + which + ".lineTo(0,-150);" +
