@@ -48,7 +48,7 @@ namespace GenericHid
 
                 try { 
                 RecordData.MonthHighTemp = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.OutTempHigh).Max();
-                RecordData.MonthHighTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.OutTempHigh == RecordData.MonthHighTemp).Select(d => d.OutTempHighTime).First();
+                RecordData.MonthHighTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.OutTempHigh == RecordData.MonthHighTemp).Select(d => d.OutTempHighTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -63,7 +63,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.MonthLowTemp = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.OutTempLow).Min();
-                    RecordData.MonthLowTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.OutTempLow == RecordData.MonthLowTemp).Select(d => d.OutTempLowTime).First();
+                    RecordData.MonthLowTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.OutTempLow == RecordData.MonthLowTemp).Select(d => d.OutTempLowTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -78,7 +78,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.MonthHighPressure = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.PressureHigh).Max();
-                    RecordData.MonthHighPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.PressureHigh == RecordData.MonthHighPressure).Select(d => d.PressureHighTime).First();
+                    RecordData.MonthHighPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.PressureHigh == RecordData.MonthHighPressure).Select(d => d.PressureHighTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -93,7 +93,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.MonthLowPressure = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.PressureLow).Min();
-                    RecordData.MonthLowPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.PressureLow == RecordData.MonthLowPressure).Select(d => d.PressureLowTime).First();
+                    RecordData.MonthLowPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.PressureLow == RecordData.MonthLowPressure).Select(d => d.PressureLowTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -108,7 +108,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.MonthWindPeak = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.WindSpeed).Max();
-                    RecordData.MonthWindPeakWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.WindSpeed == RecordData.MonthWindPeak).Select(d => d.WindSpeedTime).First();
+                    RecordData.MonthWindPeakWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.WindSpeed == RecordData.MonthWindPeak).Select(d => d.WindSpeedTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -138,7 +138,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.AllHighTemp = db.DailyData.Select(d => d.OutTempHigh).Max();
-                    RecordData.AllHighTempWhen = db.DailyData.Where(d => d.OutTempHigh == RecordData.AllHighTemp).Select(d => d.OutTempHighTime).First();
+                    RecordData.AllHighTempWhen = db.DailyData.Where(d => d.OutTempHigh == RecordData.AllHighTemp).Select(d => d.OutTempHighTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -153,7 +153,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.AllLowTemp = db.DailyData.Select(d => d.OutTempLow).Min();
-                    RecordData.AllLowTempWhen = db.DailyData.Where(d => d.OutTempLow == RecordData.AllLowTemp).Select(d => d.OutTempLowTime).First();
+                    RecordData.AllLowTempWhen = db.DailyData.Where(d => d.OutTempLow == RecordData.AllLowTemp).Select(d => d.OutTempLowTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -168,7 +168,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.AllHighPressure = db.DailyData.Select(d => d.PressureHigh).Max();
-                    RecordData.AllHighPressureWhen = db.DailyData.Where(d => d.PressureHigh == RecordData.AllHighPressure).Select(d => d.PressureHighTime).First();
+                    RecordData.AllHighPressureWhen = db.DailyData.Where(d => d.PressureHigh == RecordData.AllHighPressure).Select(d => d.PressureHighTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -183,7 +183,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.AllLowPressure = db.DailyData.Select(d => d.PressureLow).Min();
-                    RecordData.AllLowPressureWhen = db.DailyData.Where(d => d.PressureLow == RecordData.AllLowPressure).Select(d => d.PressureLowTime).First();
+                    RecordData.AllLowPressureWhen = db.DailyData.Where(d => d.PressureLow == RecordData.AllLowPressure).Select(d => d.PressureLowTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -198,7 +198,7 @@ namespace GenericHid
                 try
                 {
                     RecordData.AllWindPeak = db.DailyData.Select(d => d.WindSpeed).Max();
-                    RecordData.AllWindPeakWhen = db.DailyData.Where(d => d.WindSpeed == RecordData.AllWindPeak).Select(d => d.WindSpeedTime).First();
+                    RecordData.AllWindPeakWhen = db.DailyData.Where(d => d.WindSpeed == RecordData.AllWindPeak).Select(d => d.WindSpeedTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -227,7 +227,7 @@ namespace GenericHid
         private void UpdateRecords_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             SQLSaveThread.BackColor = Color.Black;
-            SQLsave.ForeColor = Color.Green;
+            SQLsave.ForeColor = e.Error != null ? Color.Red : Color.Green;
         }
 
         /// <summary>
