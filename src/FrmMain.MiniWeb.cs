@@ -297,7 +297,7 @@ namespace GenericHid
                                         outp = outp.Replace("{SUNSET}", intdata.sunset.ToShortTimeString());
                                         // Day length is held in minutes and formatted through a
                                         // dummy date, so 615 minutes shows as "10:15".
-                                        outp = outp.Replace("{SUNTIME}", new DateTime(2000, 1, 1, 0, 0, 0).AddMinutes(intdata.duration).ToString("hh:mm"));
+                                        outp = outp.Replace("{SUNTIME}", new DateTime(2000, 1, 1, 0, 0, 0).AddMinutes(intdata.duration).ToString("HH:mm"));
                                     }
                                     else
                                     {
@@ -587,6 +587,7 @@ namespace GenericHid
                                                 outp = outp.Substring(0, start) + "REQUIRES SCALE FACTOR, GAUGE SELECT AND 7 COLOR ARGUMENTS" + outp.Substring(end + 1);
                                             }
                                         }
+                                        else break;
                                     }
                                     while (outp.Contains("{THERMOMETER"))
                                     {
@@ -605,6 +606,7 @@ namespace GenericHid
                                                 outp = outp.Substring(0, start) + "REQUIRES SCALE FACTOR, GAUGE SELECT AND 7 COLOR ARGUMENTS" + outp.Substring(end + 1);
                                             }
                                         }
+                                        else break;
                                     }
                                     while (outp.Contains("{METER"))
                                     {
@@ -623,6 +625,7 @@ namespace GenericHid
                                                 outp = outp.Substring(0, start) + "REQUIRES SCALE FACTOR, GAUGE SELECT" + outp.Substring(end + 1);
                                             }
                                         }
+                                        else break;
                                     }
                                     while (outp.Contains("{DUALMETER"))
                                     {
@@ -641,6 +644,7 @@ namespace GenericHid
                                                 outp = outp.Substring(0, start) + "REQUIRES SCALE FACTOR, GAUGE SELECT" + outp.Substring(end + 1);
                                             }
                                         }
+                                        else break;
                                     }
                                     if (outp.Contains("{ACLOCK"))
                                     {

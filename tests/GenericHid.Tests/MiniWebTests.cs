@@ -266,12 +266,16 @@ namespace GenericHid.Tests
 				WebServer ws = Serve(frm.MiniWebElements, port);
 				Tuple<int, string, byte[]> page = Get(port, "/");
 				Tuple<int, string, byte[]> css = Get(port, "/site.css");
+				File.WriteAllText("C:/VIS/MiniWeb/open.html", "<p>{METER|1</p>");
+				Tuple<int, string, byte[]> open = Get(port, "/open.html");
 				ws.Stop();
 				Directory.Delete("C:", true);
 				Assert.StartsWith("text/html", page.Item2);
 				Assert.StartsWith("<p>62.5F " + FrmMain.curobs.Hum + "%</p><canvas id='tempbar'", Text(page));
 				Assert.StartsWith("text/css", css.Item2);
 				Assert.Matches("^p\\{color:#[0-9A-Fa-f]{6}\\}$", Text(css));
+				// A widget tag left open is sent as it stands.
+				Assert.Equal("<p>{METER|1</p>", Text(open));
 			}
 		}
 
