@@ -43,6 +43,8 @@ namespace GenericHid
             int endpos;
             str = this.CountyList.Text;
             loc = str.IndexOf('(');
+            if (loc < 0)
+                return;
             while (str.IndexOf('(', loc + 1) > -1)
                 loc = str.IndexOf('(', loc + 1);
             endpos = str.IndexOf(')', loc + 1);
@@ -57,6 +59,15 @@ namespace GenericHid
                 Logging.logIt(DateTime.Now.ToString() + " SI50 " + alertdata.alertCode);
             }
             Close();
+        }
+
+        // Runs the action on the form's thread, or directly while the form has no window.
+        private void OnFormThread(MethodInvoker action)
+        {
+            if (InvokeRequired)
+                Invoke(action);
+            else
+                action();
         }
 
         private void DoGetCounties_DoWork(object sender, DoWorkEventArgs e)
@@ -82,7 +93,7 @@ namespace GenericHid
             // entries are read from the table and the file's contents are ignored.
             if (File.Exists(@"C:\VIS\CountyList.txt"))
             {
-                this.CountyList.Items.Clear();
+                OnFormThread(() => this.CountyList.Items.Clear());
                 if (options.SQLschemaVersion > 1.9f)
                 {
                     using (VISReader db = new VISReader(options.SQLConnectString))
@@ -93,7 +104,7 @@ namespace GenericHid
                         n = 0;
                         foreach (NWScode dg in db.NWScode)
                         {
-                            this.CountyList.Items.Add(dg.County + " (" + dg.Code + ")");
+                            OnFormThread(() => this.CountyList.Items.Add(dg.County + " (" + dg.Code + ")"));
                             // Progress is reported every 25 rows to limit cross-thread updates.
                             // The percentage stays in 0..100, within the bar's Maximum of 105.
                             if (n % 25 == 0 && n < a)
@@ -108,7 +119,7 @@ namespace GenericHid
                     float a0 = strArrays.Length;
                     for (int i = 0; i < strArrays.Length; i++)
                     {
-                        this.CountyList.Items.Add(strArrays[i]);
+                        OnFormThread(() => this.CountyList.Items.Add(strArrays[i]));
                         if (i % 25 == 0 && i < a0)
                             this.DoGetCounties.ReportProgress((int)((float)i / a0 * 100f));
                     }
@@ -117,24 +128,18 @@ namespace GenericHid
             }
             // Two-letter region codes are packed end to end and read in pairs, so the string
             // length must stay even.
-            string strs = "alakasazarcacoctdedcflgaguhiidiliakskylamemdmamimnmsmomtnvnenhnjnmnyncndohokorpaprriscsdtntxutvtvivawawvwiwy";
+            string strs = "alakasazarcacoctdedcflgaguhiidiliniakskylamemdmamimnmsmomtnvnenhnjnmnyncndohokorpaprriscsdtntxutvtvivawawvwiwy";
             int length = strs.Length / 2;
-            this.label1.Text = "Getting US Counties...";
+            OnFormThread(() => this.label1.Text = "Getting US Counties...");
             for (int i = 0; i < length; i++)
             {
                 string str = strs.Substring(i * 2, 2);
                 string item = "";
-                try
+                using (WebClient webClient = new WebClient())
                 {
-                    using (WebClient webClient = new WebClient())
-                    {
-                        webClient.Headers.Add("User-Agent", "Mozilla/5.0 (compatible)");
-                        string address = "http://alerts.weather.gov/cap/" + str + ".php?x=3";
-                        item = webClient.DownloadString(address);
-                    }
-                }
-                catch
-                {
+                    webClient.Headers.Add("User-Agent", "Mozilla/5.0 (compatible)");
+                    string address = "http://alerts.weather.gov/cap/" + str + ".php?x=3";
+                    item = webClient.DownloadString(address);
                 }
                 // The value 20 is the length of the "<!-- end HEADER3 -->" marker, so the text
                 // starts just after it.
@@ -156,7 +161,7 @@ namespace GenericHid
                     string str3 = strArrays0[j].Substring(num2 + 2, num3 - num2 - 3);
                     // Entries take the form "region - county (code)", which Save_Click and the
                     // database split rely on.
-                    this.CountyList.Items.Add(str3 + " - " + str1 + " (" + str2 + ")");
+                    OnFormThread(() => this.CountyList.Items.Add(str3 + " - " + str1 + " (" + str2 + ")"));
                 }
                 if (i < length)
                     this.DoGetCounties.ReportProgress((int)((float)i / (float)length * 100f));
@@ -164,7 +169,7 @@ namespace GenericHid
             string[] strArrays2 = new string[] { "yt", "nt", "nu", "bc", "ab", "sk", "mb", "non", "son", "nqc", "sqc", "nb", "ns", "pei", "nl" };
             string[] strArrays3 = new string[] { "Yukon", "Northern Territories", "Nunavut", "British Columbia", "Alberta", "Saskatchewan", "Manitoba", "Ontario North", "Ontario South", "Quebec North", "Quebec South", "New Brunswick", "Nova Scotia", "Prince Edward Island", "Newfoundland and Labrador" };
             a = strArrays2.Length;
-            this.label1.Text = "Getting Canadian Cities...";
+            OnFormThread(() => this.label1.Text = "Getting Canadian Cities...");
             for (int i = 0; i < strArrays2.Length; i++)
             {
                 string str1 = "";
@@ -206,7 +211,7 @@ namespace GenericHid
                         string str5 = str3.Substring(num4, num6 - num4);
                         // The '!' prefix marks Canadian codes so they stay distinct from US codes
                         // in the same list.
-                        this.CountyList.Items.Add(strArrays3[i] + " - " + str5 + " (!" + str4 + ")");
+                        OnFormThread(() => this.CountyList.Items.Add(strArrays3[i] + " - " + str5 + " (!" + str4 + ")"));
                         j = str3.IndexOf(">", num6) + 1;
                     }
                 } while (j < str3.Length);
@@ -218,7 +223,7 @@ namespace GenericHid
             if (options.SQLschemaVersion > 1.9f)
             {
                 a = this.CountyList.Items.Count;
-                this.label1.Text = "Resetting database...";
+                OnFormThread(() => this.label1.Text = "Resetting database...");
                 n = 0;
                 using (VISReader db = new VISReader(options.SQLConnectString))
                 {
@@ -232,7 +237,7 @@ namespace GenericHid
                     db.SubmitChanges(ConflictMode.ContinueOnConflict);
                 }
 
-                this.label1.Text = "Repopulating database...";
+                OnFormThread(() => this.label1.Text = "Repopulating database...");
                 using (VISReader db = new VISReader(options.SQLConnectString))
                 {
                     for (int i = 0; i < this.CountyList.Items.Count; i++)
@@ -266,7 +271,7 @@ namespace GenericHid
             Progress.Visible = false;
             // The cache is written only when no file exists, and it runs after the worker
             // finishes, so the file holds a complete list.
-            if (!File.Exists(@"C:\VIS\CountyList.txt"))
+            if (e.Error == null && !File.Exists(@"C:\VIS\CountyList.txt"))
                 using (StreamWriter sw = File.AppendText(@"C:\VIS\CountyList.txt"))
                 {
                     for (int i = 0; i < CountyList.Items.Count; i++)

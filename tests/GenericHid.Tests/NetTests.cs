@@ -449,6 +449,7 @@ namespace GenericHid.Tests
 				Call(dialog, "DoGetCounties_DoWork", dialog, new DoWorkEventArgs(null));
 				ListBox list = Get<ListBox>(dialog, "CountyList");
 				Assert.Contains("Texas - Travis (TXC453)", list.Items.Cast<string>());
+				Assert.Contains("Indiana - Marion (INC097)", list.Items.Cast<string>());
 				Assert.Contains("Ontario South - Ottawa North - Kanata - Orleans (!on61)", list.Items.Cast<string>());
 				list.SelectedItem = "Ontario South - Ottawa North - Kanata - Orleans (!on61)";
 				Call(dialog, "Save_Click", dialog, EventArgs.Empty);
