@@ -101,22 +101,30 @@ namespace GenericHid
             //parse forecast to make it EASY to viweportw
             if (s.Length > 100)
             {
-                //pull update time
-                u = s.Substring(s.IndexOf("Update: </b>") + 16);
-                // Cutting at "Update: </b>" plus 16 skips the label and the spaces after it;
-                // everything up to the next "</td>" is taken as the time.
-                u = u.Substring(0, u.IndexOf("</td>")).Replace("</a>", "");
+                try
+                {
+                    //pull update time
+                    u = s.Substring(s.IndexOf("Update: </b>") + 16);
+                    // Cutting at "Update: </b>" plus 16 skips the label and the spaces after it;
+                    // everything up to the next "</td>" is taken as the time.
+                    u = u.Substring(0, u.IndexOf("</td>")).Replace("</a>", "");
 
-                //pull forecast
-                s = s.Substring(s.IndexOf("<hr>") + 4);   //digest 1st <hr> which has conditions
-                // Backing up 20 characters from the first ": </b>" puts the search before the bold
-                // label of the first forecast period.
-                int p = s.IndexOf(": </b>") - 20; //now digest the next
-                s = s.Substring(s.IndexOf("<b>", p) + 3);     //start of the 7-day forecast
-                f = s.Replace("<br><br>", "\r\n").Replace("<b>", "").Replace("</b>", ""); //the forecast with all HTML stripped
-                // Text from the next "<hr>" onward is trailing page content and is cut off here;
-                // if no "<hr>" is found, Substring throws.
-                f = f.Substring(0, f.IndexOf("<hr>")).Replace("<br>","\r\n");    //remove the tail we just don't want (VoR&A info)
+                    //pull forecast
+                    s = s.Substring(s.IndexOf("<hr>") + 4);   //digest 1st <hr> which has conditions
+                    // Backing up 20 characters from the first ": </b>" puts the search before the bold
+                    // label of the first forecast period.
+                    int p = Math.Max(0, s.IndexOf(": </b>") - 20); //now digest the next
+                    s = s.Substring(s.IndexOf("<b>", p) + 3);     //start of the 7-day forecast
+                    f = s.Replace("<br><br>", "\r\n").Replace("<b>", "").Replace("</b>", ""); //the forecast with all HTML stripped
+                    // Text from the next "<hr>" onward is trailing page content and is cut off here.
+                    f = f.Substring(0, f.IndexOf("<hr>")).Replace("<br>","\r\n");    //remove the tail we just don't want (VoR&A info)
+                }
+                catch
+                {
+                    //page layout not as expected
+                    u = "";
+                    f = "";
+                }
             }
             
             if (options.debug) Logging.logIt(DateTime.Now.ToString()+" SI48 FORECAST "+lat.ToString()+" "+lon.ToString());
