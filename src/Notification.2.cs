@@ -115,14 +115,13 @@ namespace GenericHid
             else if (options.sql18sEnabled && (options.notifyTempValueH - curobs.TempF) > 2.0) Sound.ResetSound(7);
             if (gottime)
             {
-                // With sql18sEnabled, sound 8 is played whenever a baseline exists, before the
-                // threshold is tested. This differs from the apparent, humidity and pressure rate
-                // blocks, which play their sound only after the threshold test.
-                if (options.sql18sEnabled) Sound.Play(8);
+                // With sql18sEnabled, sound 8 is played only once the threshold is met, as in the
+                // apparent, humidity and pressure rate blocks.
                 // The setting is compared against one sixth of its value. Example: a setting of
                 // 6.0 fires on a change of 1.0 or more between tempObs and the current reading.
                 if (Math.Abs(curobs.TempF - tempObs.TempF) >= (options.notifyTempValueC / 6.0))
                 {
+                    if (options.sql18sEnabled) Sound.Play(8);
                     if (options.notifyTempC)
                     {
                         if (!options.notifiedTempC && (DateTime.Now - options.notifyTempClast) > timeout)
@@ -175,9 +174,9 @@ namespace GenericHid
 
             if (gottime)
             {
-                if (options.sql18sEnabled) Sound.Play(11);
                 if (Math.Abs(curobs.DewPointF - tempObs.DewPointF) >= (options.notifyDewValueC / 6.0))
                 {
+                    if (options.sql18sEnabled) Sound.Play(11);
                     if (options.notifyDewC)
                     {
                         if (!options.notifiedDewC && (DateTime.Now - options.notifyDewClast) > timeout)
@@ -376,7 +375,7 @@ namespace GenericHid
                         options.notifyFrostlast = DateTime.Now;
                     }
                 }
-                else if (options.notifiedFrost)
+                if (options.notifiedFrost)
                 {
                     today = DateTime.Now;
                     if (today.DayOfYear != options.notifyFrostlast.DayOfYear)
@@ -402,16 +401,16 @@ namespace GenericHid
                         options.notifyFreezelast = DateTime.Now;
                     }
                 }
-                else if (options.notifiedFreeze)
+            }
+            if (options.notifiedFreeze)
+            {
+                today = DateTime.Now;
+                // The flag is cleared on a new day once the temperature is above 34F, or at
+                // any time once it is above 36F.
+                if ((today.DayOfYear != options.notifyFreezelast.DayOfYear && curobs.TempF > 34.0) || curobs.TempF > 36.0)
                 {
-                    today = DateTime.Now;
-                    // The flag is cleared on a new day once the temperature is above 34F, or at
-                    // any time once it is above 36F.
-                    if ((today.DayOfYear != options.notifyFreezelast.DayOfYear && curobs.TempF > 34.0) || curobs.TempF > 36.0)
-                    {
-                        options.notifiedFreeze = false;
-                        if (options.sql18sEnabled) Sound.ResetSound(22);
-                    }
+                    options.notifiedFreeze = false;
+                    if (options.sql18sEnabled) Sound.ResetSound(22);
                 }
             }
             // storm
@@ -439,9 +438,9 @@ namespace GenericHid
                             options.notifyStormlast = DateTime.Now;
                         }
                     }
-                    else if (options.notifiedStorm && intdata.pressure * 0.02952999 > 29.8) options.notifiedStorm = false;
                 }
                 else if (options.sql18sEnabled && curobs.BarohPa > 1012) Sound.ResetSound(23);
+                if (options.notifiedStorm && intdata.pressure * 0.02952999 > 29.8) options.notifiedStorm = false;
             }
 
             // wind notifications
@@ -584,15 +583,15 @@ namespace GenericHid
                             options.notifiedRainRate10M = rainLastTen;
                             options.notifiedRain10M = true;
                         }
-                        // This check sits inside the rainLastTen > notifyRain10MV branch, so it
-                        // can run only when the threshold is below zero.
-                        if (rainLastTen == 0 && options.notifiedRain10M)
-                        {
-                            GenericHid.FrmMy.notify("Rain", "No rain in the last 10 minutes" + "\r\nResetting rain rate notification at " + curobs.Time.ToShortTimeString());
-                            options.notifiedRain10M = false;
-                            if (options.debug == true) Logging.logIt(DateTime.Now.ToString() + " NI28 RAIN 10M RESET");
-                        }
                     }
+                }
+                // This check sits outside the rainLastTen > notifyRain10MV branch, so it runs
+                // whenever no rain has fallen in the window.
+                if (rainLastTen == 0 && options.notifiedRain10M)
+                {
+                    GenericHid.FrmMy.notify("Rain", "No rain in the last 10 minutes" + "\r\nResetting rain rate notification at " + curobs.Time.ToShortTimeString());
+                    options.notifiedRain10M = false;
+                    if (options.debug == true) Logging.logIt(DateTime.Now.ToString() + " NI28 RAIN 10M RESET");
                 }
             }
         }

@@ -281,8 +281,11 @@ namespace GenericHid.Tests
 			options.notifyTempValueH = 60f;
 			options.notifiedTempGT = false;
 			options.notifyTempGTlast = DateTime.MinValue;
+			options.notifiedFreeze = true;
 			RunWorker("Notifier");
 			Assert.Contains(services.Mail(), m => m.Contains("Subject: Temperature") && m.Contains("High temperature threshold exceeded") && m.Contains("X-Envelope-To: <owner@station.example>"));
+			// A freeze alert is re-armed once it is warm again.
+			Assert.False(options.notifiedFreeze);
 			Assert.Equal(0, options.msgqlen);
 		}
 
