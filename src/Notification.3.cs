@@ -19,9 +19,9 @@ namespace GenericHid
                     string[] email = n.EmailAddress.NWScode.Split('|');
                     foreach (string e in email)
                     {
-                        // The substring test means a code contained inside one already collected
-                        // is skipped, so the list is not strictly de-duplicated by whole code.
-                        if (!recipients.Contains(e))
+                        // Compares whole codes, so a code contained inside one already collected
+                        // is still added and the list is de-duplicated by whole code.
+                        if (!recipients.Split('|').Contains(e))
                             recipients += '|' + e;
                     }
                 }
