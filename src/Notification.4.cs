@@ -176,7 +176,7 @@ namespace GenericHid
                         select data;
 
                     foreach (var item in configQuery)
-                        if (((current.Temp - data10.Temp) >= item.Limit / 6d))   //temperature rate of change hits or exceeds threshold
+                        if ((Math.Abs(current.Temp - data10.Temp) >= item.Limit / 6d))   //temperature rate of change hits or exceeds threshold
                         {
                             item.LastNotified = DateTime.Now;
                             // Stores the signed ten-minute change, not the current reading.
@@ -349,7 +349,7 @@ namespace GenericHid
                         select data;
 
                     foreach (var item in configQuery)
-                        if ((Math.Abs(current.Apparent - data10.Apparent) >= (options.notifyApparentValueC / 6d)))   //rate of change hits or exceeds threshold
+                        if ((Math.Abs(current.Apparent - data10.Apparent) >= (item.Limit / 6d)))   //rate of change hits or exceeds threshold
                         {
                             item.LastNotified = DateTime.Now;
                             item.LastNotifiedValue = Math.Abs(current.Apparent - data10.Apparent);
