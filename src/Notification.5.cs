@@ -86,8 +86,8 @@ namespace GenericHid
 					DateTime.Now.TimeOfDay <= email.NotifyStopHour.TimeOfDay)
 					||
 					(email.NotifyStartHour.TimeOfDay > email.NotifyStopHour.TimeOfDay &&
-					DateTime.Now.TimeOfDay <= email.NotifyStartHour.TimeOfDay &&
-					DateTime.Now.TimeOfDay >= email.NotifyStopHour.TimeOfDay))
+					(DateTime.Now.TimeOfDay >= email.NotifyStartHour.TimeOfDay ||
+					DateTime.Now.TimeOfDay <= email.NotifyStopHour.TimeOfDay)))
 				{
 					// YUP, go for it!
 
@@ -224,8 +224,8 @@ namespace GenericHid
 											DateTime.Now.TimeOfDay <= data.EmailAddress.NotifyStopHour.TimeOfDay)
 											||
 											(data.EmailAddress.NotifyStartHour.TimeOfDay > data.EmailAddress.NotifyStopHour.TimeOfDay &&
-											DateTime.Now.TimeOfDay <= data.EmailAddress.NotifyStartHour.TimeOfDay &&
-											DateTime.Now.TimeOfDay >= data.EmailAddress.NotifyStopHour.TimeOfDay));
+											(DateTime.Now.TimeOfDay >= data.EmailAddress.NotifyStartHour.TimeOfDay ||
+											DateTime.Now.TimeOfDay <= data.EmailAddress.NotifyStopHour.TimeOfDay)));
 
 					// Build and send
 					foreach (MailQueue theMsg in itemsToSend)
@@ -234,6 +234,11 @@ namespace GenericHid
 						using (MailMessage mail = new MailMessage(options.emailAddress, theMsg.EmailAddress.EmailAddress, theMsg.Subject, theMsg.Body))
 						using (SmtpClient smtp = new SmtpClient(theMsg.EmailAddress.EmailServer.ServerAddress))
 						{
+							if (theMsg.Subject.Contains("Summary") || theMsg.Subject.Contains("NWS Alert"))
+							{
+								// Very important, otherwise \r\n goes ignored and we get everything mashed together
+								mail.IsBodyHtml = true;
+							}
 							smtp.Port = theMsg.EmailAddress.EmailServer.ServerPort;
 							smtp.UseDefaultCredentials = false;
 

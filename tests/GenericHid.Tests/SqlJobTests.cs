@@ -273,6 +273,9 @@ namespace GenericHid.Tests
 			Assert.Contains("High temperature threshold exceeded", Mail().Single());
 			using (VISReader db = new VISReader(options.SQLConnectString))
 				Assert.Empty(db.MailQueue);
+			// Hours that run across midnight and hold the present time send at once.
+			Notification.SQLnotify(Subscriber(now.AddMinutes(-1).ToString("HH:mm:ss"), now.AddMinutes(-2).ToString("HH:mm:ss")), "Late", "across midnight");
+			Assert.Contains(Mail(), m => m.Contains("Subject: Weather: Late"));
 		}
 
 		[Fact]
