@@ -110,23 +110,23 @@ namespace GenericHid
             try {                                                               // Set up feature check mark values
                 options.notifyTempLT = ((string)key.GetValue("NotifyTempLT", "Unchecked") == "Checked"); 
                 // float.Parse and the ToString("F1") used on save both use the current culture.
-                options.notifyTempValueL = float.Parse((string)key.GetValue("NotifyTempLTV", "32.1"));
+                options.notifyTempValueL = float.Parse((string)key.GetValue("NotifyTempLTV", 32.1f.ToString()));
                 options.notifyTempGT = ((string)key.GetValue("NotifyTempGT", "Unchecked") == "Checked");
-                options.notifyTempValueH = float.Parse((string)key.GetValue("NotifyTempGTV", "89.9"));
+                options.notifyTempValueH = float.Parse((string)key.GetValue("NotifyTempGTV", 89.9f.ToString()));
                 options.notifyTempC = ((string)key.GetValue("NotifyTempC", "Unchecked") == "Checked");
                 options.notifyTempValueC = float.Parse((string)key.GetValue("NotifyTempCV", "10"));
                 
                 options.notifyDewLT = ((string)key.GetValue("NotifyDewLT", "Unchecked") == "Checked");
                 options.notifyDewValueL = float.Parse((string)key.GetValue("NotifyDewLTV", "20"));
                 options.notifyDewGT = ((string)key.GetValue("NotifyDewGT", "Unchecked") == "Checked");
-                options.notifyDewValueH = float.Parse((string)key.GetValue("NotifyDewGTV", "69.9"));
+                options.notifyDewValueH = float.Parse((string)key.GetValue("NotifyDewGTV", 69.9f.ToString()));
                 options.notifyDewC = ((string)key.GetValue("NotifyDewC", "Unchecked") == "Checked");
                 options.notifyDewValueC = float.Parse((string)key.GetValue("NotifyDewCV", "10"));
                 
                 options.notifyApparentLT = ((string)key.GetValue("NotifyApparentLT", "Unchecked") == "Checked");
-                options.notifyApparentValueL = float.Parse((string)key.GetValue("NotifyApparentLTV", "32.1"));
+                options.notifyApparentValueL = float.Parse((string)key.GetValue("NotifyApparentLTV", 32.1f.ToString()));
                 options.notifyApparentGT = ((string)key.GetValue("NotifyApparentGT", "Unchecked") == "Checked");
-                options.notifyApparentValueH = float.Parse((string)key.GetValue("NotifyApparentGTV", "89.9"));
+                options.notifyApparentValueH = float.Parse((string)key.GetValue("NotifyApparentGTV", 89.9f.ToString()));
                 options.notifyApparentC = ((string)key.GetValue("NotifyApparentC", "Unchecked") == "Checked");
                 options.notifyApparentValueC = float.Parse((string)key.GetValue("NotifyApparentCV", "10"));
 
@@ -149,7 +149,7 @@ namespace GenericHid
                 options.notifyPressureGT = ((string)key.GetValue("NotifyPressureGT", "Unchecked") == "Checked");
                 options.notifyPressureValueH = float.Parse((string)key.GetValue("NotifyPressureGTV", "32"));
                 options.notifyPressureC = ((string)key.GetValue("NotifyPressureC", "Unchecked") == "Checked");
-                options.notifyPressureValueC = float.Parse((string)key.GetValue("NotifyPressureCV", "0.06"));
+                options.notifyPressureValueC = float.Parse((string)key.GetValue("NotifyPressureCV", 0.06f.ToString()));
                 
                 options.notifyFirstRain = ((string)key.GetValue("NotifyFirstRain", "Unchecked") == "Checked");
                 options.notifyRainToday = ((string)key.GetValue("NotifyRainToday", "Unchecked") == "Checked");
@@ -223,12 +223,12 @@ namespace GenericHid
                     apparentChange.Value = (decimal)FtoCC(options.notifyApparentValueC);
 
                     // Example: MtoK(25) = 40.2 km/h.
-                    windGustGTV.Value = (decimal)MtoK(options.notifyWindGustV);
-                    windAvgGTV.Value = (decimal)MtoK(options.notifyWindAvgV);
+                    windGustGTV.Value = Math.Min(windGustGTV.Maximum, (decimal)MtoK(options.notifyWindGustV));
+                    windAvgGTV.Value = Math.Min(windAvgGTV.Maximum, (decimal)MtoK(options.notifyWindAvgV));
 
                     // Example: ItoH(28) = 948.2 hPa and ItoH(32) = 1083.6 hPa.
-                    pressureLT.Value = (decimal)ItoH(options.notifyPressureValueL);
-                    pressureGT.Value = (decimal)ItoH(options.notifyPressureValueH);
+                    pressureLT.Value = Math.Max(pressureLT.Minimum, (decimal)ItoH(options.notifyPressureValueL));
+                    pressureGT.Value = Math.Max(pressureGT.Minimum, (decimal)ItoH(options.notifyPressureValueH));
                     // A change is a difference, so it uses the same factor with no offset: the
                     // default 0.06 inHg becomes 2.03 hPa.
                     pressureChange.Value = (decimal)ItoH(options.notifyPressureValueC);
