@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using System.Globalization;
 namespace GenericHid
 {
 	/// <summary>
@@ -116,17 +117,17 @@ namespace GenericHid
 			// throws IndexOutOfRangeException. The derived values are read back as stored, not
 			// recomputed.
 			t = Int64.Parse(splits[0]);
-			tf = float.Parse(splits[1]);
+			tf = float.Parse(splits[1], CultureInfo.InvariantCulture);
 			h = byte.Parse(splits[2]);
-			dp = float.Parse(splits[3]);
-			hi = float.Parse(splits[4]);
-			wc = float.Parse(splits[5]);
-			itf = float.Parse(splits[6]);
+			dp = float.Parse(splits[3], CultureInfo.InvariantCulture);
+			hi = float.Parse(splits[4], CultureInfo.InvariantCulture);
+			wc = float.Parse(splits[5], CultureInfo.InvariantCulture);
+			itf = float.Parse(splits[6], CultureInfo.InvariantCulture);
 			ih = byte.Parse(splits[7]);
 			wd = byte.Parse(splits[8]);
-			w = float.Parse(splits[9]);
+			w = float.Parse(splits[9], CultureInfo.InvariantCulture);
 			r = byte.Parse(splits[10]);
-			b = float.Parse(splits[11]);
+			b = float.Parse(splits[11], CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -138,8 +139,8 @@ namespace GenericHid
 			{
 				//timestamp,tf,hf,dp,hi,wc,itf,ihf,wd,w,r,b
 				//620620404200000000,75,57,23,71,63,41,48,8,0,100,0
-				return t + "," + tf + "," + h + "," + dp + "," + hi + "," + wc + "," + itf + "," + ih + ","
-				+ wd + "," + w + "," + r + "," + b;
+				return t + "," + tf.ToString(CultureInfo.InvariantCulture) + "," + h + "," + dp.ToString(CultureInfo.InvariantCulture) + "," + hi.ToString(CultureInfo.InvariantCulture) + "," + wc.ToString(CultureInfo.InvariantCulture) + "," + itf.ToString(CultureInfo.InvariantCulture) + "," + ih + ","
+				+ wd + "," + w.ToString(CultureInfo.InvariantCulture) + "," + r + "," + b.ToString(CultureInfo.InvariantCulture);
 			}
 		}
 
