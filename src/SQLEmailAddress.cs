@@ -764,6 +764,7 @@ namespace GenericHid
                     Server.Text = s.EmailServer.ServerFriendlyName;
                     emailID = s.EmailID;
                     serverID = s.ServerID;
+                    adding = false;
                 }
                 catch { }
             }
