@@ -290,16 +290,16 @@ namespace GenericHid
                     if (SelectedEvents.Text.Contains("Forecast"))
                     {
                         options.loc = int.Parse(SelectedEvents.Text.Split('-')[2]);
-                        notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == r && d.Limit == options.loc && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
+                        notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == r && d.Limit == options.loc && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
                     }
                     else
                     {
-                        notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == r && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
+                        notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == r && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
                     }
                 }
                 else
                 {
-                    notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == SelectedEvents.Text).First();
+                    notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == SelectedEvents.Text).First();
                 }
 
                 if (notify.Event.EventFriendlyName.Contains("Forecast"))
@@ -388,7 +388,9 @@ namespace GenericHid
             {
                 Save.Enabled = true;
             }
-            if (!Limit.Enabled && NotifyTime.Enabled && NotifyTime.Text.Length == 5 && !NotifyTime.Text.Contains("_"))
+            int th, tm;
+            if (!Limit.Enabled && NotifyTime.Enabled && NotifyTime.Text.Length == 5 && !NotifyTime.Text.Contains("_")
+                && int.TryParse(NotifyTime.Text.Split(':')[0], out th) && int.TryParse(NotifyTime.Text.Split(':')[1], out tm) && th < 24 && tm < 60)
             {
                 if (NWSLocation.Visible && NWSLocation.Text != "" || !NWSLocation.Visible)
                 {
@@ -477,16 +479,16 @@ namespace GenericHid
 
                     if (SelectedEvents.Text.Contains("Forecast"))
                     {
-                        notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == SelectedEvents.Text.Split('-')[0] && d.Limit == options.loc && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
+                        notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == SelectedEvents.Text.Split('-')[0] && d.Limit == options.loc && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
                     }
                     else
                     {
-                        notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == SelectedEvents.Text.Split('-')[0] && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
+                        notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == SelectedEvents.Text.Split('-')[0] && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
                     }
                 }
                 else
                 {
-                    notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == SelectedEvents.Text).First();
+                    notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == SelectedEvents.Text).First();
                 }
 
                 SQLData.NotifyEmail.DeleteOnSubmit(notify);
@@ -581,11 +583,11 @@ namespace GenericHid
                         int m = int.Parse((time).Split(':')[1]);
                         string r = SelectedEvents.Text.Split('-')[0];
 
-                        notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == r && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
+                        notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == r && d.LastNotified.Hour == h && d.LastNotified.Minute == m).First();
                     }
                     else
                     {
-                        notify = SQLData.NotifyEmail.Where(d => d.Event.EventFriendlyName == SelectedEvents.Text).First();
+                        notify = SQLData.NotifyEmail.Where(d => d.EmailID == options.SQLemailAddress.EmailID && d.Event.EventFriendlyName == SelectedEvents.Text).First();
                     }
 
                     if (notify.Event.EventIsLimit)
