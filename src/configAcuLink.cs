@@ -126,8 +126,11 @@ namespace GenericHid
                 {
                     try
                     {
-                        Registry.CurrentUser.DeleteValue("Software\\VIS\\VISReader\\Adjustments\\BCV");
-                        Registry.CurrentUser.DeleteValue("Software\\VIS\\VISReader\\Adjustments\\CCN");
+                        using (RegistryKey adjustments = Registry.CurrentUser.OpenSubKey("Software\\VIS\\VISReader\\Adjustments", true))
+                        {
+                            adjustments.DeleteValue("BCV", false);
+                            adjustments.DeleteValue("CCN", false);
+                        }
                         if (options.debug)
                             Logging.logIt(DateTime.Now.ToString() + " VW12 DELETED");
                     }
