@@ -6,6 +6,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Web;
 using System.Data.Linq;
+using System.Globalization;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Forms.DataVisualization;
 
@@ -49,7 +50,7 @@ namespace GenericHid
             meter += "var canvas=document.getElementById('dmt" + which + "');var ctxdmt" + which + "=canvas.getContext('2d');";
             // The scale is applied before the first save(), so every later restore() keeps it and
             // all drawing can use the fixed 440-unit layout centred at (220,219).
-            meter += "ctxdmt" + which + ".scale(" + sf.ToString() + "," + sf.ToString() + ");ctxdmt" + which + ".save();";
+            meter += "ctxdmt" + which + ".scale(" + sf.ToString(CultureInfo.InvariantCulture) + "," + sf.ToString(CultureInfo.InvariantCulture) + ");ctxdmt" + which + ".save();";
             meter += "ctxdmt" + which + ".beginPath();ctxdmt" + which + ".fillStyle = '#7f7f7f';";
             meter += "ctxdmt" + which + ".arc(220,219,200,0,2*Math.PI);ctxdmt" + which + ".fill();";
             meter += "ctxdmt" + which + ".beginPath();ctxdmt" + which + ".fillStyle = '#cfcfcf';";
@@ -227,11 +228,11 @@ namespace GenericHid
             // clamped, so a reading outside min..max turns the needle past the scale end.
             if (which.Contains("IN"))
             {
-                meter += "ctxdmt" + which + ".rotate((280+(" + ((curobs.InTemp - (float)min) / (float)(options.unitsImperial ? 100 : 50)).ToString() + "*160))*Math.PI/180);";
+                meter += "ctxdmt" + which + ".rotate((280+(" + ((curobs.InTemp - (float)min) / (float)(options.unitsImperial ? 100 : 50)).ToString(CultureInfo.InvariantCulture) + "*160))*Math.PI/180);";
             }
             else
             {
-                meter += "ctxdmt" + which + ".rotate((280+(" + ((val - (float)min) / (float)(options.unitsImperial ? 100 : 50)).ToString() + "*160))*Math.PI/180);";
+                meter += "ctxdmt" + which + ".rotate((280+(" + ((val - (float)min) / (float)(options.unitsImperial ? 100 : 50)).ToString(CultureInfo.InvariantCulture) + "*160))*Math.PI/180);";
             }
             meter += "ctxdmt" + which + ".moveTo(0,-25);ctxdmt" + which + ".lineTo(0,-150);ctxdmt" + which + ".stroke();";
             meter += "ctxdmt" + which + ".restore();ctxdmt" + which + ".lineWidth='4';ctxdmt" + which + ".translate(220,219);ctxdmt" + which + ".beginPath();ctxdmt" + which + ".strokeStyle='#ff0000';";
@@ -240,11 +241,11 @@ namespace GenericHid
             // and '100' labels; 45% gives 260 - 72 = 188°.
             if (which == "IN")
             {
-                meter += "ctxdmt" + which + ".rotate((260-(" + ((float)curobs.InHum / 100).ToString() + "*160))*Math.PI/180);";
+                meter += "ctxdmt" + which + ".rotate((260-(" + ((float)curobs.InHum / 100).ToString(CultureInfo.InvariantCulture) + "*160))*Math.PI/180);";
             }
             else
             {
-                meter += "ctxdmt" + which + ".rotate((260-(" + ((float)curobs.Hum / 100).ToString() + "*160))*Math.PI/180);";
+                meter += "ctxdmt" + which + ".rotate((260-(" + ((float)curobs.Hum / 100).ToString(CultureInfo.InvariantCulture) + "*160))*Math.PI/180);";
             }
             meter += "ctxdmt" + which + ".moveTo(0,-25);ctxdmt" + which + ".lineTo(0,-150);ctxdmt" + which + ".stroke();";
             meter += "</script>";
@@ -297,7 +298,7 @@ namespace GenericHid
             int y = (int)(440 * sf);
             // The fixed id 'aclk' and global ctxaclk allow one clock per page.
             meter += "<canvas id='aclk' width='" + x.ToString() + "' height='" + y.ToString() + "'></canvas><script type='text/javascript'>";
-            meter += "var canvas=document.getElementById('aclk');var ctxaclk=canvas.getContext('2d');ctxaclk.scale(" + sf.ToString() + "," + sf.ToString() + ");";
+            meter += "var canvas=document.getElementById('aclk');var ctxaclk=canvas.getContext('2d');ctxaclk.scale(" + sf.ToString(CultureInfo.InvariantCulture) + "," + sf.ToString(CultureInfo.InvariantCulture) + ");";
             // This save() pairs with the restore() at the start of each tick, so every frame
             // begins from the scaled state with no leftover transforms.
             meter += "ctxaclk.save();aclktick();setInterval(aclktick,1000);";
