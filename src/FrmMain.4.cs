@@ -928,8 +928,8 @@ namespace GenericHid
 
             rid4[17] = (byte)curobs.WindDirHex;
 
-            // Wind is stored in sixteenths; for example, 3 m/s becomes 48, stored as 00 30.
-            vtemp = curobs.WindSpeedMPS * 16;
+            // Wind is stored in sixteenths; for example, 3 km/h becomes 48, stored as 00 30.
+            vtemp = curobs.WindSpeedKPH * 16;
             rid4[18] = (byte)((vtemp & 0x0000FF00) >> 8);
             rid4[19] = (byte)((vtemp & 0x000000FF));
 
@@ -952,7 +952,7 @@ namespace GenericHid
             {
                 wcount--;
                 windcount++;
-                vtemp += Obsdata.observations[wcount].WindSpeedMPS;
+                vtemp += Obsdata.observations[wcount].WindSpeedKPH;
             }
 
             // Integer division happens before the scaling by 16, so the fraction is lost; for

@@ -516,9 +516,9 @@ namespace GenericHid
 		}
 
 		/// <summary>
-		/// Obs wind speed in m/s
+		/// Obs wind speed in whole km/hour, the unit of the console's history records
 		/// </summary>
-		public uint WindSpeedMPS
+		public uint WindSpeedKPH
 		{
 			get
 			{
