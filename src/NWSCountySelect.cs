@@ -38,20 +38,20 @@ namespace GenericHid
 
         private void Save_Click(object sender, EventArgs e)
         {
-            string str;
+            string entry;
             int loc;
             int endpos;
-            str = this.CountyList.Text;
-            loc = str.IndexOf('(');
+            entry = this.CountyList.Text;
+            loc = entry.IndexOf('(');
             if (loc < 0)
                 return;
-            while (str.IndexOf('(', loc + 1) > -1)
-                loc = str.IndexOf('(', loc + 1);
-            endpos = str.IndexOf(')', loc + 1);
+            while (entry.IndexOf('(', loc + 1) > -1)
+                loc = entry.IndexOf('(', loc + 1);
+            endpos = entry.IndexOf(')', loc + 1);
             // The code is taken from the last '(' in the entry, so a name that itself contains
             // parentheses still gives the trailing code. For example, "TX - Foo (Bar) (TXC123)"
             // gives "TXC123", and Canadian entries give "!"-prefixed codes.
-            alertdata.alertSelect = str.Substring(loc + 1, endpos - loc - 1);
+            alertdata.alertSelect = entry.Substring(loc + 1, endpos - loc - 1);
             Registry.SetValue("HKEY_CURRENT_USER\\Software\\VIS\\VISReader\\Options", "NWScode", alertdata.alertCode, RegistryValueKind.String);
 
             if (options.debug)
@@ -115,107 +115,107 @@ namespace GenericHid
                 }
                 else
                 {
-                    string[] strArrays = File.ReadAllLines(@"C:\VIS\CountyList.txt");
-                    float a0 = strArrays.Length;
-                    for (int i = 0; i < strArrays.Length; i++)
+                    string[] lines = File.ReadAllLines(@"C:\VIS\CountyList.txt");
+                    float lineCount = lines.Length;
+                    for (int i = 0; i < lines.Length; i++)
                     {
-                        OnFormThread(() => this.CountyList.Items.Add(strArrays[i]));
-                        if (i % 25 == 0 && i < a0)
-                            this.DoGetCounties.ReportProgress((int)((float)i / a0 * 100f));
+                        OnFormThread(() => this.CountyList.Items.Add(lines[i]));
+                        if (i % 25 == 0 && i < lineCount)
+                            this.DoGetCounties.ReportProgress((int)((float)i / lineCount * 100f));
                     }
                 }
                 return;
             }
             // Two-letter region codes are packed end to end and read in pairs, so the string
             // length must stay even.
-            string strs = "alakasazarcacoctdedcflgaguhiidiliniakskylamemdmamimnmsmomtnvnenhnjnmnyncndohokorpaprriscsdtntxutvtvivawawvwiwy";
-            int length = strs.Length / 2;
+            string regions = "alakasazarcacoctdedcflgaguhiidiliniakskylamemdmamimnmsmomtnvnenhnjnmnyncndohokorpaprriscsdtntxutvtvivawawvwiwy";
+            int regionCount = regions.Length / 2;
             OnFormThread(() => this.label1.Text = "Getting US Counties...");
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < regionCount; i++)
             {
-                string str = strs.Substring(i * 2, 2);
-                string item = "";
+                string region = regions.Substring(i * 2, 2);
+                string page = "";
                 using (WebClient webClient = new WebClient())
                 {
                     webClient.Headers.Add("User-Agent", "Mozilla/5.0 (compatible)");
-                    string address = "http://alerts.weather.gov/cap/" + str + ".php?x=3";
-                    item = webClient.DownloadString(address);
+                    string address = "http://alerts.weather.gov/cap/" + region + ".php?x=3";
+                    page = webClient.DownloadString(address);
                 }
                 // The value 20 is the length of the "<!-- end HEADER3 -->" marker, so the text
                 // starts just after it.
-                item = item.Substring(item.IndexOf("<!-- end HEADER3 -->") + 20);
-                item = item.Substring(0, item.IndexOf("<!-- begin HEADER4 -->"));
-                string[] strArrays0 = item.Split(new char[] { '>' });
+                page = page.Substring(page.IndexOf("<!-- end HEADER3 -->") + 20);
+                page = page.Substring(0, page.IndexOf("<!-- begin HEADER4 -->"));
+                string[] tags = page.Split(new char[] { '>' });
                 // The segment after the final '>' holds no complete tag, so it is skipped.
-                for (int j = 0; j < strArrays0.Length - 1; j++)
+                for (int j = 0; j < tags.Length - 1; j++)
                 {
-                    int num = strArrays0[j].IndexOf("title='") + 7;
-                    int num1 = strArrays0[j].IndexOf('(', num + 1);
-                    int num2 = strArrays0[j].IndexOf(')', num1 + 1);
-                    int num3 = strArrays0[j].IndexOf('-', num2 + 1);
-                    string str1 = strArrays0[j].Substring(num, num1 - num - 1);
+                    int nameStart = tags[j].IndexOf("title='") + 7;
+                    int codeOpen = tags[j].IndexOf('(', nameStart + 1);
+                    int codeClose = tags[j].IndexOf(')', codeOpen + 1);
+                    int dash = tags[j].IndexOf('-', codeClose + 1);
+                    string county = tags[j].Substring(nameStart, codeOpen - nameStart - 1);
                     // The code is taken as exactly six characters after '('.
-                    string str2 = strArrays0[j].Substring(num1 + 1, 6);
-                    // Starting at num2 + 2 skips ") ", and the length of num3 - num2 - 3 drops the
-                    // space before '-'.
-                    string str3 = strArrays0[j].Substring(num2 + 2, num3 - num2 - 3);
+                    string code = tags[j].Substring(codeOpen + 1, 6);
+                    // Starting at codeClose + 2 skips ") ", and the length of dash - codeClose - 3
+                    // drops the space before '-'.
+                    string state = tags[j].Substring(codeClose + 2, dash - codeClose - 3);
                     // Entries take the form "region - county (code)", which Save_Click and the
                     // database split rely on.
-                    OnFormThread(() => this.CountyList.Items.Add(str3 + " - " + str1 + " (" + str2 + ")"));
+                    OnFormThread(() => this.CountyList.Items.Add(state + " - " + county + " (" + code + ")"));
                 }
-                if (i < length)
-                    this.DoGetCounties.ReportProgress((int)((float)i / (float)length * 100f));
+                if (i < regionCount)
+                    this.DoGetCounties.ReportProgress((int)((float)i / (float)regionCount * 100f));
             }
-            string[] strArrays2 = new string[] { "yt", "nt", "nu", "bc", "ab", "sk", "mb", "non", "son", "nqc", "sqc", "nb", "ns", "pei", "nl" };
-            string[] strArrays3 = new string[] { "Yukon", "Northern Territories", "Nunavut", "British Columbia", "Alberta", "Saskatchewan", "Manitoba", "Ontario North", "Ontario South", "Quebec North", "Quebec South", "New Brunswick", "Nova Scotia", "Prince Edward Island", "Newfoundland and Labrador" };
-            a = strArrays2.Length;
+            string[] provinces = new string[] { "yt", "nt", "nu", "bc", "ab", "sk", "mb", "non", "son", "nqc", "sqc", "nb", "ns", "pei", "nl" };
+            string[] provinceNames = new string[] { "Yukon", "Northern Territories", "Nunavut", "British Columbia", "Alberta", "Saskatchewan", "Manitoba", "Ontario North", "Ontario South", "Quebec North", "Quebec South", "New Brunswick", "Nova Scotia", "Prince Edward Island", "Newfoundland and Labrador" };
+            a = provinces.Length;
             OnFormThread(() => this.label1.Text = "Getting Canadian Cities...");
-            for (int i = 0; i < strArrays2.Length; i++)
+            for (int i = 0; i < provinces.Length; i++)
             {
-                string str1 = "";
-                string address = "http://weather.gc.ca/warnings/index_e.html?prov=" + strArrays2[i];
-                WebClient webClient1 = new WebClient();
+                string page = "";
+                string address = "http://weather.gc.ca/warnings/index_e.html?prov=" + provinces[i];
+                WebClient webClient = new WebClient();
                 try
                 {
-                    webClient1.Headers.Add("User-Agent", "Mozilla/5.0 (compatible)");
-                    str1 = webClient1.DownloadString(address);
+                    webClient.Headers.Add("User-Agent", "Mozilla/5.0 (compatible)");
+                    page = webClient.DownloadString(address);
                 }
                 finally
                 {
-                    if (webClient1 != null)
-                        ((IDisposable)webClient1).Dispose();
+                    if (webClient != null)
+                        webClient.Dispose();
                 }
                 // This round trip through ASCII turns every non-ASCII character, such as accented
                 // letters, into '?'.
-                string str2 = Encoding.ASCII.GetString(Encoding.Convert(Encoding.UTF8, Encoding.ASCII, Encoding.UTF8.GetBytes(str1)));
-                int num4 = str2.IndexOf("<map");
-                int num5 = str2.IndexOf(">", num4) + 1;
-                int num6 = str2.IndexOf("</map");
-                string str3 = str2.Substring(num5, num6 - num5);
+                string ascii = Encoding.ASCII.GetString(Encoding.Convert(Encoding.UTF8, Encoding.ASCII, Encoding.UTF8.GetBytes(page)));
+                int pos = ascii.IndexOf("<map");
+                int mapStart = ascii.IndexOf(">", pos) + 1;
+                int end = ascii.IndexOf("</map");
+                string map = ascii.Substring(mapStart, end - mapStart);
                 int j = 0;
                 // For each map entry, the text between '?' and the next quote is the code, and the
                 // next quoted value is the name. The loop ends when no further '?' is found.
                 do
                 {
-                    num4 = str3.IndexOf("?", j) + 1;
-                    if (num4 == 0)
+                    pos = map.IndexOf("?", j) + 1;
+                    if (pos == 0)
                     {
-                        j = str3.Length;
+                        j = map.Length;
                     }
                     else
                     {
-                        num6 = str3.IndexOf("\"", num4);
-                        string str4 = str3.Substring(num4, num6 - num4);
-                        num4 = str3.IndexOf("\"", num6 + 1) + 1;
-                        num6 = str3.IndexOf("\"", num4 + 1);
-                        string str5 = str3.Substring(num4, num6 - num4);
+                        end = map.IndexOf("\"", pos);
+                        string code = map.Substring(pos, end - pos);
+                        pos = map.IndexOf("\"", end + 1) + 1;
+                        end = map.IndexOf("\"", pos + 1);
+                        string city = map.Substring(pos, end - pos);
                         // The '!' prefix marks Canadian codes so they stay distinct from US codes
                         // in the same list.
-                        OnFormThread(() => this.CountyList.Items.Add(strArrays3[i] + " - " + str5 + " (!" + str4 + ")"));
-                        j = str3.IndexOf(">", num6) + 1;
+                        OnFormThread(() => this.CountyList.Items.Add(provinceNames[i] + " - " + city + " (!" + code + ")"));
+                        j = map.IndexOf(">", end) + 1;
                     }
-                } while (j < str3.Length);
-                if (i < strArrays2.Length)
+                } while (j < map.Length);
+                if (i < provinces.Length)
                     this.DoGetCounties.ReportProgress((int)((float)i / (float)a * 100f));
             }
             // Every existing row is deleted and submitted before the downloaded list is inserted,
@@ -242,18 +242,18 @@ namespace GenericHid
                 {
                     for (int i = 0; i < this.CountyList.Items.Count; i++)
                     {
-                        NWScode nWScode = new NWScode();
-                        string str = this.CountyList.Items[i].ToString();
+                        NWScode row = new NWScode();
+                        string entry = this.CountyList.Items[i].ToString();
                         // The '(' is searched for only in the last eight characters, so
                         // parentheses inside the name are passed over. A US code such as
                         // "(TXC123)" fills exactly those eight.
-                        int num = str.Length - 8;
-                        int loc = str.IndexOf("(", num);
-                        int endpos = str.IndexOf(")", loc);
-                        nWScode.Code = str.Substring(loc + 1, endpos - loc - 1);
+                        int searchFrom = entry.Length - 8;
+                        int loc = entry.IndexOf("(", searchFrom);
+                        int endpos = entry.IndexOf(")", loc);
+                        row.Code = entry.Substring(loc + 1, endpos - loc - 1);
                         // The value loc - 1 drops the space that precedes '('.
-                        nWScode.County = str.Substring(0, loc - 1);
-                        db.NWScode.InsertOnSubmit(nWScode);
+                        row.County = entry.Substring(0, loc - 1);
+                        db.NWScode.InsertOnSubmit(row);
                         if (i % 25 == 0 && i < a)
                             this.DoGetCounties.ReportProgress((int)((float)i / (float)a * 100f));
                     }
