@@ -43,25 +43,25 @@ namespace GenericHid
 			// The counter wraps at 16384, so a negative difference is taken as one wrap. With
 			// rainlast 10 and start 16380, 10 - 16380 + 16384 = 14 counts. More than one wrap
 			// since the start cannot be told apart.
-			double num = (double)(intdata.rainlast - RainStartToday);
-			if (num < 0.0)
+			double counts = intdata.rainlast - RainStartToday;
+			if (counts < 0.0)
 			{
-				num += 16384.0;
+				counts += 16384.0;
 			}
 			// One count is 0.01 in or 0.254 mm, so 14 counts show as 0.14 or 3.56.
-			this.Today.Text = (options.unitsImperial ? (num * 0.01) : (num * 0.254)).ToString("F2");
-			num = (double)(intdata.rainlast - RainStartMonth);
-			if (num < 0.0)
+			this.Today.Text = (options.unitsImperial ? (counts * 0.01) : (counts * 0.254)).ToString("F2");
+			counts = intdata.rainlast - RainStartMonth;
+			if (counts < 0.0)
 			{
-				num += 16384.0;
+				counts += 16384.0;
 			}
-            Month.Text = (options.unitsImperial ? (double)(num * 0.01) : (double)(num * 0.254)).ToString("F2");
-			num = (double)(intdata.rainlast - RainStartYear);
-			if (num < 0.0)
+            Month.Text = (options.unitsImperial ? (counts * 0.01) : (counts * 0.254)).ToString("F2");
+			counts = intdata.rainlast - RainStartYear;
+			if (counts < 0.0)
 			{
-				num += 16384.0;
+				counts += 16384.0;
 			}
-            Year.Text = (options.unitsImperial ? (double)(num * 0.01) : (double)(num * 0.254)).ToString("F2");
+            Year.Text = (options.unitsImperial ? (counts * 0.01) : (counts * 0.254)).ToString("F2");
 		}
 		/// <summary>
 		/// Saving runs on every close, including the title bar close button, so each close writes
@@ -87,12 +87,12 @@ namespace GenericHid
             // Inverse of the load conversion: text back to counts, then start = rainlast - counts,
             // wrapped once. For example, 2.00 in is 200 counts, and with rainlast 100 the start is
             // 16284. The value is rounded to the nearest count.
-            int num = (int)Math.Round(options.unitsImperial ? (double) double.Parse(this.Today.Text) * 100.0 : (double)double.Parse(this.Today.Text) / 0.254);
-			this.RainStartToday = ((intdata.rainlast - num < 0) ? (intdata.rainlast - num + 16384) : (intdata.rainlast - num));
-            num = (int)Math.Round(options.unitsImperial ? (double)double.Parse(this.Month.Text) * 100.0 : (double)double.Parse(this.Month.Text) / 0.254);
-			this.RainStartMonth = ((intdata.rainlast - num < 0) ? (intdata.rainlast - num + 16384) : (intdata.rainlast - num));
-            num = (int)Math.Round(options.unitsImperial ? (double)double.Parse(this.Year.Text) * 100.0 : (double)double.Parse(this.Year.Text) / 0.254);
-            this.RainStartYear = ((intdata.rainlast - num < 0) ? (intdata.rainlast - num + 16384) : (intdata.rainlast - num));
+            int counts = (int)Math.Round(options.unitsImperial ? double.Parse(this.Today.Text) * 100.0 : double.Parse(this.Today.Text) / 0.254);
+			this.RainStartToday = ((intdata.rainlast - counts < 0) ? (intdata.rainlast - counts + 16384) : (intdata.rainlast - counts));
+            counts = (int)Math.Round(options.unitsImperial ? double.Parse(this.Month.Text) * 100.0 : double.Parse(this.Month.Text) / 0.254);
+			this.RainStartMonth = ((intdata.rainlast - counts < 0) ? (intdata.rainlast - counts + 16384) : (intdata.rainlast - counts));
+            counts = (int)Math.Round(options.unitsImperial ? double.Parse(this.Year.Text) * 100.0 : double.Parse(this.Year.Text) / 0.254);
+            this.RainStartYear = ((intdata.rainlast - counts < 0) ? (intdata.rainlast - counts + 16384) : (intdata.rainlast - counts));
 			if (options.debug)
 			{
 				Logging.logIt(DateTime.Now.ToString() + " VI15 RAIN ADJ");
