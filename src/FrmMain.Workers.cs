@@ -162,33 +162,33 @@ namespace GenericHid
                     HttpWebRequest WUreq = (HttpWebRequest)WebRequest.Create(url.ToString());
                     WUreq.Timeout = 10000;
 
-                    HttpWebResponse WUresp = null;
                     try
                     {
-                        WUresp = (HttpWebResponse)WUreq.GetResponse();
-
-                        if (WUresp.StatusCode == HttpStatusCode.OK ||
-                            WUresp.StatusCode == HttpStatusCode.Created ||
-                            WUresp.StatusCode == HttpStatusCode.Accepted)
+                        using (HttpWebResponse WUresp = (HttpWebResponse)WUreq.GetResponse())
                         {
-                            System.IO.Stream WUfromserver = WUresp.GetResponseStream();
-                            int numBytesRead = 0;
-                            do
+                            if (WUresp.StatusCode == HttpStatusCode.OK ||
+                                WUresp.StatusCode == HttpStatusCode.Created ||
+                                WUresp.StatusCode == HttpStatusCode.Accepted)
                             {
-                                numBytesRead = WUfromserver.Read(charBuf, 0, charBuf.Length);
-                                if (numBytesRead != 0)
+                                System.IO.Stream WUfromserver = WUresp.GetResponseStream();
+                                int numBytesRead = 0;
+                                do
                                 {
-                                    str.Append(Encoding.ASCII.GetString(charBuf, 0, numBytesRead));
+                                    numBytesRead = WUfromserver.Read(charBuf, 0, charBuf.Length);
+                                    if (numBytesRead != 0)
+                                    {
+                                        str.Append(Encoding.ASCII.GetString(charBuf, 0, numBytesRead));
 
-                                }
-                            } while (numBytesRead > 0);
+                                    }
+                                } while (numBytesRead > 0);
+                            }
+                            else
+                            {
+                                WUresult = WUresp.StatusDescription.ToString();
+                                e.Result = 1;
+                            }
+                            WUresp.Close();
                         }
-                        else
-                        {
-                            WUresult = WUresp.StatusDescription.ToString();
-                            e.Result = 1;
-                        }
-                        WUresp.Close();
                     }
                     catch (WebException wex)
                     {
@@ -199,13 +199,6 @@ namespace GenericHid
                     {
                         Logging.exceptionLog("WUSEND", iex);
                         WUresult = iex.Message;
-                    }
-                    finally
-                    {
-                        if (WUresp != null)
-                        {
-                            WUresp.Close();
-                        }
                     }
 
 
