@@ -29,6 +29,14 @@ namespace GenericHid
 	public static partial class Notification
 	{
 		/// <summary>
+		/// Summaries and NWS alerts are laid out as fixed-width columns and sent as HTML.
+		/// </summary>
+		private static bool IsHtmlSubject(string subject)
+		{
+			return subject.Contains("Summary") || subject.Contains("NWS Alert");
+		}
+
+		/// <summary>
 		/// This can be called when we have something to say, we do most of the checking for subscriber status,
 		/// wants them, etc. We do then queue the details for the email out to the DB
 		/// </summary>
@@ -61,7 +69,7 @@ namespace GenericHid
 
 			// Summary and alert texts are laid out as fixed-width columns, so the line breaks
 			// become <br /> tags and the font is forced to Courier New.
-			if (subj.Contains("Summary") || subj.Contains("NWS Alert"))
+			if (IsHtmlSubject(subj))
 				{
 					// These should be in HTML mode because we use non-proportional font and include \r\n in the text
 					msg1 = "<font face='Courier New' size='2'>" + msg1.Replace("\r\n", "<br />") + "</font>";
@@ -94,9 +102,9 @@ namespace GenericHid
 					// Build a message and send it...
 					using (MailMessage mail = new MailMessage(options.emailAddress, email.EmailAddress, sub1, msg1))
 					{
-						// This must test the same subjects as the HTML conversion above; if the
-						// flag were missing, the <br /> tags would arrive as literal text.
-						if (sub1.Contains("Summary") || sub1.Contains("NWS Alert"))
+						// Without the flag the <br /> tags of the HTML conversion above would arrive
+						// as literal text.
+						if (IsHtmlSubject(sub1))
 						{
 							// Very important, otherwise \r\n goes ignored and we get everything mashed together
 							mail.IsBodyHtml = true;
@@ -234,7 +242,7 @@ namespace GenericHid
 						using (MailMessage mail = new MailMessage(options.emailAddress, theMsg.EmailAddress.EmailAddress, theMsg.Subject, theMsg.Body))
 						using (SmtpClient smtp = new SmtpClient(theMsg.EmailAddress.EmailServer.ServerAddress))
 						{
-							if (theMsg.Subject.Contains("Summary") || theMsg.Subject.Contains("NWS Alert"))
+							if (IsHtmlSubject(theMsg.Subject))
 							{
 								// Very important, otherwise \r\n goes ignored and we get everything mashed together
 								mail.IsBodyHtml = true;
