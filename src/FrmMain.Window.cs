@@ -281,6 +281,13 @@ namespace GenericHid
 			{
 				dialog.ShowDialog(this);
 			}
+			// The dialog saves the new start counts to Limits only; the readings and uploads use these fields.
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Limits"))
+			{
+				RainStartToday = (int)key.GetValue("RainStartToday", -1);
+				RainStartMonth = (int)key.GetValue("RainStartMonth", -1);
+				RainStartYear = (int)key.GetValue("RainStartYear", -1);
+			}
 		}
 
 		/// <summary>

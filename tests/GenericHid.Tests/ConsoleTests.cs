@@ -307,6 +307,37 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
+		public void J17_AdjustedRainTotalShowsAtTheNextReading()
+		{
+			frm = new FrmMain();
+			intdata.rainlast = 1207;
+			Set(frm, "RainStartToday", 1200);
+			Set(frm, "RainStartMonth", 0);
+			Set(frm, "RainStartYear", 0);
+			using (new KeptSettings(new[] { "Limits", "RainStartToday" }, new[] { "Limits", "RainStartMonth" }, new[] { "Limits", "RainStartYear" }, new[] { "WinPos", "VISRaincfgLocation" }))
+			using (Timer user = new Timer { Interval = 100 })
+			{
+				// The user types 0.29 in for today and closes the dialog.
+				user.Tick += delegate
+				{
+					foreach (Form open in Application.OpenForms)
+					{
+						if (open is AdjustRain)
+						{
+							Get<TextBox>(open, "Today").Text = "0.29";
+							open.Close();
+							break;
+						}
+					}
+				};
+				user.Start();
+				Raise(frm, "RainfallToday_Click");
+			}
+			Call(frm, "updateRain", 1207);
+			Assert.Equal("0.29in", Text("RainfallToday"));
+		}
+
+		[Fact]
 		public void J23_LicensedCsvGetsEachEighteenSecondObservation()
 		{
 			Reader("60 50 5 S 100 1010 71.5 45 ok 3", "60 50 5 S 112 1010 71.5 45 ok 3");
