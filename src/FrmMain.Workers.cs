@@ -187,7 +187,6 @@ namespace GenericHid
                                 WUresult = WUresp.StatusDescription.ToString();
                                 e.Result = 1;
                             }
-                            WUresp.Close();
                         }
                     }
                     catch (WebException wex)
