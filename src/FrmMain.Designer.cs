@@ -47,8 +47,8 @@ namespace GenericHid
             {
 
                 try { 
-                RecordData.MonthHighTemp = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.OutTempHigh).Max();
-                RecordData.MonthHighTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.OutTempHigh == RecordData.MonthHighTemp).Select(d => d.OutTempHighTime).First().ToLocalTime();
+                RecordData.MonthHighTemp = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year).Select(d => d.OutTempHigh).Max();
+                RecordData.MonthHighTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year && d.OutTempHigh == RecordData.MonthHighTemp).Select(d => d.OutTempHighTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -62,8 +62,8 @@ namespace GenericHid
 
                 try
                 {
-                    RecordData.MonthLowTemp = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.OutTempLow).Min();
-                    RecordData.MonthLowTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.OutTempLow == RecordData.MonthLowTemp).Select(d => d.OutTempLowTime).First().ToLocalTime();
+                    RecordData.MonthLowTemp = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year).Select(d => d.OutTempLow).Min();
+                    RecordData.MonthLowTempWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year && d.OutTempLow == RecordData.MonthLowTemp).Select(d => d.OutTempLowTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -77,8 +77,8 @@ namespace GenericHid
 
                 try
                 {
-                    RecordData.MonthHighPressure = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.PressureHigh).Max();
-                    RecordData.MonthHighPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.PressureHigh == RecordData.MonthHighPressure).Select(d => d.PressureHighTime).First().ToLocalTime();
+                    RecordData.MonthHighPressure = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year).Select(d => d.PressureHigh).Max();
+                    RecordData.MonthHighPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year && d.PressureHigh == RecordData.MonthHighPressure).Select(d => d.PressureHighTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -92,8 +92,8 @@ namespace GenericHid
 
                 try
                 {
-                    RecordData.MonthLowPressure = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.PressureLow).Min();
-                    RecordData.MonthLowPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.PressureLow == RecordData.MonthLowPressure).Select(d => d.PressureLowTime).First().ToLocalTime();
+                    RecordData.MonthLowPressure = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year).Select(d => d.PressureLow).Min();
+                    RecordData.MonthLowPressureWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year && d.PressureLow == RecordData.MonthLowPressure).Select(d => d.PressureLowTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -107,8 +107,8 @@ namespace GenericHid
 
                 try
                 {
-                    RecordData.MonthWindPeak = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.WindSpeed).Max();
-                    RecordData.MonthWindPeakWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.WindSpeed == RecordData.MonthWindPeak).Select(d => d.WindSpeedTime).First().ToLocalTime();
+                    RecordData.MonthWindPeak = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year).Select(d => d.WindSpeed).Max();
+                    RecordData.MonthWindPeakWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year && d.WindSpeed == RecordData.MonthWindPeak).Select(d => d.WindSpeedTime).First().ToLocalTime();
                 }
                 finally
                 {
@@ -122,8 +122,8 @@ namespace GenericHid
 
                 try
                 {
-                    RecordData.MonthRain = (float)db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month).Select(d => d.RainTotal).Max();
-                    RecordData.MonthRainWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.RainTotal == RecordData.MonthRain).Select(d => d.Date).First();
+                    RecordData.MonthRain = (float)db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year).Select(d => d.RainTotal).Max();
+                    RecordData.MonthRainWhen = db.DailyData.Where(d => d.Date.Month == DateTime.Now.Month && d.Date.Year == DateTime.Now.Year && d.RainTotal == RecordData.MonthRain).Select(d => d.Date).First();
                 }
                 finally
                 {

@@ -196,6 +196,8 @@ namespace GenericHid.Tests
 			new SQL().add18s(Observation(now, 60f, 50, 20, 0, 1012f));
 			RunWorker("UpdateRecords");
 			Assert.Equal(60f, RecordData.DayHighTemp, 1);
+			// The same month a year ago is not this month.
+			Assert.Equal(60f, RecordData.MonthHighTemp, 1);
 			Assert.Equal(90f, RecordData.AllHighTemp, 1);
 			FrmMain.curobs = Observation(now, 95f, 50, 20, 0, 1012f);
 			RunWorker("UpdateRecordsCurobs");
