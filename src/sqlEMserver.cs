@@ -214,6 +214,7 @@ namespace GenericHid
             Port.ForeColor = Color.Black;
             Email.ForeColor = Color.Black;
             TestResult.Text = "";
+            Remove.Visible = false;
             // Index 0 is the "SELECT SERVER" placeholder, so no definition is loaded.
             if (FriendlyName.SelectedIndex == 0)
             {
@@ -409,7 +410,7 @@ namespace GenericHid
         private bool configComplete()
         {
             int testPort = -1;
-            int.TryParse(Port.Text, out testPort);
+            if (!int.TryParse(Port.Text, out testPort)) testPort = -1;
             // Field colour is the validation state. DarkGreen means the field passed its Leave
             // check, and any edit turns it black again. Port counts as complete at 0 even when not
             // green, because 0 selects autodetect.
@@ -458,8 +459,8 @@ namespace GenericHid
             }
         }
         /// <summary>
-        /// Autodetect sends without credentials and tries port 25 plain, then 587 plain, then 587
-        /// with SSL. It stops at the first success or at a status that points to a definite cause.
+        /// Autodetect sends with the credentials when Auth is ticked and tries port 25 plain, then
+        /// 587 plain, then 587 with SSL. It stops at the first success or at a status that points to a definite cause.
         /// With a 5000 ms timeout per send, the UI can block for about 15 s.
         /// </summary>
         private void autoemailsetup()
@@ -470,6 +471,7 @@ namespace GenericHid
             SmtpClient smtp = new SmtpClient(DNSName.Text);
             smtp.UseDefaultCredentials = false;
             smtp.Timeout = 5000;
+            if (Auth.Checked) smtp.Credentials = new NetworkCredential(User.Text, Password.Text);
             if (tryIt)
             {
                 smtp.Port = 25;
@@ -758,13 +760,12 @@ namespace GenericHid
                 {
                     try
                     {
-                        // Updates the row with this name if one exists. Otherwise the current
-                        // options.SQLemailServer object is filled from the form and inserted as a
-                        // new row.
+                        // Updates the row with this name if one exists. Otherwise a new definition
+                        // is filled from the form and inserted as a new row.
                         options.SQLemailServer = db.EmailServers.Where(d => d.ServerFriendlyName == FriendlyName.Text).First();
                         inDB = true;
                     }
-                    catch { }
+                    catch { options.SQLemailServer = new EmailServers(); }
                     options.SQLemailServer.ServerFriendlyName = FriendlyName.Text;
                     options.SQLemailServer.ServerAddress = DNSName.Text;
                     options.SQLemailServer.ServerPort = Int32.Parse(Port.Text);

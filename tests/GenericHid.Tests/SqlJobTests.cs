@@ -381,10 +381,30 @@ namespace GenericHid.Tests
 		{
 			options.sql18sEnabled = options.sqlemEnabled = true;
 			options.SQLemailAddress = new EmailAddresses { EmailFriendlyName = "<Add New Email Address>" };
+			// A server that an address uses, and a spare one that may be deleted.
+			EmailServers used = new EmailServers { ServerFriendlyName = "USED", ServerAddress = "used.test", ServerPort = 25, AuthUserName = "", AuthUserPassword = "" };
+			Insert(used, new EmailServers { ServerFriendlyName = "SPARE", ServerAddress = "spare.test", ServerPort = 25, AuthUserName = "", AuthUserPassword = "" });
+			Insert(new EmailAddresses { EmailFriendlyName = "Bob", EmailAddress = "bob@home.test", ServerID = used.ServerID, NWScode = "" });
 			using (SQLEmailAddress a = new SQLEmailAddress())
 			{
 				a.Show();
-				OnDialog<SQLEMserver>(NewServer);
+				OnDialog<SQLEMserver>(d =>
+				{
+					ComboBox name = Get<ComboBox>(d, "FriendlyName");
+					name.SelectedItem = "SPARE";
+					name.SelectedIndex = 1;
+					// A definition not yet saved offers no Delete.
+					Assert.False(Get<Button>(d, "Remove").Visible);
+					name.SelectedItem = "USED";
+					Get<TextBox>(d, "Email").Text = "reader@station.test";
+					Raise(d, "Email_Leave");
+					Get<TextBox>(d, "Port").Focus();
+					Get<TextBox>(d, "Port").Text = "25a";
+					Raise(d, "Port_Leave");
+					Assert.False(Get<Button>(d, "Test").Enabled);
+					// Viewed before add-new, USED stays as it is.
+					NewServer(d);
+				});
 				Get<ComboBox>(a, "Server").SelectedIndex = 1;
 				Assert.Equal("SINK", Get<ComboBox>(a, "Server").Text);
 				a.Close();
@@ -393,9 +413,10 @@ namespace GenericHid.Tests
 			Assert.Contains("Test notification", Mail().Single());
 			using (VISReader db = new VISReader(options.SQLConnectString))
 			{
-				EmailServers server = db.EmailServers.Single();
+				EmailServers server = db.EmailServers.Single(s => s.ServerFriendlyName == "SINK");
 				Assert.Equal("127.0.0.1", server.ServerAddress);
 				Assert.Equal(services.SmtpPort, server.ServerPort);
+				Assert.Equal("used.test", db.EmailServers.Single(s => s.ServerID == used.ServerID).ServerAddress);
 			}
 		}
 
