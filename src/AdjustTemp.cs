@@ -105,7 +105,7 @@ namespace GenericHid
             }
             if (options.debug) Logging.logIt(DateTime.Now.ToString() + " VI16 TEMP ADJ " + options.tempAdjust.ToString());
             RegistryKey t = Registry.CurrentUser.CreateSubKey(@"Software\VIS" + @"\VISReader" + @"\Adjustments");
-            t.SetValue("TempAdjust", options.tempAdjust, Microsoft.Win32.RegistryValueKind.DWord);
+            t.SetValue("TempAdjust", options.tempAdjust.ToString(), Microsoft.Win32.RegistryValueKind.String);
             t.Close();
             Close();
         }

@@ -155,7 +155,7 @@ namespace GenericHid
 			    if (options.debug) Logging.logIt(DateTime.Now.ToString() + " SI41 ADJUST");
 			    options.humAdjust = (int)regTmpKeyD.GetValue("HumAdjust", 0);
 			    options.baroAdjust = (int)regTmpKeyD.GetValue("BaroAdjust", 0);
-			    options.tempAdjust = (int)regTmpKeyD.GetValue("TempAdjust", 0);
+			    options.tempAdjust = float.Parse(regTmpKeyD.GetValue("TempAdjust", 0).ToString());
 			    BaroFUpDown1.Value = (int)regTmpKeyD.GetValue("inBUD", 0);
 			    options.baroUpDown1 = (int)BaroFUpDown1.Value;
 			}

@@ -121,13 +121,13 @@ namespace GenericHid.Tests
 		}
 
 		// J01 and J61: the window starts through Startup on the simulated console, reloads the recent observations,
-		// and on closing saves them and its position.
+		// and on closing saves them and its position. J17: it takes back a half-degree temperature calibration.
 		[Fact]
 		public void StartReloadsRecentDataAndCloseSavesItAndThePosition()
 		{
 			string readings = Path.GetTempFileName();
 			File.WriteAllText(readings, "68.2 55 6.0 NW 1200 1012.8 71.0 42 ok 3\n");
-			KeptSettings kept = new KeptSettings(new[] { "Options", "ConsoleReadings" });
+			KeptSettings kept = new KeptSettings(new[] { "Options", "ConsoleReadings" }, new[] { "Adjustments", "TempAdjust" }, new[] { "WinPos", "VIStempLocation" });
 			RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\VIS\\VISReader\\Options");
 			key.SetValue("ConsoleReadings", readings);
 			key.SetValue("USBMode", "4");
@@ -138,6 +138,15 @@ namespace GenericHid.Tests
 			key.Close();
 			Registry.SetValue("HKEY_CURRENT_USER\\Software\\VIS\\VISReader\\Adjustments", "inBUD", 0, RegistryValueKind.DWord);
 			Obsdata.observations.Clear();
+			options.unitsImperial = true;
+			intdata.outtempa = 68.2f;
+			using (AdjustTemp adjust = new AdjustTemp())
+			{
+				Raise(adjust, "AdjustBaro_Load");
+				Get<TextBox>(adjust, "ActualTemp").Text = "68.7";
+				Raise(adjust, "DoAdjust_Click");
+			}
+			options.tempAdjust = 0;
 			File.WriteAllLines(RecentFile, new[] { ObsAt(DateTime.Now.AddHours(-1), 60.5f).serialize, ObsAt(DateTime.Now.AddMinutes(-5), 61.5f).serialize });
 			try
 			{
@@ -148,6 +157,7 @@ namespace GenericHid.Tests
 					Assert.Contains("2 recent observations loaded", frm.LogMessageBox.Text);
 					Assert.Equal(2, Obsdata.observations.Count);
 					Assert.True(Get<System.Windows.Forms.Timer>(frm, "timer1").Enabled);
+					Assert.Equal(0.5f, options.tempAdjust, 3);
 
 					Obsdata.observations.Add(ObsAt(DateTime.Now, 62.5f));
 					intervaldata.intervalsavecount = 1;
@@ -162,6 +172,7 @@ namespace GenericHid.Tests
 				File.Delete(RecentFile);
 				File.Delete(readings);
 				Obsdata.observations.Clear();
+				options.tempAdjust = 0;
 				kept.Dispose();
 			}
 		}
