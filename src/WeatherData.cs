@@ -1275,10 +1275,10 @@ namespace GenericHid
 		}
 
 		/// <summary>
-		/// NUMERIC(4, 3) holds at most 9.999 in the stored unit, so a metric row cannot hold a rate
-		/// above 9.999 mm. Example: 0.250 in reads as 6.35 mm.
+		/// NUMERIC(6, 3) holds up to 999.999 in the stored unit, room for a metric row's rate in
+		/// mm. Example: 0.250 in reads as 6.35 mm.
 		/// </summary>
-		[Column(Storage="_RainRateMax", DbType="NUMERIC(4, 3)", UpdateCheck=UpdateCheck.Never)]
+		[Column(Storage="_RainRateMax", DbType="NUMERIC(6, 3)", UpdateCheck=UpdateCheck.Never)]
 		public float RainRateMax
 		{
 			get

@@ -58,7 +58,7 @@ CREATE TABLE [DailyData] (
 	[WindSpeed] NUMERIC(5, 2),
 	[WindSpeedTime] DATETIME2,
 	[RainTotal] NUMERIC(6, 2),
-	[RainRateMax] NUMERIC(4, 3),
+	[RainRateMax] NUMERIC(6, 3),
 	[RainRateMaxTime] DATETIME2
 );
 
