@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -44,19 +45,20 @@ namespace GenericHid
                         x.ZoneArea = s[8];
                         x.ZoneState = s[0];
                         x.ZoneCounty = s[3] + " (" + s[5] + ")";
-                        // float.Parse uses the current culture, so on a system with a comma
-                        // decimal separator this throws and the catch drops the whole import.
-                        x.ZoneLat = float.Parse(s[9]);
-                        x.ZoneLon = float.Parse(s[10]);
+                        // The file writes a decimal point whatever the system's culture.
+                        x.ZoneLat = float.Parse(s[9], CultureInfo.InvariantCulture);
+                        x.ZoneLon = float.Parse(s[10], CultureInfo.InvariantCulture);
                         db.NWSzones.InsertOnSubmit(x);
                     }
-                    // ContinueOnConflict tries every row before reporting conflicts, but any
-                    // exception is then swallowed by the empty catch.
+                    // ContinueOnConflict tries every row before reporting conflicts; any
+                    // exception is logged by the catch.
                     db.SubmitChanges(ConflictMode.ContinueOnConflict);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                Logging.exceptionLog("NWSZONES", ex);
+            }
             // Runs after the try so the temporary file is removed on both success and failure.
             if (File.Exists(@"C:\VIS\nwszones.dbx")) File.Delete(@"C:\VIS\nwszones.dbx");
         }
@@ -82,9 +84,8 @@ namespace GenericHid
 
             try
             {
-                // Coordinates are formatted with the current culture, which is the same concern as
-                // the parse above.
-                string url = "http://forecast.weather.gov/MapClick.php?lat=" + lat.ToString() + "&lon=" + lon.ToString() + "&unit=0&lg=english&FcstType=text&TextType=1";
+                // Coordinates are written with a decimal point whatever the system's culture.
+                string url = "http://forecast.weather.gov/MapClick.php?lat=" + lat.ToString(CultureInfo.InvariantCulture) + "&lon=" + lon.ToString(CultureInfo.InvariantCulture) + "&unit=0&lg=english&FcstType=text&TextType=1";
                 using (var client = new WebClient())
                 {
                     //C:\VIS in install

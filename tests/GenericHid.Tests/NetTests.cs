@@ -491,6 +491,9 @@ namespace GenericHid.Tests
 		{
 			string sql = options.SQLConnectString;
 			options.SQLConnectString = Path.Combine(services.Dir, "zones.sdf");
+			// A system that writes a decimal comma.
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			try
 			{
 				NWSfcst.PopulateDBZones();
@@ -499,10 +502,12 @@ namespace GenericHid.Tests
 					NWSzones travis = db.NWSzones.Single(z => z.ZoneID == "TX192");
 					Assert.Equal("Travis (Travis)", travis.ZoneCounty);
 					Assert.Equal(5, db.NWSzones.Count());
+					Assert.Contains("high near 99", NWSfcst.GetFcst(travis.ZoneLat, travis.ZoneLon));
 				}
 			}
 			finally
 			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 				options.SQLConnectString = sql;
 			}
 		}
