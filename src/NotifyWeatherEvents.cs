@@ -176,29 +176,30 @@ namespace GenericHid
             // compares unequal to "Checked", so the flag reads as off.
             options.soundshours = ((string)Registry.GetValue("HKEY_CURRENT_USER\\Software\\VIS\\VISReader\\Options", "SoundsHours", "Unchecked") == "Checked");
 
-            // Every Value setter throws if the number is outside the control's range. The first
-            // failure jumps to the catch, and all later fields, including the check boxes below,
-            // keep their designer values.
+            // Every Value setter throws if the number is outside the control's range. A limit
+            // saved in the other units can convert to just outside it, so such a value takes the
+            // nearest end of the range. A failure jumps to the catch, and all later fields,
+            // including the check boxes below, keep their designer values.
             try {                                                               // Set up field values
                 if (options.unitsImperial) {            // Temp, Dew, App. F
                     tempLT.Value = (decimal)options.notifyTempValueL;
                     tempGT.Value = (decimal)options.notifyTempValueH;
-                    tempChange.Value = (decimal)options.notifyTempValueC;
+                    tempChange.Value = Math.Min(tempChange.Maximum, (decimal)options.notifyTempValueC);
                     
                     dpLT.Value = (decimal)(double)options.notifyDewValueL;
                     dpGT.Value = (decimal)(double)options.notifyDewValueH;
-                    dpChange.Value = (decimal)(double)options.notifyDewValueC;
+                    dpChange.Value = Math.Min(dpChange.Maximum, (decimal)(double)options.notifyDewValueC);
 
                     apparentLT.Value = (decimal)(double)options.notifyApparentValueL;
                     apparentGT.Value = (decimal)(double)options.notifyApparentValueH;
-                    apparentChange.Value = (decimal)(double)options.notifyApparentValueC;
+                    apparentChange.Value = Math.Min(apparentChange.Maximum, (decimal)(double)options.notifyApparentValueC);
                                                         // wind avg & gust, miles
-                    windGustGTV.Value = (decimal)options.notifyWindGustV;
-                    windAvgGTV.Value = (decimal)options.notifyWindAvgV;
+                    windGustGTV.Value = Math.Max(windGustGTV.Minimum, Math.Min(windGustGTV.Maximum, (decimal)options.notifyWindGustV));
+                    windAvgGTV.Value = Math.Max(windAvgGTV.Minimum, Math.Min(windAvgGTV.Maximum, (decimal)options.notifyWindAvgV));
                                                         // pressure, inHg
-                    pressureLT.Value = (decimal)options.notifyPressureValueL;
-                    pressureGT.Value = (decimal)options.notifyPressureValueH;
-                    pressureChange.Value = (decimal)options.notifyPressureValueC;
+                    pressureLT.Value = Math.Max(pressureLT.Minimum, (decimal)options.notifyPressureValueL);
+                    pressureGT.Value = Math.Max(pressureGT.Minimum, (decimal)options.notifyPressureValueH);
+                    pressureChange.Value = Math.Max(pressureChange.Minimum, Math.Min(pressureChange.Maximum, (decimal)options.notifyPressureValueC));
                                                         // rain, inches
                     rainGTTV.Value = (decimal)options.notifyRainTodayV;
                     rainGT10V.Value = (decimal)options.notifyRain10MV;
@@ -208,27 +209,27 @@ namespace GenericHid
                 }
                 else {                                  // Temp, Dew, App C, KPH, hPa, mm
                     // Example: a stored 89.9 F shows as (89.9 − 32) × 5/9 = 32.17 C.
-                    tempLT.Value = (decimal)(double)FtoC(options.notifyTempValueL);
-                    tempGT.Value = (decimal)(double)FtoC(options.notifyTempValueH);
+                    tempLT.Value = Math.Min(tempLT.Maximum, (decimal)(double)FtoC(options.notifyTempValueL));
+                    tempGT.Value = Math.Min(tempGT.Maximum, (decimal)(double)FtoC(options.notifyTempValueH));
                     // Change rates scale without the 32 offset: FtoCC(10) gives 5.6 C per hour,
                     // where FtoC(10) would give −12.2.
-                    tempChange.Value = (decimal)(double)FtoCC(options.notifyTempValueC);
+                    tempChange.Value = Math.Max(tempChange.Minimum, (decimal)(double)FtoCC(options.notifyTempValueC));
 
-                    dpLT.Value = (decimal)FtoC(options.notifyDewValueL);
-                    dpGT.Value = (decimal)FtoC(options.notifyDewValueH);
-                    dpChange.Value = (decimal)FtoCC(options.notifyDewValueC);
+                    dpLT.Value = Math.Min(dpLT.Maximum, (decimal)FtoC(options.notifyDewValueL));
+                    dpGT.Value = Math.Min(dpGT.Maximum, (decimal)FtoC(options.notifyDewValueH));
+                    dpChange.Value = Math.Max(dpChange.Minimum, (decimal)FtoCC(options.notifyDewValueC));
 
-                    apparentLT.Value = (decimal)FtoC(options.notifyApparentValueL);
-                    apparentGT.Value = (decimal)FtoC(options.notifyApparentValueH);
-                    apparentChange.Value = (decimal)FtoCC(options.notifyApparentValueC);
+                    apparentLT.Value = Math.Min(apparentLT.Maximum, (decimal)FtoC(options.notifyApparentValueL));
+                    apparentGT.Value = Math.Min(apparentGT.Maximum, (decimal)FtoC(options.notifyApparentValueH));
+                    apparentChange.Value = Math.Max(apparentChange.Minimum, (decimal)FtoCC(options.notifyApparentValueC));
 
                     // Example: MtoK(25) = 40.2 km/h.
                     windGustGTV.Value = Math.Min(windGustGTV.Maximum, (decimal)MtoK(options.notifyWindGustV));
                     windAvgGTV.Value = Math.Min(windAvgGTV.Maximum, (decimal)MtoK(options.notifyWindAvgV));
 
                     // Example: ItoH(28) = 948.2 hPa and ItoH(32) = 1083.6 hPa.
-                    pressureLT.Value = Math.Max(pressureLT.Minimum, (decimal)ItoH(options.notifyPressureValueL));
-                    pressureGT.Value = Math.Max(pressureGT.Minimum, (decimal)ItoH(options.notifyPressureValueH));
+                    pressureLT.Value = Math.Max(pressureLT.Minimum, Math.Min(pressureLT.Maximum, (decimal)ItoH(options.notifyPressureValueL)));
+                    pressureGT.Value = Math.Max(pressureGT.Minimum, Math.Min(pressureGT.Maximum, (decimal)ItoH(options.notifyPressureValueH)));
                     // A change is a difference, so it uses the same factor with no offset: the
                     // default 0.06 inHg becomes 2.03 hPa.
                     pressureChange.Value = (decimal)ItoH(options.notifyPressureValueC);

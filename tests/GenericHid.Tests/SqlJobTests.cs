@@ -508,6 +508,23 @@ namespace GenericHid.Tests
 		}
 
 		[Fact]
+		public void J64_LimitSavedInTheOtherUnitsKeepsTheOtherSettings()
+		{
+			// 145 km/h, the top of the metric gust range, was saved as 90.1 mph.
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Reg + "Notification\\Limits"))
+			{
+				k.SetValue("NotifyWindGustGTV", "90.1");
+				k.SetValue("NotifyStop", "20");
+			}
+			using (NotifyWeatherEvents events = new NotifyWeatherEvents())
+			{
+				events.Show();
+				events.Close();
+			}
+			Assert.Equal("20", Registry.GetValue(@"HKEY_CURRENT_USER\" + Reg + "Notification\\Limits", "NotifyStop", ""));
+		}
+
+		[Fact]
 		public void J65_EventSoundIsChosenAndSwitchedOn()
 		{
 			options.sql18sEnabled = true;
