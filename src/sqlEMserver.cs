@@ -460,7 +460,8 @@ namespace GenericHid
         }
         /// <summary>
         /// Autodetect sends with the credentials when Auth is ticked and tries port 25 plain, then
-        /// 587 plain, then 587 with SSL. It stops at the first success or at a status that points to a definite cause.
+        /// 587 plain, then 587 with SSL. It stops at the first success or at a status that points
+        /// to a definite cause.
         /// With a 5000 ms timeout per send, the UI can block for about 15 s.
         /// </summary>
         private void autoemailsetup()
